@@ -23,7 +23,7 @@ namespace bririlin.unity.native
 			app_ = IApplication.GetCurrentApp();
 			
 			// Androidプラグインのときのみ有効
-			if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+			if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 			   && bririlin.common.cfg.Config.UNITY_EDITOR == false )
 			{
 				AdMobView = new AndroidJavaClass( "bririlin.android.plugin.ad.AdMobView" );
@@ -47,7 +47,7 @@ namespace bririlin.unity.native
 			{
 				AdSize = adSize;
 				// Androidプラグインのときのみ有効（バナー広告）
-				if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+				if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 				   && bririlin.common.cfg.Config.UNITY_EDITOR == false )
 				{
 					return AdMobView.CallStatic<AndroidJavaObject>( "createAdMobView", adSize, adUnitId );
@@ -67,7 +67,7 @@ namespace bririlin.unity.native
 			app_.RunOnUiThread( delegate()
 			{
 				// Androidプラグインのときのみ有効（バナー広告）
-				if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+				if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 				   && bririlin.common.cfg.Config.UNITY_EDITOR == false )
 				{
 					// 初期化
@@ -88,7 +88,7 @@ namespace bririlin.unity.native
 			app_.RunOnUiThread( delegate()
 			{
 				// Androidプラグインのときのみ有効（バナー広告）
-				if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+				if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 				   && bririlin.common.cfg.Config.UNITY_EDITOR == false )
 				{
 					obj.Call( "start" );
@@ -110,7 +110,7 @@ namespace bririlin.unity.native
 		}
 		static bool _isStart(AndroidJavaObject obj)
 		{
-			return bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+			return bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 				&& bririlin.common.cfg.Config.UNITY_EDITOR == false
 				&& obj.Call< bool >( "isStart" );
 		}
@@ -129,7 +129,7 @@ namespace bririlin.unity.native
 		}
 		static bool _isLoad(AndroidJavaObject obj)
 		{
-			return bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+			return bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 				&& bririlin.common.cfg.Config.UNITY_EDITOR == false
 				&& obj.Call< bool >( "isLoad" );
 		}
@@ -143,7 +143,7 @@ namespace bririlin.unity.native
 		/// </param>
 		static internal AndroidJavaObject LoadInterstitialAd( string adUnitId )
 		{
-			if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+			if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 				&& bririlin.common.cfg.Config.UNITY_EDITOR == false )
 			{
 				return ( AndroidJavaObject )app_.RunOnUiThread( delegate()
@@ -163,7 +163,7 @@ namespace bririlin.unity.native
 
 		static internal int GetInterstitialAdState( AndroidJavaObject obj )
 		{
-			if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+			if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 				&& bririlin.common.cfg.Config.UNITY_EDITOR == false )
 			{
 				return ( int )app_.RunOnUiThread( delegate()
@@ -177,7 +177,7 @@ namespace bririlin.unity.native
 
 		static internal void ShowInterstitialAd( AndroidJavaObject obj )
 		{
-			if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLI_TYPE_ANDROID
+			if( bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 				&& bririlin.common.cfg.Config.UNITY_EDITOR == false )
 			{
 				app_.RunOnUiThread( delegate()

@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using bririlin.unity.form;
+using bririlin.unity.ui;
+
+namespace bririlin.common.template.formmanager1
+{
+	/// <summary>
+	/// フォームのスタックを管理する
+	/// </summary>
+	/// <remarks>
+	/// 1フレーム = Update() (開始・再開・一番上のフォームの更新・終了したフォームの Finish) の後に Draw(g)。
+	/// 使用可能 (CheckUsable) = 終了していない一番上のフォーム。
+	/// </remarks>
+	public partial class FormManagerBase
+	{
+		/// <summary>スタックにない</summary>
+		public const int PROC_NONE = 0;
+		/// <summary>積まれた: 次のフレームで Init</summary>
+		public const int PROC_INIT = 1;
+		/// <summary>一番上: 毎フレーム Update</summary>
+		public const int PROC_ACTIVE = 2;
+		/// <summary>上に他のフォームがある</summary>
+		public const int PROC_SUSPEND = 3;
+		/// <summary>取り除かれた: フレームの終わりに Finish</summary>
+		public const int PROC_FINISH = 4;
+
+		/// <summary>フォームのスタック (下から順)</summary>
+		protected readonly List<FormBase> forms_ = new List<FormBase>();
+
+		/// <summary>
+		/// child を一番上に積む (parent は呼び出し元のフォーム、最初のフォームは null)
+		/// </summary>
+		public bool Push(FormBase parent, FormBase child)
+		{
+			lock (forms_) {
+				if (forms_.Contains(child)) {
+					return false;
+				}
+				child.formManager_ = this;
+				child.formProcMode_ = PROC_INIT;
+				forms_.Add(child);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// form とその上のフォームを取り除く
+		/// </summary>
+		public bool Pop(FormBase form)
+		{
+			lock (forms_) {
+				int index = forms_.IndexOf(form);
+				if (index == -1) {
+					return false;
+				}
+				for (int i = index; i < forms_.Count; i++) {
+					forms_[i].formProcMode_ = PROC_FINISH;
+				}
+			}
+			return true;
+		}
+
+		public bool CheckUsable(FormBase form)
+		{
+			return form != null && GetTopForm() == form;
+		}
+
+		/// <summary>
+		/// 終了していない一番上のフォーム
+		/// </summary>
+		public FormBase GetTopForm()
+		{
+			lock (forms_) {
+				for (int i = forms_.Count - 1; i >= 0; i--) {
+					if (forms_[i].formProcMode_ != PROC_FINISH) {
+						return forms_[i];
+					}
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// 1フレームの更新
+		/// </summary>
+		public void Update()
+		{
+			FormBase top = GetTopForm();
+			foreach (FormBase form in Forms()) {
+				if (form.formProcMode_ == PROC_ACTIVE && form != top) {
+					form.formProcMode_ = PROC_SUSPEND;
+					form.Suspend();
+				}
+			}
+			foreach (FormBase form in Forms()) {
+				if (form.formProcMode_ == PROC_INIT) {
+					form.formProcMode_ = form == GetTopForm() ? PROC_ACTIVE : PROC_SUSPEND;
+					form.Init();
+				}
+			}
+			top = GetTopForm();
+			if (top != null && top.formProcMode_ == PROC_SUSPEND) {
+				top.formProcMode_ = PROC_ACTIVE;
+				top.Resume();
+			}
+			if (top != null && top.formProcMode_ == PROC_ACTIVE) {
+				top.Update();
+			}
+			foreach (FormBase form in Forms()) {
+				if (form.formProcMode_ == PROC_FINISH) {
+					lock (forms_) {
+						forms_.Remove(form);
+					}
+					form.Finish();
+					form.formProcMode_ = PROC_NONE;
+				}
+			}
+		}
+
+		/// <summary>
+		/// 開始済みのフォームを下から描く
+		/// </summary>
+		public void Draw(Graphics g)
+		{
+			foreach (FormBase form in Forms()) {
+				if (form.formProcMode_ == PROC_ACTIVE || form.formProcMode_ == PROC_SUSPEND) {
+					form.Draw(g);
+				}
+			}
+		}
+
+		protected List<FormBase> Forms()
+		{
+			lock (forms_) {
+				return new List<FormBase>(forms_);
+			}
+		}
+	}
+}

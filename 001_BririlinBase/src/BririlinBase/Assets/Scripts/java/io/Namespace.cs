@@ -1,0 +1,2 @@
+// java.io: the Java port's namespace (its classes come with their callers)
+namespace java.io { }

@@ -1,0 +1,2 @@
+// java.security: the Java port's namespace (its classes come with their callers)
+namespace java.security { }
