@@ -13,6 +13,14 @@ namespace java.lang
 		}
 
 		/// <summary>
+		/// System.arraycopy
+		/// </summary>
+		public static void Arraycopy(Array src, int srcPos, Array dest, int destPos, int length)
+		{
+			Array.Copy(src, srcPos, dest, destPos, length);
+		}
+
+		/// <summary>
 		/// システムプロパティ ("microedition.platform" は端末の機種名)
 		/// </summary>
 		public static string GetProperty(string key)

@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 
 namespace java.lang
@@ -7,12 +8,27 @@ namespace java.lang
 	/// </summary>
 	public partial class JThread
 	{
+		[ThreadStatic]
+		private static JThread current_;
+
 		protected System.Threading.Thread thread_;
 
 		public JThread(ThreadStart start)
 		{
-			thread_ = new System.Threading.Thread(start);
+			thread_ = new System.Threading.Thread(() => {
+				current_ = this;
+				start();
+			});
 			thread_.IsBackground = true;
+		}
+
+		public JThread(JRunnable runnable) : this(new ThreadStart(runnable.Run))
+		{
+		}
+
+		private JThread(System.Threading.Thread thread)
+		{
+			thread_ = thread;
 		}
 
 		public void Start()
@@ -23,6 +39,17 @@ namespace java.lang
 		public static void Sleep(long millis)
 		{
 			System.Threading.Thread.Sleep((int)millis);
+		}
+
+		/// <summary>
+		/// 実行中のスレッド (JThread で始めたものでなければ、そのスレッドを表す JThread)
+		/// </summary>
+		public static JThread CurrentThread()
+		{
+			if (current_ == null) {
+				current_ = new JThread(System.Threading.Thread.CurrentThread);
+			}
+			return current_;
 		}
 	}
 }

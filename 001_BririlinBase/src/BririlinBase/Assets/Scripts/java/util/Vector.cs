@@ -14,6 +14,16 @@ namespace java.util
 			list_.Add(obj);
 		}
 
+		public void AddElement(object obj)
+		{
+			list_.Add(obj);
+		}
+
+		public void RemoveAllElements()
+		{
+			list_.Clear();
+		}
+
 		public int Size()
 		{
 			return list_.Count;
@@ -23,5 +33,12 @@ namespace java.util
 		{
 			return list_[index];
 		}
+	}
+
+	/// <summary>
+	/// 要素の型を書いた Vector
+	/// </summary>
+	public class Vector<T> : Vector
+	{
 	}
 }

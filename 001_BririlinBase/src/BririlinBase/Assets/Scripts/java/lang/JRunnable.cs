@@ -1,0 +1,10 @@
+namespace java.lang
+{
+	/// <summary>
+	/// java.lang.Runnable の移植
+	/// </summary>
+	public interface JRunnable
+	{
+		void Run();
+	}
+}

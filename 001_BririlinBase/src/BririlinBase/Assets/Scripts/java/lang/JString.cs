@@ -1,0 +1,18 @@
+namespace java.lang
+{
+	/// <summary>
+	/// java.lang.String の static メソッドの移植
+	/// </summary>
+	public static partial class JString
+	{
+		public static string ValueOf(int i)
+		{
+			return i.ToString();
+		}
+
+		public static string ValueOf(long l)
+		{
+			return l.ToString();
+		}
+	}
+}
