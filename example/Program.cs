@@ -1,10 +1,86 @@
-// The host's part (what Unity does for the start object): filled in by the issue that brings the start.
+// The example: the host's part (what Unity does for the start object) on one device, driven by typed commands.
+//   dotnet run --project example -- --data DIR [--server http://127.0.0.1:PORT/] [--lang ja|en]
+// Commands (one a line): frames N | touch X Y | key NAME | hold NAME N | type TEXT | cancel | screen | quit
+using System;
+
 namespace Example
 {
 	public static class Program
 	{
+		private const string USAGE = "commands: frames N | touch X Y | key NAME | hold NAME N | type TEXT | cancel | screen | quit\n"
+			+ "keys: left right up down ok soft1 soft2 pound sub back";
+
 		public static int Main(string[] args)
 		{
+			string data = null;
+			string server = null;
+			UnityEngine.SystemLanguage lang = UnityEngine.SystemLanguage.Japanese;
+			for (int i = 0; i + 1 < args.Length; i += 2) {
+				if (args[i] == "--data") {
+					data = args[i + 1];
+				} else if (args[i] == "--server") {
+					server = args[i + 1];
+				} else if (args[i] == "--lang") {
+					lang = args[i + 1] == "en" ? UnityEngine.SystemLanguage.English : UnityEngine.SystemLanguage.Japanese;
+				}
+			}
+			if (data == null) {
+				Console.Error.WriteLine("usage: Example --data DIR [--server http://127.0.0.1:PORT/] [--lang ja|en]");
+				return 2;
+			}
+			Host host = new Host(data, server, lang);
+			host.Frame();
+			Console.WriteLine("started; " + USAGE);
+			string line;
+			while ((line = Console.ReadLine()) != null) {
+				string[] t = line.Trim().Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+				if (t.Length == 0) {
+					continue;
+				}
+				string arg = t.Length > 1 ? t[1] : "";
+				try {
+					switch (t[0]) {
+					case "frames":
+						host.Frames(int.Parse(arg));
+						break;
+					case "touch":
+						string[] xy = arg.Split(' ');
+						host.Touch(int.Parse(xy[0]), int.Parse(xy[1]));
+						break;
+					case "key":
+						host.Key(arg);
+						break;
+					case "hold":
+						string[] kn = arg.Split(' ');
+						host.Hold(kn[0], int.Parse(kn[1]));
+						break;
+					case "type":
+						host.Type(arg);
+						host.Frame();
+						break;
+					case "cancel":
+						host.Type(null);
+						host.Frame();
+						break;
+					case "screen":
+						Console.Write(host.Screen());
+						break;
+					case "quit":
+						return 0;
+					default:
+						Console.WriteLine(USAGE);
+						continue;
+					}
+				} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
+					Console.WriteLine("? " + e.Message + "\n" + USAGE);
+					continue;
+				}
+				if (host.QuitRequested) {
+					Console.WriteLine("the app quit");
+					return 0;
+				}
+				Console.WriteLine("ok (frame " + host.FrameCount + ")");
+			}
 			return 0;
 		}
 	}

@@ -61,13 +61,13 @@ namespace bririlin.unity.ui
 
 		public void FillRect(float x, float y, int w, int h)
 		{
-			ScreenRenderer.Draw(Shape(PrimitiveKind.FillRect, x, y, w, h));
+			Emit(Shape(PrimitiveKind.FillRect, x, y, w, h));
 		}
 
 		/// <summary>幅 w 高さ h ちょうどの枠を描く</summary>
 		public void DrawRect2(float x, float y, int w, int h)
 		{
-			ScreenRenderer.Draw(Shape(PrimitiveKind.Rect, x, y, w, h));
+			Emit(Shape(PrimitiveKind.Rect, x, y, w, h));
 		}
 
 		/// <summary>(x, y) を左上にして文字列を描く</summary>
@@ -76,18 +76,15 @@ namespace bririlin.unity.ui
 			Primitive p = Shape(PrimitiveKind.Text, x, y, font_.StringWidth(s), font_.GetHeight());
 			p.Text = s;
 			p.FontSize = (int)(font_.GetSize() * scale_ / 100);
-			ScreenRenderer.Draw(p);
+			Emit(p);
 		}
 
 		protected Primitive Shape(PrimitiveKind kind, float x, float y, float w, float h)
 		{
 			Primitive p = new Primitive();
 			p.Kind = kind;
-			p.X = x * scale_ / 100;
-			p.Y = y * scale_ / 100;
-			p.W = w * scale_ / 100;
-			p.H = h * scale_ / 100;
 			p.Color = color_;
+			ToScreen(p, x, y, w, h);
 			return p;
 		}
 	}

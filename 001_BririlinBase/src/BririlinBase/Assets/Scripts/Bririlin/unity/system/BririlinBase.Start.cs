@@ -1,0 +1,99 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using bririlin.common.cfg;
+using bririlin.unity.analytics;
+using bririlin.unity.form;
+using bririlin.unity.ui;
+
+namespace bririlin.unity.system
+{
+	/// <summary>
+	/// 起動と毎フレームの処理
+	/// </summary>
+	/// <remarks>
+	/// ゲームのクラス (設定 cfg.MyConfig、アプリ MyApp、main.AppData) は名前で探す:
+	/// Unity ではゲームと同じアセンブリ、ここではゲームのアセンブリ (読み込み済みのもの) から。
+	/// </remarks>
+	public partial class BririlinBase
+	{
+		private const string GAME_CONFIG = "cfg.MyConfig";
+		private const string GAME_APP = "MyApp";
+		private const string GAME_DATA = "main.AppData";
+
+		protected IApplication app_;
+		protected Canvas canvas_;
+		protected FormManager formMan_;
+		protected object apdat_;
+
+		public FormManager GetFormManager()
+		{
+			return formMan_;
+		}
+
+		void Start()
+		{
+			Config.Create(FindGameType(GAME_CONFIG));
+			Config.Init(null);
+
+			app_ = (IApplication)Activator.CreateInstance(FindGameType(GAME_APP));
+			canvas_ = new Canvas();
+			bririlin.unity.surface.TouchManager.Reset();
+			formMan_ = new FormManager();
+
+			Type dataType = FindGameType(GAME_DATA);
+			MethodInfo getInstance = dataType.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
+			apdat_ = getInstance != null ? getInstance.Invoke(null, null) : Activator.CreateInstance(dataType);
+
+			app_.RunOnUiThread(delegate() {
+				AnalyticsTracker.Setup();
+			}, true);
+
+			FormBase boot = (FormBase)dataType.GetField("frmBoot_").GetValue(apdat_);
+			formMan_.Push(boot);
+			isStart_ = true;
+		}
+
+		/// <summary>
+		/// 1フレーム: タッチとキー、フォームの更新、UIスレッドの処理、描画
+		/// </summary>
+		void Update()
+		{
+			if (!isStart_) {
+				return;
+			}
+			bririlin.unity.surface.TouchManager.Process(formMan_.GetTopForm(), canvas_);
+			canvas_.UpdateKeys();
+			formMan_.Update();
+			app_.RunUiQueue();
+			formMan_.DrawAllForms();
+			if (formMan_.IsEmpty()) {
+				Application.Quit();
+			}
+		}
+
+		/// <summary>
+		/// ゲームのクラスを名前 (名前空間つき、または名前だけ) で探す
+		/// </summary>
+		private static Type FindGameType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
+				Type t = a.GetType(name, false);
+				if (t != null) {
+					return t;
+				}
+				if (name.IndexOf('.') < 0) {
+					try {
+						foreach (Type u in a.GetTypes()) {
+							if (u.Name == name && typeof(IApplication).IsAssignableFrom(u)) {
+								return u;
+							}
+						}
+					} catch (ReflectionTypeLoadException) {
+					}
+				}
+			}
+			throw new TypeLoadException("game class not found: " + name);
+		}
+	}
+}
