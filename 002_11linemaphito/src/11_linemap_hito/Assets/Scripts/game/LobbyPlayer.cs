@@ -1,0 +1,19 @@
+using bririlin.unity.util;
+
+namespace game {
+
+	// ロビーのプレイヤー
+	public partial class LobbyPlayer : IStreamObject {
+		public int id_;
+
+		public void Serialize (java.io.OutputStream @out)
+		{
+			StreamUtil.WriteInt (@out, id_);
+		}
+
+		public void Deserialize (java.io.InputStream @in)
+		{
+			id_ = StreamUtil.ReadInt (@in);
+		}
+	}
+}
