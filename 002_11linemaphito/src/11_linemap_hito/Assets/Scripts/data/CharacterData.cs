@@ -2,7 +2,6 @@ namespace data {
 
 	// キャラクターのタイプ(character.txt のタイプ列)
 	public static class CharacterData {
-		public const int TYPE_HUMAN = 0;
 		public const int TYPE_RARWA = 1;
 	}
 }

@@ -4,7 +4,6 @@ namespace data {
 	public partial class ItemData : BaseData {
 		public const int ID_MONEY = 0;
 		public const int ID_TEST_CAMERA = 1;
-		public const int CAT_MONEY = 0;
 		public const int CAT_PRESENT = 2;
 
 		public string name_;

@@ -28,11 +28,6 @@ namespace game {
 			Resolve ();
 		}
 
-		public static int Pack (int kind, int id)
-		{
-			return kind << 24 | id;
-		}
-
 		// 詰めた形から。マスターデータに無ければ null
 		public static DataPack Unpack (int packed)
 		{

@@ -15,9 +15,9 @@ namespace main {
 		public const int SECURE_INT_MAXFLOORMYROOM = 5;
 		public const int SECURE_INT_CHK_INIT = 6;
 		public const int SECURE_INT_PLAYING = 8;		// ゲームがある(!= 0)
-		public const int SECURE_INT_TEAM_RANK = 24;
+		// 24: チームのランク、115: もらった新しいフレンドのボーナスの数、154: 紹介した人の数(FriendForm)
 		public const int SECURE_INT_FLAGS = 32;			// 進行フラグ 32個ずつ 8 つ(Check)
-		public const int SECURE_INT_COIN = 47;			// まだコインの口座に入れていないコイン
+		// 47: まだコインの口座(MyCoin)に入れていないコイン
 
 		// save_.bins の添字(0, 2, 8, 9, 13-17, 20, 22, 23, 38, 46, 48 は LoadGame が直に使う)
 		public const int DI_STR_TABLE = 1;
