@@ -179,6 +179,8 @@ namespace main {
 
 		public static AppData GetInstance ()
 		{
+			if (instance_ == null)
+				new AppData ();
 			return instance_;
 		}
 
