@@ -42,7 +42,8 @@ namespace bririlin.unity.system
 			formMan_ = new FormManager();
 
 			Type dataType = FindGameType(GAME_DATA);
-			apdat_ = Activator.CreateInstance(dataType);
+			MethodInfo getInstance = dataType.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
+			apdat_ = getInstance != null ? getInstance.Invoke(null, null) : Activator.CreateInstance(dataType);
 
 			app_.RunOnUiThread(delegate() {
 				AnalyticsTracker.Setup();
