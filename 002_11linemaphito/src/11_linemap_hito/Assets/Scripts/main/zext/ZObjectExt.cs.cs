@@ -59,7 +59,7 @@ namespace main.zext {
 			init_tmp1[1] = y1;
 			init_tmp1[2] = x2;
 			init_tmp1[3] = y2;
-			Init(x, y, init_tmp1, objectId, 4);
+			Init(x, y, init_tmp1, 4, objectId);
 		}
 		public void Init(int x, int y, int ax1, int ay1, int ax2, int ay2, int bx1, int by1, int bx2, int by2, int objectId) {
 			init_tmp2[0] = ax1;
@@ -70,7 +70,7 @@ namespace main.zext {
 			init_tmp2[5] = by1;
 			init_tmp2[6] = bx2;
 			init_tmp2[7] = by2;
-			Init(x, y, init_tmp2, objectId, 8);
+			Init(x, y, init_tmp2, 8, objectId);
 		}
 		public void Init(int x, int y, int[] lines, int objectId) {
 			Init(x, y, lines, lines.Length, objectId);

@@ -42,8 +42,7 @@ namespace bririlin.unity.system
 			formMan_ = new FormManager();
 
 			Type dataType = FindGameType(GAME_DATA);
-			MethodInfo getInstance = dataType.GetMethod("GetInstance", BindingFlags.Public | BindingFlags.Static, null, Type.EmptyTypes, null);
-			apdat_ = getInstance != null ? getInstance.Invoke(null, null) : Activator.CreateInstance(dataType);
+			apdat_ = Activator.CreateInstance(dataType);
 
 			app_.RunOnUiThread(delegate() {
 				AnalyticsTracker.Setup();

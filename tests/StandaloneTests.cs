@@ -1,0 +1,48 @@
+using main.zext;
+using Xunit;
+
+// The game's stand-alone jobs G1-G5 (shared/JOBS.md), called as their callers call them, through the plugin stand-ins.
+public class StandaloneTests
+{
+	static ZObjectExt Obj(int x, int y, int[] l)
+	{
+		ZObjectExt o = new ZObjectExt();
+		if (l.Length == 4) {
+			o.Init(x, y, l[0], l[1], l[2], l[3], 1);
+		} else {
+			o.Init(x, y, l[0], l[1], l[2], l[3], l[4], l[5], l[6], l[7], 1);
+		}
+		o.Setup();
+		return o;
+	}
+
+	[Fact]
+	public void G1_TheLowerOfTwoLinesIsInFront()
+	{
+		ZObjectExt front = new ZObjectExt();
+		front.Init(0, 20, 0, 0, 20, 10, 100);
+		front.Setup();
+		ZObjectExt back = Obj(0, 0, new[] { 20, 10, 0, 0 });
+		ZObjectExt far = Obj(200, 0, new[] { 0, 0, 20, 10 });
+		Assert.Equal(100, front.objectId_);
+		Assert.Equal(new[] { 0, 20, 20, 30 }, front.lines_[..4]);
+		Assert.Equal(1, ZObjectExt.GetFrontObject(front, back));
+		Assert.Equal(2, ZObjectExt.GetFrontObject(back, front));
+		Assert.Equal(-1, ZObjectExt.GetFrontObject(front, far));
+	}
+
+	// each structure type against a line (the crossing lines reach the segment hit test and GetFrontLine)
+	[Theory]
+	[InlineData(0, 10, new[] { 0, 0, 20, 0 }, 0, 0, new[] { 0, 0, 20, 0 }, ZObjectExt.STRUCT_HORIZONTAL, 1)]
+	[InlineData(10, 0, new[] { 0, 0, 0, 20 }, 0, 0, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_VERTICAL, 2)]
+	[InlineData(0, 20, new[] { 0, 0, 20, 10, 20, 10, 40, 0 }, 0, 0, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_CONVEX, 1)]
+	[InlineData(0, 0, new[] { 0, 10, 20, 0, 20, 0, 40, 10 }, 10, 20, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_CONCAVE, 2)]
+	[InlineData(10, -5, new[] { 0, 0, 0, 20 }, 0, 0, new[] { 0, 0, 20, 0 }, ZObjectExt.STRUCT_VERTICAL, -1)]
+	[InlineData(0, 0, new[] { 0, 0, 20, 20 }, 0, 20, new[] { 0, 0, 20, -20 }, ZObjectExt.STRUCT_LINE, 2)]
+	public void G1_StructureTypeAndFrontObject(int ax, int ay, int[] a, int bx, int by, int[] b, int structType, int front)
+	{
+		ZObjectExt oa = Obj(ax, ay, a);
+		Assert.Equal(structType, oa.structType_);
+		Assert.Equal(front, ZObjectExt.GetFrontObject(oa, Obj(bx, by, b)));
+	}
+}
