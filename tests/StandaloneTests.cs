@@ -1,5 +1,13 @@
+using System.Collections.Generic;
+using bririlin.unity.ui;
 using main.zext;
+using native;
+using system.billing.util;
+using UnityEngine;
 using Xunit;
+using BillingStandIn = UnityEngine.AndroidPlugins.Utility;
+using PluginConfigStandIn = UnityEngine.AndroidPlugins.Config;
+using WebBoxStandIn = UnityEngine.AndroidPlugins.WebBox;
 
 // The game's stand-alone jobs G1-G5 (shared/JOBS.md), called as their callers call them, through the plugin stand-ins.
 public class StandaloneTests
@@ -44,5 +52,75 @@ public class StandaloneTests
 		ZObjectExt oa = Obj(ax, ay, a);
 		Assert.Equal(structType, oa.structType_);
 		Assert.Equal(front, ZObjectExt.GetFrontObject(oa, Obj(bx, by, b)));
+	}
+
+	// the test's thread is the UI thread of a new app; billing set up with a licence key
+	static void StartApp()
+	{
+		new IApplication(240, 320);
+		AppPlugin.Init(0, false, "MIIB-licence-key");
+	}
+
+	[Fact]
+	public void G2_InventoryIsUnpaidAndThePurchaseFlowEndsCancelled()
+	{
+		StartApp();
+		Inventory inv = AppPlugin.QueryInventory(true, new List<string> { "coin100" });
+		Assert.Equal("MIIB-licence-key", PluginConfigStandIn.LicenseKey);
+		Assert.Null(inv.GetPurchase("coin100"));
+		Assert.Equal("coin100", inv.GetSkuDetails("coin100").GetSku());
+		Assert.Null(AppPlugin.LaunchPurchaseFlow("coin100"));
+		AppPlugin.Finish();
+		Assert.False(PluginConfigStandIn.IsInitialized());
+	}
+
+	[Fact]
+	public void G2_APaidPurchaseIsOwnedUntilConsumed()
+	{
+		StartApp();
+		BillingStandIn.SetPurchase("inapp", "{\"productId\":\"coin500\",\"purchaseToken\":\"t1\"}", "sig1");
+		Purchase p = AppPlugin.LaunchPurchaseFlow("coin500");
+		Assert.Equal("sig1", p.GetSignature());
+		Assert.NotNull(AppPlugin.QueryInventory(false, null).GetPurchase("coin500"));
+		Assert.True(AppPlugin.ConsumeItem(p));
+		Assert.Null(AppPlugin.QueryInventory(false, null).GetPurchase("coin500"));
+		Assert.False(AppPlugin.ConsumeItem(p));
+	}
+
+	[Fact]
+	public void G3_LaunchMailerOpensTheMailWithSubjectAndText()
+	{
+		StartApp();
+		AppPlugin.LaunchMailer("フレンドID", "ID: 123,456");
+		Assert.Equal(new[] { "フレンドID", "ID: 123,456" }, BillingStandIn.Mails()[^1]);
+	}
+
+	[Fact]
+	public void G4_WebBoxKeepsItsRectUrlAndVisibility()
+	{
+		StartApp();
+		Assert.True(WebBoxPlugin.Create());
+		WebBoxPlugin.SetViewRect(10, 20, 200, 100);
+		WebBoxPlugin.LoadUrl("http://127.0.0.1:1/news");
+		Assert.True(WebBoxPlugin.Visible());
+		WebBoxPlugin.SetVisible(false);
+		Assert.False(WebBoxPlugin.Visible());
+		Assert.Equal(new[] { 10, 20, 200, 100 }, WebBoxStandIn.Rect);
+		Assert.Equal("http://127.0.0.1:1/news", WebBoxStandIn.Url);
+		WebBoxPlugin.Dispose();
+		Assert.False(WebBoxStandIn.Created);
+	}
+
+	[Fact]
+	public void G5_MainPanelReturnsTheTypedTextOrNullWhenCancelled()
+	{
+		StartApp();
+		Input.Reset();
+		Input.QueueTypedText("ABCDEFGHIJKLMNOP");
+		Input.QueueTypedText(null);
+		string answer = "not called";
+		Assert.Equal("ABCDEFGHIJKLMN", new panel.MainPanel("ﾆｯｸﾈｰﾑ", "").Show(new Canvas()));
+		new panel.MainPanel("ﾆｯｸﾈｰﾑ", "", 8).Show(new Canvas(), delegate(string text) { answer = text; });
+		Assert.Null(answer);
 	}
 }

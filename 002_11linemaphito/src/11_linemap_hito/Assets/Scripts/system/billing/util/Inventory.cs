@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+
+namespace system.billing.util {
+	/// <summary>
+	/// 所持している購入と商品情報 (SKU ごと)
+	/// </summary>
+	public class Inventory {
+		private Dictionary<string, SkuDetails> skuMap_ = new Dictionary<string, SkuDetails>();
+		private Dictionary<string, Purchase> purchaseMap_ = new Dictionary<string, Purchase>();
+		
+		public void AddPurchase(Purchase p) {
+			purchaseMap_[p.GetSku()] = p;
+		}
+		public void AddSkuDetails(SkuDetails d) {
+			skuMap_[d.GetSku()] = d;
+		}
+		public Purchase GetPurchase(string sku) {
+			Purchase p;
+			return purchaseMap_.TryGetValue(sku, out p) ? p : null;
+		}
+		public SkuDetails GetSkuDetails(string sku) {
+			SkuDetails d;
+			return skuMap_.TryGetValue(sku, out d) ? d : null;
+		}
+	}
+}
