@@ -8,24 +8,16 @@ namespace UnityEngine.AndroidPlugins
 	[JavaClass("kfw.panel.MainPanel")]
 	public class MainPanel
 	{
-		/// <summary>The label of the dialog waiting for the user's answer; null when none is open.</summary>
-		public static string OpenLabel { get; private set; }
-
 		public static string show(string label, string text, int maxLength, int mode, string itemName)
 		{
-			OpenLabel = label ?? "";
-			try {
-				string typed;
-				while (!Input.TryTakeTypedText(out typed)) {
-					Thread.Sleep(10);
-				}
-				if (typed != null && maxLength > 0 && typed.Length > maxLength) {
-					typed = typed.Substring(0, maxLength);
-				}
-				return typed;
-			} finally {
-				OpenLabel = null;
+			string typed;
+			while (!Input.TryTakeTypedText(out typed)) {
+				Thread.Sleep(10);
 			}
+			if (typed != null && maxLength > 0 && typed.Length > maxLength) {
+				typed = typed.Substring(0, maxLength);
+			}
+			return typed;
 		}
 	}
 }
