@@ -43,6 +43,9 @@ namespace Example
 
 		public long FrameCount { get; private set; }
 
+		/// <summary>Exceptions thrown out of the start object's messages (Unity logs them and goes on with the next frame).</summary>
+		public List<Exception> Errors { get; } = new List<Exception>();
+
 		/// <summary>
 		/// Starts the program on the data folder dataDir, as a device of the given language; serverUrl (e.g. http://127.0.0.1:8080/), when given, replaces
 		/// the scheme, host and port of every server address of Config (the site opened in the browser stays).
@@ -101,7 +104,12 @@ namespace Example
 		{
 			clock_.Restart();
 			Input.NextFrame();
-			start_.SendMessage("Update");
+			try {
+				start_.SendMessage("Update");
+			} catch (Exception e) {
+				Errors.Add(e);
+				Console.Error.WriteLine(e);
+			}
 			FrameCount++;
 			int rest = FrameMillis - (int)clock_.ElapsedMilliseconds;
 			if (rest > 0) {

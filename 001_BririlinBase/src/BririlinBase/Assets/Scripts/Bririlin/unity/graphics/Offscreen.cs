@@ -91,7 +91,11 @@ namespace bririlin.unity.graphics
 			foreach (Offscreen o in list) {
 				o.Relayout();
 				Graphics g = new Graphics(o.primitives_);
-				o.render_(g, o);
+				try {
+					o.render_(g, o);
+				} catch (System.Exception e) {
+					Debug.LogException(e);
+				}
 			}
 		}
 
