@@ -3,7 +3,7 @@ namespace bririlin.unity.m3d4.util3d
 	/// <summary>
 	/// 3D/2D 計算の補助
 	/// </summary>
-	public static class Util
+	public static partial class Util
 	{
 		/// <summary>
 		/// 平面上の線分 (x1,y1)-(x2,y2) と (x3,y3)-(x4,y4) が交差するか

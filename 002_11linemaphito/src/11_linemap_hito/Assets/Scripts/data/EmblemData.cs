@@ -1,0 +1,9 @@
+namespace data
+{
+	/// <summary>
+	/// エンブレムのデータ
+	/// </summary>
+	public class EmblemData
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace data
+{
+	/// <summary>
+	/// くじのデータ
+	/// </summary>
+	public class LotData
+	{
+	}
+}

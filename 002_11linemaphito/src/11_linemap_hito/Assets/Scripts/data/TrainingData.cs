@@ -1,0 +1,9 @@
+namespace data
+{
+	/// <summary>
+	/// 訓練のデータ
+	/// </summary>
+	public class TrainingData
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace game
+{
+	/// <summary>
+	/// アリーナのランキングの行
+	/// </summary>
+	public class ArenaRankingRecord
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace game
+{
+	/// <summary>
+	/// アリーナのチーム
+	/// </summary>
+	public class ArenaTeam
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace game.@field
+{
+	/// <summary>
+	/// フィールドのユニット
+	/// </summary>
+	public class FieldUnit
+	{
+	}
+}
