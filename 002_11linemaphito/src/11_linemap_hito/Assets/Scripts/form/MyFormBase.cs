@@ -32,6 +32,9 @@ namespace form
 		public const int BORDER_WHITE	= 4;
 
 		private const int TITLE_H		= 16;
+		private const int FOOTER_H		= 19;	//!< 枠の下のコマンドの行
+
+		public int popValue_;			//!< Pop(int) で下のフォームへ渡す値
 
 		public SubForm dialog_;
 		public int loopCounter_;
@@ -109,6 +112,44 @@ namespace form
 		public static string LT(string text, string arg)
 		{
 			return Language.LT(text, arg);
+		}
+
+		/// <summary>
+		/// 日本語以外の時だけ使う書式 (Graphics.DrawString の layout)
+		/// </summary>
+		public static string LF(string layout)
+		{
+			return Language.Japanese() ? null : layout;
+		}
+
+		public static bool Jp()
+		{
+			return Language.Japanese();
+		}
+
+		/// <summary>
+		/// 3桁ごとにカンマ
+		/// </summary>
+		public static string Comma(long value)
+		{
+			return value.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// 枠の下 (DrawWindow の Y5) に置くコマンドの y
+		/// </summary>
+		public int GetBoxFooterY(int bottom)
+		{
+			return bottom - FOOTER_H;
+		}
+
+		/// <summary>
+		/// 値を残して閉じる
+		/// </summary>
+		public bool Pop(int value)
+		{
+			popValue_ = value;
+			return Pop();
 		}
 
 		/// <summary>

@@ -275,6 +275,96 @@ namespace main
 		}
 
 		//--------------------------------------------------------------------------------
+		// 人
+		//--------------------------------------------------------------------------------
+		private const int SEB_BODY = 0;		// resGame_: 動きごとの人の絵
+
+		/// <summary>
+		/// 動きの今のコマ (コマ数は resGame_ の絵による)
+		/// </summary>
+		public int GetBodyFrame(int motion, int counter)
+		{
+			int n = resGame_.seb[SEB_BODY + motion].GetMaxFrame();
+			return ((counter / 8) % n + n) % n;
+		}
+
+		/// <summary>
+		/// 小さい人 (足元が x, y)
+		/// </summary>
+		public void DrawHuman(Graphics g, int x, int y, int motion, int frame, data.Character c, int dx, int dy, int anchor)
+		{
+			resGame_.DrawSebAnchor(g, x + dx, y + dy, SEB_BODY + motion, frame, anchor == -1 ? ResourceManager.HCENTER | ResourceManager.BOTTOM : anchor);
+		}
+
+		/// <summary>
+		/// 大きい人 (足元が x, y)
+		/// </summary>
+		public void DrawChara(Graphics g, int x, int y, int motion, int frame, data.Character c, int dx, int dy, int anchor)
+		{
+			g.PushMatrix(Matrix.ScaleTemporary(2F, 2F, 0F, 0F));
+			DrawHuman(g, x, y, motion, frame, c, dx, dy, anchor);
+			g.PopMatrix();
+		}
+
+		/// <summary>
+		/// 枠のある箱
+		/// </summary>
+		public void DrawBox(Graphics g, int left, int top, int right, int bottom)
+		{
+			int color = g.GetColor();
+			g.SetColor(COLOR_LINE);
+			g.FillRect(left, top, right - left, bottom - top);
+			g.SetColor(255, 255, 255);
+			g.FillRect(left + 1, top + 1, right - left - 2, bottom - top - 2);
+			g.SetColor(color);
+		}
+
+		/// <summary>
+		/// 数字の絵 (resCom_ の seb のコマ0〜9、45 があればマイナス)
+		/// </summary>
+		public void DrawNumImage(Graphics g, int seb, long value, int x, int y, int padding, int anchor)
+		{
+			SpriteSet s = resCom_.seb[seb];
+			int[] size = s.GetSprite(0, 0);
+			string digits = Math.Abs(value).ToString(System.Globalization.CultureInfo.InvariantCulture);
+			int count = digits.Length + (value < 0 ? 1 : 0);
+			int length = count * (size[4] + padding) - padding;
+			if ((anchor & ResourceManager.HCENTER) != 0)
+			{
+				x -= length / 2;
+			}
+			else if ((anchor & ResourceManager.RIGHT) != 0)
+			{
+				x -= length;
+			}
+			if ((anchor & ResourceManager.VCENTER) != 0)
+			{
+				y -= size[5] / 2;
+			}
+			else if ((anchor & ResourceManager.BOTTOM) != 0)
+			{
+				y -= size[5];
+			}
+			if (value < 0)
+			{
+				if (45 < s.GetMaxFrame())
+				{
+					s.DrawFrame(g, x, y, resCom_.img, 45, -1);
+				}
+				else
+				{
+					g.DrawString("-", x, y, Graphics.LEFT | Graphics.TOP);
+				}
+				x += size[4] + padding;
+			}
+			foreach (char d in digits)
+			{
+				s.DrawFrame(g, x, y, resCom_.img, d - '0', -1);
+				x += size[4] + padding;
+			}
+		}
+
+		//--------------------------------------------------------------------------------
 		// Zソート
 		//--------------------------------------------------------------------------------
 		public void ClearZSortObjects(int layer)
