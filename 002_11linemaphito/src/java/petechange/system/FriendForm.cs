@@ -20,6 +20,7 @@ namespace system.form
     using main;
     using global::form;
     using global::surface;
+    using FormManager = bririlin.unity.form.FormManager;
 
     public class FriendForm : global::form.MyFormBase
     {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using system.friend;
 
 namespace main {
@@ -54,6 +55,23 @@ namespace main {
 			for (int i = 0; i < 2 && name.StartsWith ("<w=") && name.IndexOf ('>') != -1; ++i)
 				name = name.Substring (name.IndexOf ('>') + 1);
 			return name;
+		}
+
+		// イベントの会話 (ExecEvent): <0> は引数
+		private static readonly Dictionary<int, string[]> EVENT_TALKS = new Dictionary<int, string[]> {
+			{ 557, new string[] {
+				"<co=255,0,0>注意</co><br>フレンドは<0>人まで登録できます。",
+				"アプリを削除するとフレンドが全部消えて戻せなくなってしまいます。"
+			} },
+		};
+
+		// イベントを実行する: その会話を順に見せる
+		public void ExecEvent (int eventId, string arg)
+		{
+			var talks = EVENT_TALKS [eventId];
+			var formMan = bririlin.unity.system.BririlinBase.GetInstance ().GetFormManager ();
+			for (int i = talks.Length - 1; i >= 0; --i)
+				formMan.Push (form.SubForm.MakeTalkForm (0, bririlin.unity.util.StringUtil.Replace (talks [i], arg), ""));
 		}
 	}
 }

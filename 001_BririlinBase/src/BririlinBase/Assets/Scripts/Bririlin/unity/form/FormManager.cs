@@ -9,7 +9,7 @@ namespace bririlin.unity.form
 	/// <summary>
 	/// ゲームのフォームマネージャ: スタックの操作と、画面全体の描画
 	/// </summary>
-	public class FormManager : FormManagerBase
+	public partial class FormManager : FormManagerBase
 	{
 		private readonly object drawLock_ = new object();
 
