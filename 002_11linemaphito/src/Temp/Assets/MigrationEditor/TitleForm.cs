@@ -541,7 +541,7 @@ namespace form
                             else if (thMode_ == THMODE_MIG_START)
                             {
                                 showMenuFrame_ = 0;
-                                apdat_.sysSave_.ints[SystemData.I_SHOW_MIGRATION] = 0;
+                                apdat_.sysSave_.ints[SystemData.I_SHOW_MIGRATION] = AppData.MIG_START;
                                 apdat_.sysSave_.strs[SystemData.S_MEG_ID] = (string)thResult_;
                                 apdat_.SaveSystem();
                                 ChangeState(STATE_MENU);
