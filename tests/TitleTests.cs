@@ -101,6 +101,23 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void ADamagedSaveIsLoadedFromItsMirrorAndRepairedAndCancellingTheDebugTimeStays()
+	{
+		string dir = NewGameDevice();
+		byte[] mirror = RecordStore.ReadRecord(0, SaveData.RECORD_MIRROR);
+		Corrupt(SaveData.RECORD_FILE);
+
+		Device d = Title(dir);
+		d.Key("ok");
+		Assert.True(d.WaitFor("時間を進める"), d.Screen());
+		Assert.Equal(mirror, RecordStore.ReadRecord(0, SaveData.RECORD_FILE));
+		d.Key("soft2");
+		d.Frames(20);
+		Assert.IsType<TitleForm>(Top());
+		Assert.NotNull(AppData.GetInstance().save_);
+	}
+
+	[Fact]
 	public void ADamagedSaveWithABackupAsksAndOnYesLoadsTheBackup()
 	{
 		string dir = NewGameDevice();
