@@ -37,8 +37,6 @@ namespace main
 
 		private const int SE_BASE	= 8;		//!< resSound_ の SE の先頭
 
-		private int bgm_ = BGM_QUIET;
-
 		//--------------------------------------------------------------------------------
 		// ソフトラベル
 		//--------------------------------------------------------------------------------
@@ -107,7 +105,6 @@ namespace main
 			lock (this)
 			{
 				resSound_.Stop(SND_BGM);
-				bgm_ = bgm;
 				if (bgm != BGM_QUIET)
 				{
 					resSound_.Play(SND_BGM, bgm);
