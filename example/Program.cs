@@ -10,6 +10,9 @@ namespace Example
 		private const string USAGE = "commands: frames N | touch X Y | key NAME | hold NAME N | type TEXT | cancel | screen | quit\n"
 			+ "keys: left right up down ok soft1 soft2 pound sub back";
 
+		/// <summary>Frames run at start (one second), so that the first screen is up.</summary>
+		private const int STARTUP_FRAMES = 30;
+
 		public static int Main(string[] args)
 		{
 			string data = null;
@@ -29,8 +32,8 @@ namespace Example
 				return 2;
 			}
 			Host host = new Host(data, server, lang);
-			host.Frame();
-			Console.WriteLine("started; " + USAGE);
+			host.Frames(STARTUP_FRAMES);
+			Console.WriteLine("started (" + STARTUP_FRAMES + " frames); " + USAGE);
 			string line;
 			while ((line = Console.ReadLine()) != null) {
 				string[] t = line.Trim().Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);

@@ -31,11 +31,11 @@ namespace surface
         }
 
         /// <summary>
-        /// 画面の縦横比に合わせた論理座標の高さ
+        /// 画面の縦横比に合わせた論理座標の高さ (下端のソフトキーの帯を除く)
         /// </summary>
         public int GetGameHeight()
         {
-            return UnityEngine.Screen.height * GAME_WIDTH / UnityEngine.Screen.width;
+            return UnityEngine.Screen.height * GAME_WIDTH / UnityEngine.Screen.width - Canvas.SOFT_LABEL_HEIGHT;
         }
 
         /// <summary>

@@ -19,6 +19,9 @@ namespace bririlin.unity.ui
 		public const int KEY_SOFT2 = 1 << 22;
 		public const int KEY_SUB = 1 << 25;
 
+		/// <summary>画面の下端のソフトキーの帯の高さ (ゲーム座標)</summary>
+		public const int SOFT_LABEL_HEIGHT = 16;
+
 		/// <summary>押し続けて連打が始まるまでのフレーム数と、その間隔</summary>
 		private const int REPEAT_DELAY = 8;
 		private const int REPEAT_INTERVAL = 3;
@@ -148,12 +151,14 @@ namespace bririlin.unity.ui
 		}
 
 		/// <summary>
-		/// 表示中のソフトキーのラベルを画面の下端に描き、タッチでそのキーを押すようにする
+		/// 表示中のソフトキーのラベルを画面の下端の帯 (ゲーム画面の外) に描き、タッチでそのキーを押すようにする
 		/// </summary>
 		public void DrawSoftLabel(Graphics g, int width, int height)
 		{
 			g.PushFont(Font.SMALL);
-			int h = g.GetFont().GetHeight() + 4;
+			int h = SOFT_LABEL_HEIGHT;
+			g.SetColor(0, 0, 0);
+			g.FillRect(0F, (float)(height - h), (float)width, (float)h);
 			for (int i = 0; i < 2; i++) {
 				string label = shownSoftLabels_[i];
 				if (label == null || label.Length == 0) {
@@ -161,10 +166,8 @@ namespace bririlin.unity.ui
 				}
 				int w = g.StringWidth(label) + 8;
 				int x = i == 0 ? 0 : width - w;
-				g.SetColor(0, 0, 0, 160);
-				g.FillRect((float)x, (float)(height - h), (float)w, (float)h);
 				g.SetColor(255, 255, 255);
-				g.DrawString(label, x + 4, height - h + 2, Graphics.LEFT | Graphics.TOP);
+				g.DrawString(label, x + 4, height - h / 2, Graphics.LEFT | Graphics.VCENTER);
 				int[] r = g.ToScreenRect(x, height - h, w, h);
 				TouchManager.Add(bririlin.unity.surface.FormBase.SOFT_LABEL, 0, r[0], r[1], r[2], r[3],
 					TouchOption.Create().Keys(i == 0 ? KEY_SOFT1 : KEY_SOFT2));
