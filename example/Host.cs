@@ -33,6 +33,15 @@ namespace Example
 			public string Text;
 		}
 
+		/// <summary>A new process has not yet read the device's language (Language keeps it once read).</summary>
+		private class LanguageOfNewProcess : bririlin.unity.util.Language
+		{
+			public static void Forget()
+			{
+				language_ = -1;
+			}
+		}
+
 		private readonly BririlinBase start_;
 		private readonly Stopwatch clock_ = new Stopwatch();
 		private int dialogsShown_;
@@ -53,10 +62,13 @@ namespace Example
 		public Host(string dataDir, string serverUrl = null, SystemLanguage language = SystemLanguage.Japanese)
 		{
 			Application.systemLanguage = language;
+			LanguageOfNewProcess.Forget();
 			System.IO.Directory.CreateDirectory(dataDir);
 			Application.persistentDataPath = System.IO.Path.GetFullPath(dataDir);
 			Application.quitRequested = false;
 			Input.Reset();
+			ScreenRenderer.BeginFrame();
+			ScreenRenderer.EndFrame();
 			Assembly.Load(GAME_ASSEMBLY);
 			dialogsShown_ = bririlin.unity.ui.Dialog.GetShown().Length;
 			urlsOpened_ = Application.OpenedUrls().Length;
