@@ -1,0 +1,184 @@
+// G9: the friend system (FriendForm) on devices driven as the example drives them, against the game server stand-in.
+using System;
+using Xunit;
+using StandInServer;
+using bririlin.unity.form;
+using bririlin.unity.system;
+using system.form;
+using system.friend;
+
+namespace Tests
+{
+	public class FriendTests : IDisposable
+	{
+		private readonly Server server_ = Server.Start();
+
+		public void Dispose()
+		{
+			server_.Dispose();
+		}
+
+		private static FormManager Forms
+		{
+			get { return BririlinBase.GetInstance().GetFormManager(); }
+		}
+
+		/// <summary>Runs frames until c holds (at most 15 s of frames).</summary>
+		internal static void Until(Device d, Func<bool> c)
+		{
+			for (int i = 0; i < 1500 && !c(); i++) {
+				d.Frame();
+			}
+			Assert.True(c(), d.Screen());
+		}
+
+		// Language caches the device language: a new device starts with none chosen
+		class Lang : bririlin.unity.util.Language
+		{
+			public static void Reset()
+			{
+				bririlin.common.cfg.Config.LANGUAGE = -1;
+				language_ = -1;
+			}
+		}
+
+		internal Device Start(string dir = null)
+		{
+			Lang.Reset();
+			Device d = new Device(dir, server_.BaseUrl + "/");
+			d.Frame();
+			Assert.True(d.WaitFor("スタート", 2000));
+			return d;
+		}
+
+		/// <summary>The game's friend menu: opens the form FriendData picks (nickname entry, else the list).</summary>
+		private static void OpenFriendMenu(Device d)
+		{
+			Forms.Push(FriendData.GetInstance().GetCurrentForm());
+			d.Frames(2);
+		}
+
+		private static bool IsTop(int type)
+		{
+			FriendForm f = Forms.GetTopForm() as FriendForm;
+			return f != null && f.type_ == type;
+		}
+
+		/// <summary>A device with the nickname registered, back on the title.</summary>
+		private Device Register(string name, string dir = null)
+		{
+			Device d = Start(dir);
+			OpenFriendMenu(d);
+			d.Type(name);
+			d.Key("ok");
+			d.Key("down");
+			d.Key("ok");
+			Until(d, () => Forms.GetTopForm() is form.TitleForm);
+			return d;
+		}
+
+		/// <summary>Opens the friend list, reading through what the first visit shows before it, and waits for the list.</summary>
+		private static void OpenList(Device d)
+		{
+			OpenFriendMenu(d);
+			Until(d, () => {
+				if (IsTop(FriendForm.TYPE_FRIEND_LIST) && !d.Shows("通信中")) {
+					return true;
+				}
+				if (!(Forms.GetTopForm() is FriendForm f && f.type_ == FriendForm.TYPE_FRIEND_LIST)) {
+					d.Key("ok");
+				}
+				return false;
+			});
+			d.Frames(2);
+		}
+
+		[Fact]
+		public void TwoDevicesBecomeFriendsBySearchApplyAndApprove()
+		{
+			string da = Device.NewDataDir();
+			string db = Device.NewDataDir();
+			Register("alice", da);
+			string aliceId = FriendData.GetInstance().GetFriendID();
+			Assert.Equal(9, aliceId.Length);
+
+			Device b = Register("bob", db);
+			OpenList(b);
+			b.Key("ok");
+			Until(b, () => IsTop(FriendForm.TYPE_SEARCH));
+			b.Type(aliceId);
+			b.Key("ok");
+			b.Key("down");
+			b.Key("ok");
+			Until(b, () => b.Shows("申請する"));
+			Assert.True(b.Shows("aliceさん"));
+			b.Key("ok");
+			Until(b, () => IsTop(FriendForm.TYPE_SEARCH) && !b.Shows("通信中"));
+
+			Device a = Start(da);
+			OpenList(a);
+			Assert.True(a.Shows("bobさん") && a.Shows("から申請があります。"), a.Screen());
+			a.Key("ok");
+			Until(a, () => a.Shows("承認する"));
+			a.Key("ok");
+			Until(a, () => a.Shows("を承認しました。"));
+			a.Frames(30);
+			a.Key("ok");
+			Until(a, () => IsTop(FriendForm.TYPE_FRIEND_LIST) && !a.Shows("通信中"));
+			Assert.True(a.Shows("bobさん") && !a.Shows("から申請があります。"), a.Screen());
+
+			b = Start(db);
+			OpenList(b);
+			Assert.True(b.Shows("aliceさん"), b.Screen());
+		}
+
+		[Fact]
+		public void EmptyBlankAndUnusableNicknamesAreRefused()
+		{
+			Device d = Start();
+			OpenFriendMenu(d);
+			d.Key("down");
+			foreach (string[] c in new string[][] {
+				new string[] { null, "ﾆｯｸﾈｰﾑを入力してください" },
+				new string[] { "   ", "空白以外で入力してください" },
+				new string[] { "a<b>", "利用できない文字があります" } }) {
+				if (c[0] != null) {
+					d.Key("up");
+					d.Type(c[0]);
+					d.Key("ok");
+					d.Key("down");
+				}
+				d.Key("ok");
+				Until(d, () => d.Shows(c[1]));
+				d.Key("ok");
+				Until(d, () => IsTop(FriendForm.TYPE_INPUT_NAME));
+			}
+			Assert.False(MyFriend.GetInstance().CheckRegistFriend());
+		}
+
+		[Fact]
+		public void SearchRefusesAnEmptyOwnOrUnknownId()
+		{
+			Device d = Register("carol");
+			string own = FriendData.GetInstance().GetFriendID();
+			OpenList(d);
+			d.Key("ok");
+			Until(d, () => IsTop(FriendForm.TYPE_SEARCH));
+			foreach (string[] c in new string[][] {
+				new string[] { null, "フレンドIDを入力してください" },
+				new string[] { own, "自分以外のフレンドIDを" },
+				new string[] { "12345", "ID:12345のユーザーは見つかりません" } }) {
+				if (c[0] != null) {
+					d.Key("up");
+					d.Type(c[0]);
+					d.Key("ok");
+				}
+				d.Key("down");
+				d.Key("ok");
+				Until(d, () => d.Shows(c[1]));
+				d.Key("ok");
+				Until(d, () => IsTop(FriendForm.TYPE_SEARCH) && !d.Shows(c[1]));
+			}
+		}
+	}
+}
