@@ -32,21 +32,9 @@ namespace Tests
 			Assert.True(c(), d.Screen());
 		}
 
-		// Language caches the device language: a new device starts with none chosen
-		class Lang : bririlin.unity.util.Language
-		{
-			public static void Reset()
-			{
-				bririlin.common.cfg.Config.LANGUAGE = -1;
-				language_ = -1;
-			}
-		}
-
 		internal Device Start(string dir = null)
 		{
-			Lang.Reset();
 			Device d = new Device(dir, server_.BaseUrl + "/");
-			d.Frame();
 			Assert.True(d.WaitFor("スタート", 2000));
 			return d;
 		}
