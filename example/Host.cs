@@ -112,9 +112,18 @@ namespace Example
 		}
 
 		/// <summary>One frame: the input's next event, then Update.</summary>
+		/// <summary>How long the frame being run has been running (0 between frames), in milliseconds.</summary>
+		public long FrameBusyMillis()
+		{
+			return busy_ ? clock_.ElapsedMilliseconds : 0;
+		}
+
+		private volatile bool busy_;
+
 		public void Frame()
 		{
 			clock_.Restart();
+			busy_ = true;
 			Input.NextFrame();
 			try {
 				start_.SendMessage("Update");
@@ -122,6 +131,7 @@ namespace Example
 				Errors.Add(e);
 				Console.Error.WriteLine(e);
 			}
+			busy_ = false;
 			FrameCount++;
 			int rest = FrameMillis - (int)clock_.ElapsedMilliseconds;
 			if (rest > 0) {
@@ -174,7 +184,10 @@ namespace Example
 			Drain();
 		}
 
-		/// <summary>Answers the device's next text input with text (null: cancelled).</summary>
+		/// <summary>
+		/// Answers the device's next text input with text (null: cancelled). The input waits for its answer and the frame
+		/// with it, so a test gives the answer before the key or touch that opens the input.
+		/// </summary>
 		public void Type(string text)
 		{
 			Input.QueueTypedText(text);

@@ -2,6 +2,8 @@
 //   dotnet run --project example -- --data DIR [--server http://127.0.0.1:PORT/] [--lang ja|en]
 // Commands (one a line): frames N | touch X Y | key NAME | hold NAME N | type TEXT | cancel | screen | quit
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
 
 namespace Example
 {
@@ -34,8 +36,40 @@ namespace Example
 			Host host = new Host(data, server, lang);
 			host.Frames(STARTUP_FRAMES);
 			Console.WriteLine("started (" + STARTUP_FRAMES + " frames); " + USAGE);
-			string line;
-			while ((line = Console.ReadLine()) != null) {
+			// The device's text input is a dialog of its own: it waits for its answer while the game's frame waits for it,
+			// so typed answers are handed to it as soon as they are read; the other commands wait for their turn.
+			BlockingCollection<string> lines = new BlockingCollection<string>();
+			Thread reader = new Thread(delegate() {
+				string l;
+				while ((l = Console.ReadLine()) != null) {
+					string c = l.Trim();
+					if (c == "cancel") {
+						host.Type(null);
+					} else if (c.StartsWith("type ")) {
+						host.Type(c.Substring(5));
+					}
+					lines.Add(l);
+				}
+				lines.CompleteAdding();
+			});
+			reader.IsBackground = true;
+			reader.Start();
+			using (Timer watch = new Timer(delegate(object o) {
+				if (host.FrameBusyMillis() > 1000 && !hinted_) {
+					hinted_ = true;
+					Console.WriteLine("(the device's text input is open: type TEXT or cancel)");
+				}
+			}, null, 500, 500)) {
+				return Run(host, lines);
+			}
+		}
+
+		private static volatile bool hinted_;
+
+		private static int Run(Host host, BlockingCollection<string> lines)
+		{
+			foreach (string line in lines.GetConsumingEnumerable()) {
+				hinted_ = false;
 				string[] t = line.Trim().Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 				if (t.Length == 0) {
 					continue;
@@ -58,11 +92,7 @@ namespace Example
 						host.Hold(kn[0], int.Parse(kn[1]));
 						break;
 					case "type":
-						host.Type(arg);
-						host.Frame();
-						break;
 					case "cancel":
-						host.Type(null);
 						host.Frame();
 						break;
 					case "screen":
