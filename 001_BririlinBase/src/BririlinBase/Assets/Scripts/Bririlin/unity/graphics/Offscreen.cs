@@ -99,6 +99,20 @@ namespace bririlin.unity.graphics
 			}
 		}
 
+		/// <summary>
+		/// すべて破棄する (アプリの起動時: 前の実行のものは残らない)
+		/// </summary>
+		public static void DisposeAll()
+		{
+			Offscreen[] list;
+			lock (live_) {
+				list = live_.ToArray();
+			}
+			foreach (Offscreen o in list) {
+				o.Dispose();
+			}
+		}
+
 		public void Dispose()
 		{
 			lock (live_) {

@@ -39,6 +39,7 @@ namespace bririlin.unity.system
 			app_ = (IApplication)Activator.CreateInstance(FindGameType(GAME_APP));
 			canvas_ = new Canvas();
 			bririlin.unity.surface.TouchManager.Reset();
+			bririlin.unity.graphics.Offscreen.DisposeAll();
 			formMan_ = new FormManager();
 
 			Type dataType = FindGameType(GAME_DATA);
