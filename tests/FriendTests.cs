@@ -65,10 +65,15 @@ namespace Tests
 			return d;
 		}
 
-		/// <summary>Opens the friend list, reading through what the first visit shows before it, and waits for the list.</summary>
+		/// <summary>Opens the friend list and reads through what the first visit shows before it.</summary>
 		private static void OpenList(Device d)
 		{
 			OpenFriendMenu(d);
+			ReadToList(d);
+		}
+
+		private static void ReadToList(Device d)
+		{
 			Until(d, () => {
 				if (IsTop(FriendForm.TYPE_FRIEND_LIST) && !d.Shows("通信中")) {
 					return true;
@@ -167,6 +172,32 @@ namespace Tests
 				d.Key("ok");
 				Until(d, () => IsTop(FriendForm.TYPE_SEARCH) && !d.Shows(c[1]));
 			}
+		}
+
+		[Fact]
+		public void TheTitleOffersARegisteredUserAFriendMenuAndARandomUserToApplyTo()
+		{
+			string da = Device.NewDataDir();
+			string db = Device.NewDataDir();
+			Register("alice", da);
+			Register("bob", db);
+			Device b = Start(db);
+			b.Key("right");
+			Assert.True(b.Shows("フレンド"), b.Screen());
+			b.Key("ok");
+			ReadToList(b);
+			b.Key("soft2");
+			Until(b, () => b.Shows("申請してみる"));
+			Assert.True(b.Shows("aliceさん"), b.Screen());
+			Device.ScreenText banner = b.Texts().Find(t => t.Text == "申請してみる");
+			b.Touch(banner.X, banner.Y);
+			Until(b, () => IsTop(FriendForm.TYPE_APPLY) && b.Shows("申請する"));
+			b.Key("ok");
+			Until(b, () => !(Forms.GetTopForm() is FriendForm f && f.type_ == FriendForm.TYPE_APPLY) && !b.Shows("通信中"));
+
+			Device a = Start(da);
+			OpenList(a);
+			Assert.True(a.Shows("bobさん") && a.Shows("から申請があります。"), a.Screen());
 		}
 	}
 }

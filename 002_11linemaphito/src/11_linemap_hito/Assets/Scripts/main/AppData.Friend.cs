@@ -14,6 +14,9 @@ namespace main {
 		// 紹介した人が1人起動したときのボーナス
 		public const int FRIEND_INVITE_BONUS = 1000;
 
+		// 起動回数: アプリの起動ごとに作られる AppData が作られるときに数える
+		internal int startCount_ = system.BririlinService.CountStart ();
+
 		// この端末のフレンド情報 (MyFriend.GetInstance)
 		internal MyFriend myFriend_;
 

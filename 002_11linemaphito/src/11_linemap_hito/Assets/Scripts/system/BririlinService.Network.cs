@@ -13,8 +13,6 @@ namespace system
     /// </summary>
     public partial class BririlinService
     {
-        private static bool startCounted_;
-
         private static string Url(string route, string query)
         {
             return Config.URL_GAME_SERVER + route + (query == null ? string.Empty : "?" + query);
@@ -94,34 +92,34 @@ namespace system
         }
 
         /// <summary>
-        /// アプリを起動し直した状態にする (読み込んだゲームとサービスのデータを捨て、次の起動を数える). この後タイトルが起動フォームへ移る
+        /// アプリを起動し直した状態にする (読み込んだゲームとサービスのデータを捨て、起動を数える). この後タイトルが起動フォームへ移る
         /// </summary>
         public void Reboot()
         {
             gameData_ = new byte[0];
-            startCounted_ = false;
             AppData apdat = AppData.GetInstance();
+            apdat.startCount_ = CountStart();
             apdat.save_ = null;
             apdat.NewData();
         }
 
         /// <summary>
-        /// 起動回数 (このプロセスで最初に呼ばれた時に1回数える)
+        /// 起動回数
         /// </summary>
         public int GetStartCount()
         {
-            lock (typeof(BririlinService))
-            {
-                int count = int.Parse(UnityEngine.PlayerPrefs.GetString("startCount", "0"));
-                if (!startCounted_)
-                {
-                    startCounted_ = true;
-                    count++;
-                    UnityEngine.PlayerPrefs.SetString("startCount", count.ToString());
-                    UnityEngine.PlayerPrefs.Save();
-                }
-                return count;
-            }
+            return AppData.GetInstance().startCount_;
+        }
+
+        /// <summary>
+        /// 起動を1回数え、今までの起動回数 (今回を含む) を返す
+        /// </summary>
+        internal static int CountStart()
+        {
+            int count = int.Parse(UnityEngine.PlayerPrefs.GetString("startCount", "0")) + 1;
+            UnityEngine.PlayerPrefs.SetString("startCount", count.ToString());
+            UnityEngine.PlayerPrefs.Save();
+            return count;
         }
     }
 }
