@@ -8,7 +8,6 @@ namespace bririlin.unity.ui
 	/// </summary>
 	public partial class Canvas
 	{
-		public const int KEY_ASTERISK = 1 << 10;
 		public const int KEY_POUND = 1 << 11;
 		public const int KEY_LEFT = 1 << 16;
 		public const int KEY_UP = 1 << 17;

@@ -7,8 +7,6 @@ namespace bririlin.unity.ui
 	/// </summary>
 	public class Dialog
 	{
-		public const int TYPE_OK = 0;
-
 		private static readonly object lock_ = new object();
 		private static readonly List<string> shown_ = new List<string>();
 

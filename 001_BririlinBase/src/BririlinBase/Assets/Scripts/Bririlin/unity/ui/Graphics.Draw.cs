@@ -17,7 +17,6 @@ namespace bririlin.unity.ui
 		public const int VCENTER = 32;
 		public const int BOTTOM = 64;
 
-		public const int MODE_NORMAL = 0;
 		public const int MODE_ALPHABLEND = 1;
 
 		private int originX_;

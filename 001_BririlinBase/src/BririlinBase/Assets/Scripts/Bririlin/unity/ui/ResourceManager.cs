@@ -16,10 +16,8 @@ namespace bririlin.unity.ui
 	/// </remarks>
 	public class ResourceManager
 	{
-		public const int LEFT = 1;
 		public const int HCENTER = 2;
 		public const int RIGHT = 4;
-		public const int TOP = 16;
 		public const int VCENTER = 32;
 		public const int BOTTOM = 64;
 

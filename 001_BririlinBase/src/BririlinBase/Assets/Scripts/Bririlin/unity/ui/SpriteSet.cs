@@ -24,11 +24,6 @@ namespace bririlin.unity.ui
 			return frames_.Length;
 		}
 
-		public int GetFrame()
-		{
-			return frame_;
-		}
-
 		/// <summary>
 		/// アニメーションを1コマ進める
 		/// </summary>
@@ -49,7 +44,7 @@ namespace bririlin.unity.ui
 
 		/// <summary>
 		/// frame を (x, y) に描く。anchor -1 はスプライトの基準点、他は部品全体の外枠に合わせる
-		/// (ResourceManager.LEFT/HCENTER/RIGHT, TOP/VCENTER/BOTTOM)
+		/// (ResourceManager.HCENTER/RIGHT, VCENTER/BOTTOM、ほかは左上)
 		/// </summary>
 		public void DrawFrame(Graphics g, float x, float y, Image[] img, int frame, int anchor)
 		{
