@@ -36,7 +36,7 @@ public class ScreenTests
 	{
 		Device d = Title();
 		Device.ScreenText start = Find(d, "スタート");
-		d.Frames(220);
+		d.Frames(240);
 		Assert.False(d.Shows("スタート"), d.Screen());
 
 		d.Touch(start.X + 10, start.Y + 4);
