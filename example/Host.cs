@@ -23,7 +23,7 @@ namespace Example
 		public static readonly Dictionary<string, KeyCode> KEYS = new Dictionary<string, KeyCode> {
 			{ "left", KeyCode.LeftArrow }, { "right", KeyCode.RightArrow }, { "up", KeyCode.UpArrow },
 			{ "down", KeyCode.DownArrow }, { "ok", KeyCode.Return }, { "soft1", KeyCode.F1 }, { "soft2", KeyCode.F2 },
-			{ "pound", KeyCode.Hash }, { "sub", KeyCode.Menu }, { "back", KeyCode.Escape },
+			{ "pound", KeyCode.Hash }, { "sub", KeyCode.Menu },
 		};
 
 		public struct ScreenText

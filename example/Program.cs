@@ -10,7 +10,7 @@ namespace Example
 	public static class Program
 	{
 		private const string USAGE = "commands: frames N | touch X Y | key NAME | hold NAME N | type TEXT | cancel | screen | quit\n"
-			+ "keys: left right up down ok soft1 soft2 pound sub back";
+			+ "keys: left right up down ok soft1 soft2 pound sub";
 
 		/// <summary>Frames run at start (one second), so that the first screen is up.</summary>
 		private const int STARTUP_FRAMES = 30;
