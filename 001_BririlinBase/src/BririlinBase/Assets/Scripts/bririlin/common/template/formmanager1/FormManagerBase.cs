@@ -28,7 +28,8 @@ namespace bririlin.common.template.formmanager1
 		protected readonly List<FormBase> forms_ = new List<FormBase>();
 
 		/// <summary>
-		/// child を一番上に積む (parent は呼び出し元のフォーム、最初のフォームは null)
+		/// child を parent のすぐ上に積む (parent は呼び出し元のフォーム、スタックに無ければ一番上)。
+		/// 続けて積んだフォームは先に積んだものほど上になり、先に見える
 		/// </summary>
 		public bool Push(FormBase parent, FormBase child)
 		{
@@ -38,24 +39,22 @@ namespace bririlin.common.template.formmanager1
 				}
 				child.formManager_ = this;
 				child.formProcMode_ = PROC_INIT;
-				forms_.Add(child);
+				int index = forms_.IndexOf(parent);
+				forms_.Insert(index == -1 ? forms_.Count : index + 1, child);
 			}
 			return true;
 		}
 
 		/// <summary>
-		/// form とその上のフォームを取り除く
+		/// form を取り除く (その上に積まれたフォームは残る: Push(次) の後の Pop() はフォームの入れ替え)
 		/// </summary>
 		public bool Pop(FormBase form)
 		{
 			lock (forms_) {
-				int index = forms_.IndexOf(form);
-				if (index == -1) {
+				if (!forms_.Contains(form)) {
 					return false;
 				}
-				for (int i = index; i < forms_.Count; i++) {
-					forms_[i].formProcMode_ = PROC_FINISH;
-				}
+				form.formProcMode_ = PROC_FINISH;
 			}
 			return true;
 		}
