@@ -52,6 +52,12 @@ namespace Tests
 			return f != null && f.type_ == type;
 		}
 
+		/// <summary>The list's empty rows on the page shown.</summary>
+		private static int EmptyRows(Device d)
+		{
+			return d.Texts().FindAll(t => t.Text == "フレンドを探す").Count;
+		}
+
 		/// <summary>A device with the nickname registered, back on the title.</summary>
 		private Device Register(string name, string dir = null)
 		{
@@ -106,7 +112,7 @@ namespace Tests
 			Until(b, () => b.Shows("申請する"));
 			Assert.True(b.Shows("aliceさん"));
 			b.Key("ok");
-			Until(b, () => IsTop(FriendForm.TYPE_SEARCH) && !b.Shows("通信中"));
+			Until(b, () => b.Shows("に申請しました。"));
 
 			Device a = Start(da);
 			OpenList(a);
@@ -193,11 +199,97 @@ namespace Tests
 			b.Touch(banner.X, banner.Y);
 			Until(b, () => IsTop(FriendForm.TYPE_APPLY) && b.Shows("申請する"));
 			b.Key("ok");
-			Until(b, () => !(Forms.GetTopForm() is FriendForm f && f.type_ == FriendForm.TYPE_APPLY) && !b.Shows("通信中"));
+			Until(b, () => b.Shows("に申請しました。"));
 
 			Device a = Start(da);
 			OpenList(a);
 			Assert.True(a.Shows("bobさん") && a.Shows("から申請があります。"), a.Screen());
+		}
+
+		[Fact]
+		public void ARefusedRequestAndADeletedFriendAreGoneFromBothSides()
+		{
+			string da = Device.NewDataDir();
+			string db = Device.NewDataDir();
+			Register("alice", da);
+			string aliceId = FriendData.GetInstance().GetFriendID();
+			Register("bob", db);
+			string bobId = FriendData.GetInstance().GetFriendID();
+			FriendData.GetInstance().CgiApplyFriend(aliceId);
+			Register("carol");
+			FriendData carol = FriendData.GetInstance();
+			carol.CgiApplyFriend(aliceId);
+
+			Device a = Start(da);
+			FriendData.GetInstance().CgiApproveFriend(bobId);
+			OpenList(a);
+			Assert.True(a.Shows("carolさん") && a.Shows("から申請があります。") && a.Shows("bobさん"), a.Screen());
+			a.Key("ok");
+			Until(a, () => a.Shows("拒否する"));
+			a.Key("right");
+			a.Key("ok");
+			Until(a, () => a.Shows("※相手には通知されません※"));
+			a.Key("ok");
+			Until(a, () => IsTop(FriendForm.TYPE_FRIEND_LIST) && !a.Shows("通信中"));
+			Assert.False(a.Shows("から申請があります。"), a.Screen());
+			Assert.Equal(4, EmptyRows(a));
+
+			a.Key("ok");
+			Until(a, () => a.Shows("削除する"));
+			a.Key("ok");
+			Until(a, () => a.Shows("を削除しますか?"));
+			a.Key("ok");
+			Until(a, () => IsTop(FriendForm.TYPE_FRIEND_LIST) && !a.Shows("通信中"));
+			Assert.Equal(5, EmptyRows(a));
+
+			Device b = Start(db);
+			OpenList(b);
+			Assert.Equal(5, EmptyRows(b));
+			carol.CgiApplyFriend(aliceId);
+		}
+
+		[Fact]
+		public void TheNewFriendBonusIsPaidOncePerFriendAndKeptByTheSave()
+		{
+			string da = Device.NewDataDir();
+			string db = Device.NewDataDir();
+			Register("alice", da);
+			string aliceId = FriendData.GetInstance().GetFriendID();
+			Register("bob", db);
+			string bobId = FriendData.GetInstance().GetFriendID();
+			FriendData.GetInstance().CgiApplyFriend(aliceId);
+			Start(da);
+			FriendData.GetInstance().CgiApproveFriend(bobId);
+
+			Device b = Start(db);
+			b.Key("ok");
+			Until(b, () => b.Shows("主人公を選んでください"));
+			b.Key("ok");
+			Until(b, () => Forms.GetTopForm() is form.GameForm);
+			FriendData fd = FriendData.GetInstance();
+			fd.RefreshFriendList();
+			Assert.Equal(1, fd.newFriendList_.Size());
+			int money = Money();
+
+			Forms.Push(new FriendForm(FriendForm.TYPE_NEW_FRIEND_BONUS1));
+			Until(b, () => b.Shows("受け取る"));
+			b.Key("ok");
+			Until(b, () => {
+				b.Key("ok");
+				return Forms.GetTopForm() is form.GameForm;
+			});
+			Assert.Equal(money + fd.PLAY_NEW_FRIEND_BONUS, Money());
+			fd.RefreshFriendList();
+			Assert.Equal(0, fd.newFriendList_.Size());
+
+			Start(db);
+			main.AppData.GetInstance().LoadGame(0);
+			Assert.Equal(money + fd.PLAY_NEW_FRIEND_BONUS, Money());
+		}
+
+		private static int Money()
+		{
+			return main.AppData.GetInstance().items_[data.ItemData.ID_MONEY].stock_;
 		}
 	}
 }
