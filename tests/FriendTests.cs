@@ -291,5 +291,39 @@ namespace Tests
 		{
 			return main.AppData.GetInstance().items_[data.ItemData.ID_MONEY].stock_;
 		}
+
+		[Fact]
+		public void TellMyIdOpensTheMailerWithTheId()
+		{
+			Device d = Register("dave");
+			string id = FriendData.GetInstance().GetFriendID();
+			OpenList(d);
+			Device.ScreenText tell = d.Texts().Find(t => t.Text == "IDを教える");
+			d.Touch(tell.X + 10, tell.Y + 5);
+			string[] mail = UnityEngine.AndroidPlugins.Utility.Mails()[^1];
+			Assert.Equal(MyFriend.GetInstance().INTRODUCTION_SUBJECT, mail[0]);
+			Assert.Contains(id, mail[1]);
+		}
+
+		[Fact]
+		public void TheListShowsAFriendsGameDataFromTheServer()
+		{
+			string db = Device.NewDataDir();
+			Register("alice");
+			string aliceId = FriendData.GetInstance().GetFriendID();
+			FriendData alice = FriendData.GetInstance();
+			Register("bob", db);
+			FriendData.GetInstance().CgiApplyFriend(aliceId);
+			alice.CgiApproveFriend(FriendData.GetInstance().GetFriendID());
+			// alice's game uploads its challenge data
+			string row = "s_info=" + Uri.EscapeDataString("alice|1,2,3,500,ソラ") + "&rank=12&playpoint=34567&advstg=0";
+			new bririlin.unity.io.HttpObject(true).Connect(server_.BaseUrl + FriendRoutes.PHP + "/gamedata/put?table=t_gamedata_chal&id=" + aliceId,
+				System.Text.Encoding.UTF8.GetBytes(row), true);
+
+			Device b = Start(db);
+			OpenList(b);
+			Assert.True(b.Shows("aliceさん") && b.Shows("34,567pt"), b.Screen());
+			Assert.Equal(12, FriendForm.GetFriendInfo(int.Parse(aliceId)).Rank);
+		}
 	}
 }
