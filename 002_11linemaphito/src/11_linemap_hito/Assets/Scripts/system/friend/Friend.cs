@@ -9,15 +9,13 @@ namespace system.friend
     /// </summary>
     public class Friend
     {
-        /// <summary>
-        /// フレンド登録済み
-        /// </summary>
-        public const int STATE_FRIEND = 3;
-
         public SecureString friendId_;
 
         public SecureString name_;
 
+        /// <summary>
+        /// 3: フレンド, 1: こちらへの申請, 0: どちらでもない
+        /// </summary>
         public SecureInt state_;
 
         public Friend(string friendId, string name, int state)

@@ -18,11 +18,11 @@ namespace system.friend
         /// </summary>
         public const int RECORD_FRIEND = 7;
 
-        public const int I_FLAGS = 0;
-        public const int I_MINUTE = 1;
+        // friSave_.strs: ニックネーム, フレンドID
         public const int S_NAME = 0;
         public const int S_ID = 1;
 
+        // friSave_.ints: [0] フラグ (1: フレンドの説明を見た), [1] サーバーに登録する値 (分)
         private static readonly int[] defFriendI_ = new int[2];
         private static readonly string[] defFriendS_ = new string[] { string.Empty, string.Empty };
 
