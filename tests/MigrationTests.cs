@@ -85,7 +85,6 @@ namespace Tests
 			Assert.True(Top() is form.TitleForm && a.Shows(code), a.Screen());
 
 			Device b = Title();
-			b.Frames(400);
 			Receive(b, code);
 			FriendTests.Until(b, () => bririlin.unity.ui.Dialog.GetShown().Any(s => s.Contains("データの移行が完了しました")));
 			FriendTests.Until(b, () => Top() is form.TitleForm && b.Shows("スタート"));

@@ -17,7 +17,11 @@ namespace java.lang
 		{
 			thread_ = new System.Threading.Thread(() => {
 				current_ = this;
-				start();
+				try {
+					start();
+				} catch (ThreadInterruptedException) {
+					// Interrupt で止められたスレッドはそこで終わる
+				}
 			});
 			thread_.IsBackground = true;
 		}
