@@ -21,6 +21,7 @@ namespace form
     using system.friend.ui;
     using system.form;
     using system.panel;
+    using FormBase = bririlin.unity.surface.FormBase;
 
     public class TitleForm : MyFormBase, JRunnable
     {
@@ -1063,7 +1064,7 @@ namespace form
                                 y += once + 1;
                             }
 
-                            surface.GameView.AddTouch(g, bririlin.unity.surface.FormBase.SOFT_LABEL, left, top, w, h, 0, TouchOption.Create(TouchType.DOWNUP).Keys(Canvas.KEY_SUB).Margin(31, 31, 18, 5));
+                            surface.GameView.AddTouch(g, FormBase.SOFT_LABEL, left, top, w, h, 0, TouchOption.Create(TouchType.DOWNUP).Keys(Canvas.KEY_SUB).Margin(31, 31, 18, 5));
                         }
 
                         for (int i = 0; i < menus_.Length; i++)
@@ -1096,7 +1097,7 @@ namespace form
                                 apdat_.DrawNew(g, x - 27, y - 9 - draw_ / 8 % 2, 0, 0.67F);
                             }
 
-                            surface.GameView.AddTouch(g, bririlin.unity.surface.FormBase.COMMAND, x - 50, y - 20, 100, 40, i);
+                            surface.GameView.AddTouch(g, FormBase.COMMAND, x - 50, y - 20, 100, 40, i);
                         }
                     }
                     if (bririlin.common.cfg.Config.DEBUG && bririlin.common.cfg.Config.SHOW_DEBUG)
@@ -1114,7 +1115,7 @@ namespace form
 
                 if (state_ == STATE_MENU && !showMenu_ && thState_ == THSTATE_NONE)
                 {
-                    surface.GameView.AddTouch(bririlin.unity.surface.FormBase.SOFT_LABEL, 2 + 1000);
+                    surface.GameView.AddTouch(FormBase.SOFT_LABEL, 2 + 1000);
                 }
                 if (bririlin.common.cfg.Config.TRIAL_VERSION)
                 {
@@ -1131,7 +1132,7 @@ namespace form
                         int[] buttonPoint = FriendForm.DrawRandomFriend(g, view_.GetGameWidth() / 2, 15);
                         if (buttonPoint != null)
                         {
-                            surface.GameView.AddTouch(g, bririlin.unity.surface.FormBase.SOFT_LABEL, buttonPoint[0], buttonPoint[1], buttonPoint[2], buttonPoint[3], 1000 + 1, TouchOption.Create().Margin(31, 31, 18, 0));
+                            surface.GameView.AddTouch(g, FormBase.SOFT_LABEL, buttonPoint[0], buttonPoint[1], buttonPoint[2], buttonPoint[3], 1000 + 1, TouchOption.Create().Margin(31, 31, 18, 0));
                         }
                     }
                 }
