@@ -14,10 +14,6 @@ namespace form
 		public const int SUB_MENU		= 0x20000;
 
 		// DrawWindowの戻り値の添字
-		public const int Y1	= 0;		//!< 外枠の上
-		public const int X4	= 1;		//!< 外枠の右
-		public const int Y6	= 2;		//!< 外枠の下
-		public const int X0	= 3;		//!< 外枠の左
 		public const int Y2	= 6;		//!< 内側の上
 		public const int X2	= 7;		//!< 内側の右
 		public const int Y5	= 8;		//!< 内側の下

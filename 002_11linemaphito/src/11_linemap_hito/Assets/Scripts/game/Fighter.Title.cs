@@ -13,39 +13,28 @@ namespace game
 
 		public int scale_ = 100;			//!< 表示倍率 (%)
 		public float x_;
-		public float y_;
 		public float h_;					//!< 高度
 		public float speed_;
 		public int rotate_;					//!< 機首の角度 (度)
 		public bool shadow_;				//!< 影を出す
 
-		public int side_;
 		public Airplane airplane_;
-		public int level_;
-		public data.Character pilot_;
-		public int hp_;
-		public int hpMax_;
 
 		private int dir_;					// 0: 右向き 1: 左向き
 		private bool vapour_;
 
 		public void Init(int side, Airplane airplane, int level, data.Character pilot, int slot, int hp, int hpMax, bool enemy, int formation)
 		{
-			side_ = side;
 			airplane_ = airplane;
-			level_ = level;
-			pilot_ = pilot;
-			hp_ = hp;
-			hpMax_ = hpMax;
 			scale_ = 100;
 			dir_ = 0;
 			rotate_ = GetBaseRotate();
 		}
 
+		/// <param name="y">奥行き (タイトルの描画は x と高度だけ)</param>
 		public void SetPosition(float x, float y, float h)
 		{
 			x_ = x;
-			y_ = y;
 			h_ = h;
 		}
 
