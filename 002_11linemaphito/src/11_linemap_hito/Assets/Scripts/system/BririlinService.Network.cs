@@ -13,7 +13,7 @@ namespace system
     /// </summary>
     public partial class BririlinService
     {
-        private static string Url(string route, string query)
+        internal static string Url(string route, string query)
         {
             return Config.URL_GAME_SERVER + route + (query == null ? string.Empty : "?" + query);
         }

@@ -130,11 +130,6 @@ namespace system.friend
             return applyList_.Size() > 0 || (newFriendList_.Size() > 0 && !alreadyCheckNewFriendBonus_);
         }
 
-        private static string Url(string route, string query)
-        {
-            return Config.URL_GAME_SERVER + route + "?" + query;
-        }
-
         private static string Q(string value)
         {
             return Uri.EscapeDataString(value);
@@ -156,7 +151,7 @@ namespace system.friend
             {
                 query += "&name=" + Q(name);
             }
-            string[] ret = Http.Call(Url("friend/regist", query), null);
+            string[] ret = Http.Call(BririlinService.Url("friend/regist", query), null);
             friSave_.strs[S_ID] = SecureString.ValueOf(ret[0]);
         }
 
@@ -165,7 +160,7 @@ namespace system.friend
         /// </summary>
         public void RefreshFriendList()
         {
-            string[] ret = Http.Call(Url("friend/list", "id=" + Q(GetFriendID())), null);
+            string[] ret = Http.Call(BririlinService.Url("friend/list", "id=" + Q(GetFriendID())), null);
             Vector friends = new Vector();
             Vector applies = new Vector();
             Friend random = null;
@@ -200,18 +195,18 @@ namespace system.friend
 
         public Friend CgiSearchFriend(string friendId)
         {
-            string[] ret = Http.Call(Url("friend/search", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
+            string[] ret = Http.Call(BririlinService.Url("friend/search", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
             return ParseFriend(ret[0]);
         }
 
         public void CgiApplyFriend(string friendId)
         {
-            Http.Call(Url("friend/apply", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
+            Http.Call(BririlinService.Url("friend/apply", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
         }
 
         public void CgiApproveFriend(string friendId)
         {
-            Http.Call(Url("friend/approve", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
+            Http.Call(BririlinService.Url("friend/approve", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
         }
 
         /// <summary>
@@ -219,7 +214,7 @@ namespace system.friend
         /// </summary>
         public void CgiRefuseFriend(string friendId)
         {
-            Http.Call(Url("friend/refuse", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
+            Http.Call(BririlinService.Url("friend/refuse", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
         }
     }
 }
