@@ -12,7 +12,7 @@ namespace surface
 
         private static GameView instance_;
 
-        private int windowDepth_;
+        private Graphics windowGraphics_;
         private int[] windowOrigin_ = new int[2];
         private int windowColor_;
 
@@ -59,25 +59,17 @@ namespace surface
         /// </summary>
         public void BeginWindow(Graphics g)
         {
-            if (windowDepth_++ == 0)
-            {
-                windowGraphics_ = g;
-                windowOrigin_[0] = g.GetOriginX();
-                windowOrigin_[1] = g.GetOriginY();
-                windowColor_ = g.GetColor();
-            }
+            windowGraphics_ = g;
+            windowOrigin_[0] = g.GetOriginX();
+            windowOrigin_[1] = g.GetOriginY();
+            windowColor_ = g.GetColor();
         }
-
-        private Graphics windowGraphics_;
 
         public void EndWindow()
         {
-            if (windowDepth_ > 0 && --windowDepth_ == 0)
-            {
-                windowGraphics_.SetOrigin(windowOrigin_[0], windowOrigin_[1]);
-                windowGraphics_.SetColor(windowColor_);
-                windowGraphics_ = null;
-            }
+            windowGraphics_.SetOrigin(windowOrigin_[0], windowOrigin_[1]);
+            windowGraphics_.SetColor(windowColor_);
+            windowGraphics_ = null;
         }
 
         public static void AddTouch(Graphics g, int id, int x, int y, int w, int h, int value)
