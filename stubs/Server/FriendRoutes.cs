@@ -23,7 +23,6 @@ namespace StandInServer
 		{
 			public string Id;
 			public string Name;
-			public long Minute;
 			public List<string> Friends = new List<string>();
 			public List<string> Applies = new List<string>();   // requests to this user
 			public List<string> NewFriends = new List<string>();
@@ -65,7 +64,6 @@ namespace StandInServer
 		{
 			string id = Get(req, "id") ?? "";
 			string name = Get(req, "name");
-			long minute = long.Parse(Get(req, "minute") ?? "-1");
 			if (name != null && name.Trim().Length == 0) {
 				return Ng(2, "名前を入力してください");
 			}
@@ -84,9 +82,6 @@ namespace StandInServer
 			}
 			if (name != null) {
 				me.Name = name;
-			}
-			if (minute != -1) {
-				me.Minute = minute;
 			}
 			return Ok(me.Id);
 		}
