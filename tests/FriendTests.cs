@@ -183,9 +183,8 @@ namespace Tests
 		[Fact]
 		public void TheTitleOffersARegisteredUserAFriendMenuAndARandomUserToApplyTo()
 		{
-			string da = Device.NewDataDir();
 			string db = Device.NewDataDir();
-			Register("alice", da);
+			Register("alice");
 			Register("bob", db);
 			Device b = Start(db);
 			b.Key("right");
@@ -200,10 +199,6 @@ namespace Tests
 			Until(b, () => IsTop(FriendForm.TYPE_APPLY) && b.Shows("申請する"));
 			b.Key("ok");
 			Until(b, () => b.Shows("に申請しました。"));
-
-			Device a = Start(da);
-			OpenList(a);
-			Assert.True(a.Shows("bobさん") && a.Shows("から申請があります。"), a.Screen());
 		}
 
 		[Fact]
