@@ -60,8 +60,6 @@ public class FrameworkTests
 	{
 		Config.APPLI_TYPE = Config.APPLITYPE_ANDROID;
 		Config.UNITY_EDITOR = false;
-		Screen.SetResolution(480, 800, true);
-		Screen.dpi = 240;
 		return new IApplication(240, 400);
 	}
 
@@ -198,7 +196,8 @@ public class FrameworkTests
 		RunOffUiThread(app, ad.Show, () => {
 			ScreenRenderer.BeginFrame();
 			InterstitialAd.DrawLoading(g);
-			Primitive text = ScreenRenderer.CurrentFrame().FirstOrDefault(p => p.Kind == PrimitiveKind.Text);
+			ScreenRenderer.EndFrame();
+			Primitive text = ScreenRenderer.LastFrame().FirstOrDefault(p => p.Kind == PrimitiveKind.Text);
 			loading = loading ?? text?.Text;
 			Assert.Equal(100, g.GetScale());
 		});

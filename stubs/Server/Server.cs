@@ -82,7 +82,6 @@ namespace StandInServer
 
 		/// <summary>http://127.0.0.1:PORT (no slash at the end)</summary>
 		public string BaseUrl { get; private set; }
-		public int Port { get; private set; }
 
 		private Server(int port)
 		{
@@ -91,7 +90,6 @@ namespace StandInServer
 					((IRouteGroup)Activator.CreateInstance(t)).Register(router_);
 				}
 			}
-			Port = port;
 			BaseUrl = "http://127.0.0.1:" + port;
 			listener_ = new HttpListener();
 			listener_.Prefixes.Add(BaseUrl + "/");

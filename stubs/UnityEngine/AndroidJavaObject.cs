@@ -26,12 +26,6 @@ namespace UnityEngine
 			object_ = obj;
 		}
 
-		/// <summary>The stand-in object behind this proxy (null for a class proxy).</summary>
-		public object GetRawObject()
-		{
-			return object_;
-		}
-
 		public void Call(string methodName, params object[] args)
 		{
 			CallMethod(object_, methodName, args, false);

@@ -17,11 +17,6 @@ namespace UnityEngine
 		Unknown = 43,
 	}
 
-	public enum RuntimePlatform
-	{
-		Android = 11,
-	}
-
 	public static class Application
 	{
 		private static readonly object lock_ = new object();
@@ -34,10 +29,6 @@ namespace UnityEngine
 
 		public static SystemLanguage systemLanguage { get; set; } =
 			CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ja" ? SystemLanguage.Japanese : SystemLanguage.English;
-
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-
-		public static bool isEditor { get { return false; } }
 
 		/// <summary>Set once Quit was called.</summary>
 		public static bool quitRequested { get; set; }

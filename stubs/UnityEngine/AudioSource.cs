@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public class AudioClip
 	{
-		public string name { get; private set; }
 		public int samples { get; private set; }
 		public int frequency { get; private set; }
 
@@ -16,7 +15,6 @@ namespace UnityEngine
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
 			AudioClip c = new AudioClip();
-			c.name = name;
 			c.samples = lengthSamples;
 			c.frequency = frequency;
 			return c;

@@ -10,16 +10,6 @@ namespace UnityEngine
 			Console.Error.WriteLine(message);
 		}
 
-		public static void LogWarning(object message)
-		{
-			Console.Error.WriteLine("Warning: " + message);
-		}
-
-		public static void LogError(object message)
-		{
-			Console.Error.WriteLine("Error: " + message);
-		}
-
 		public static void LogException(Exception e)
 		{
 			Console.Error.WriteLine(e);

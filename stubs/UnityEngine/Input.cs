@@ -9,8 +9,6 @@ namespace UnityEngine
 	public enum TouchPhase
 	{
 		Began = 0,
-		Moved = 1,
-		Stationary = 2,
 		Ended = 3,
 		Canceled = 4,
 	}
@@ -18,12 +16,8 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Backspace = 8,
 		Return = 13,
-		Escape = 27,
-		Space = 32,
 		Hash = 35,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		UpArrow = 273,
 		DownArrow = 274,
 		RightArrow = 275,
@@ -47,7 +41,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -67,7 +60,6 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> held_ = new HashSet<KeyCode>();
 		private static readonly List<Touch> touches_ = new List<Touch>();
 		private static KeyCode keyDown_ = KeyCode.None;
-		private static KeyCode keyUp_ = KeyCode.None;
 		private static readonly Queue<string> texts_ = new Queue<string>();
 
 		/// <summary>Queues a touch event at (x, y), in pixels from the top-left of the screen.</summary>
@@ -103,7 +95,6 @@ namespace UnityEngine
 			lock (lock_) {
 				touches_.Clear();
 				keyDown_ = KeyCode.None;
-				keyUp_ = KeyCode.None;
 				if (events_.Count == 0) {
 					return;
 				}
@@ -115,7 +106,6 @@ namespace UnityEngine
 					keyDown_ = e.key;
 				} else {
 					held_.Remove(e.key);
-					keyUp_ = e.key;
 				}
 			}
 		}
@@ -143,13 +133,6 @@ namespace UnityEngine
 		{
 			lock (lock_) {
 				return keyDown_ == key;
-			}
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			lock (lock_) {
-				return keyUp_ == key;
 			}
 		}
 
@@ -183,7 +166,6 @@ namespace UnityEngine
 				touches_.Clear();
 				texts_.Clear();
 				keyDown_ = KeyCode.None;
-				keyUp_ = KeyCode.None;
 			}
 		}
 	}

@@ -41,29 +41,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
-		}
-
 		public static void SetString(string key, string value)
 		{
 			lock (lock_) {
 				Prefs()[key] = value ?? "";
-			}
-		}
-
-		public static bool HasKey(string key)
-		{
-			lock (lock_) {
-				return Prefs().ContainsKey(key);
-			}
-		}
-
-		public static void DeleteKey(string key)
-		{
-			lock (lock_) {
-				Prefs().Remove(key);
 			}
 		}
 

@@ -2,8 +2,8 @@
 // Billing answers unpaid: the inventory holds only purchases made through the purchase flow, and the flow ends
 // cancelled (null) unless a test's own SetPurchase has paid for that product. Once plugin.Config.init has set up the
 // helper, queryInventoryAsync answers one row per owned purchase or asked sku: sku, type, purchase json, signature,
-// details json (tab-separated, an empty cell for none; rows separated by newlines). The purchase log dialogs and the
-// mails are kept as they are handed over.
+// details json (tab-separated, an empty cell for none; rows separated by newlines). The purchase log dialogs are
+// counted; the mails are kept as they are handed over.
 using System.Collections.Generic;
 using System.Text;
 using System.Text.Json;
@@ -16,7 +16,7 @@ namespace UnityEngine.AndroidPlugins
 		private static readonly object lock_ = new object();
 		private static readonly Dictionary<string, string[]> paid_ = new Dictionary<string, string[]>();
 		private static readonly Dictionary<string, string[]> owned_ = new Dictionary<string, string[]>();
-		private static readonly List<string[]> purchaseLogs_ = new List<string[]>();
+		private static int purchaseLogs_;
 		private static readonly List<string[]> mails_ = new List<string[]>();
 
 		/// <summary>A test pays for a product: the next purchase flow of the json's productId ends with this purchase.</summary>
@@ -83,8 +83,7 @@ namespace UnityEngine.AndroidPlugins
 		public static int showPurchaseLog(string title, int num, string text, bool log)
 		{
 			lock (lock_) {
-				purchaseLogs_.Add(new string[] { title, num.ToString(), text, log.ToString() });
-				return purchaseLogs_.Count - 1;
+				return purchaseLogs_++;
 			}
 		}
 
@@ -92,14 +91,6 @@ namespace UnityEngine.AndroidPlugins
 		{
 			lock (lock_) {
 				mails_.Add(new string[] { subject, text });
-			}
-		}
-
-		/// <summary>The purchase log dialogs shown so far: title, num, text, log.</summary>
-		public static string[][] PurchaseLogs()
-		{
-			lock (lock_) {
-				return purchaseLogs_.ToArray();
 			}
 		}
 
