@@ -14,11 +14,6 @@ namespace bririlin.unity.ui
 			size_ = size;
 		}
 
-		public int GetSize()
-		{
-			return size_;
-		}
-
 		public int GetHeight()
 		{
 			return FontMetrics.Height(size_);

@@ -306,7 +306,6 @@ namespace bririlin.unity.ui
 		{
 			Primitive p = ShapeAt(PrimitiveKind.Text, ax, ay, x, y, font_.StringWidth(s), font_.GetHeight());
 			p.Text = s;
-			p.FontSize = (int)(font_.GetSize() * (matrix_ == null ? 1F : matrix_.sy_) * scale_ / 100);
 			Emit(p);
 		}
 
@@ -348,11 +347,6 @@ namespace bririlin.unity.ui
 			p.Y = (originY_ + y) * scale_ / 100;
 			p.W = w * scale_ / 100;
 			p.H = h * scale_ / 100;
-		}
-
-		protected void ToScreen(Primitive p, float x, float y, float w, float h)
-		{
-			ToScreen(p, x, y, x, y, w, h);
 		}
 
 		/// <summary>

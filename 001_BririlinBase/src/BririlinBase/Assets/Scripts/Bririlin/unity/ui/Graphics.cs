@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace bririlin.unity.ui
 {
@@ -59,33 +58,16 @@ namespace bririlin.unity.ui
 			color_ = ((uint)(a & 0xff) << 24) | ((uint)(r & 0xff) << 16) | ((uint)(g & 0xff) << 8) | (uint)(b & 0xff);
 		}
 
-		public void FillRect(float x, float y, int w, int h)
-		{
-			Emit(Shape(PrimitiveKind.FillRect, x, y, w, h));
-		}
-
 		/// <summary>幅 w 高さ h ちょうどの枠を描く</summary>
 		public void DrawRect2(float x, float y, int w, int h)
 		{
-			Emit(Shape(PrimitiveKind.Rect, x, y, w, h));
+			DrawRect(x, y, w, h);
 		}
 
 		/// <summary>(x, y) を左上にして文字列を描く</summary>
 		public void DrawString(string s, float x, float y)
 		{
-			Primitive p = Shape(PrimitiveKind.Text, x, y, font_.StringWidth(s), font_.GetHeight());
-			p.Text = s;
-			p.FontSize = (int)(font_.GetSize() * scale_ / 100);
-			Emit(p);
-		}
-
-		protected Primitive Shape(PrimitiveKind kind, float x, float y, float w, float h)
-		{
-			Primitive p = new Primitive();
-			p.Kind = kind;
-			p.Color = color_;
-			ToScreen(p, x, y, w, h);
-			return p;
+			Text(s, x, y, x, y);
 		}
 	}
 }
