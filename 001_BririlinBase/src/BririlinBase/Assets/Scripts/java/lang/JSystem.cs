@@ -28,8 +28,6 @@ namespace java.lang
 			switch (key) {
 			case "microedition.platform":
 				return UnityEngine.SystemInfo.deviceModel;
-			case "line.separator":
-				return "\n";
 			}
 			return null;
 		}

@@ -16,14 +16,12 @@ namespace bririlin.unity.graphics
 
 		private readonly RenderMethod render_;
 		private readonly LayoutMethod layout_;
-		private readonly object arg_;
 		private Image image_;
 		private readonly List<Primitive> primitives_ = new List<Primitive>();
 
 		private Offscreen(RenderMethod render, object arg, LayoutMethod layout)
 		{
 			render_ = render;
-			arg_ = arg;
 			layout_ = layout;
 		}
 
@@ -55,14 +53,6 @@ namespace bririlin.unity.graphics
 			Graphics gr = new Graphics(primitives_);
 			gr.SetColor(r, g, b, a);
 			gr.FillRect(0F, 0F, (float)Image.GetWidth(), (float)Image.GetHeight());
-		}
-
-		/// <summary>
-		/// いま画像に描かれているもの
-		/// </summary>
-		public List<Primitive> GetPrimitives()
-		{
-			return new List<Primitive>(primitives_);
 		}
 
 		private void Relayout()

@@ -10,13 +10,11 @@ namespace bririlin.unity.ui
 		private static readonly object lock_ = new object();
 		private static readonly List<string> shown_ = new List<string>();
 
-		private int type_;
 		private string title_;
 		private string text_ = "";
 
 		public Dialog(int type, string title)
 		{
-			type_ = type;
 			title_ = title;
 		}
 

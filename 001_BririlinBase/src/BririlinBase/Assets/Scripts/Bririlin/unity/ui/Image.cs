@@ -7,14 +7,12 @@ namespace bririlin.unity.ui
 	{
 		public enum Format
 		{
-			RGBA8888,
 			RGB565,
 		}
 
 		public enum Filter
 		{
 			Nearest,
-			Bilinear,
 		}
 
 		private static int count_ = 0;

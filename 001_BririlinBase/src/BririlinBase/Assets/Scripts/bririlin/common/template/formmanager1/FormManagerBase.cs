@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using bririlin.unity.form;
-using bririlin.unity.ui;
 
 namespace bririlin.common.template.formmanager1
 {
@@ -8,7 +7,7 @@ namespace bririlin.common.template.formmanager1
 	/// フォームのスタックを管理する
 	/// </summary>
 	/// <remarks>
-	/// 1フレーム = Update() (開始・再開・一番上のフォームの更新・終了したフォームの Finish) の後に Draw(g)。
+	/// 1フレーム = Update() (開始・再開・一番上のフォームの更新・終了したフォームの Finish) の後に描画 (FormManager.DrawAllForms)。
 	/// 使用可能 (CheckUsable) = 終了していない一番上のフォーム。
 	/// </remarks>
 	public partial class FormManagerBase
@@ -112,18 +111,6 @@ namespace bririlin.common.template.formmanager1
 					}
 					form.Finish();
 					form.formProcMode_ = PROC_NONE;
-				}
-			}
-		}
-
-		/// <summary>
-		/// 開始済みのフォームを下から描く
-		/// </summary>
-		public void Draw(Graphics g)
-		{
-			foreach (FormBase form in Forms()) {
-				if (form.formProcMode_ == PROC_ACTIVE || form.formProcMode_ == PROC_SUSPEND) {
-					form.Draw(g);
 				}
 			}
 		}
