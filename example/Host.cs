@@ -111,7 +111,6 @@ namespace Example
 			get { return Application.quitRequested; }
 		}
 
-		/// <summary>One frame: the input's next event, then Update.</summary>
 		/// <summary>How long the frame being run has been running (0 between frames), in milliseconds.</summary>
 		public long FrameBusyMillis()
 		{
@@ -120,6 +119,7 @@ namespace Example
 
 		private volatile bool busy_;
 
+		/// <summary>One frame: the input's next event, then Update.</summary>
 		public void Frame()
 		{
 			clock_.Restart();
