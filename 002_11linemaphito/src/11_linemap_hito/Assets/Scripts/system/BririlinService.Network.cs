@@ -99,8 +99,7 @@ namespace system
             gameData_ = new byte[0];
             AppData apdat = AppData.GetInstance();
             apdat.startCount_ = CountStart();
-            apdat.save_ = null;
-            apdat.NewData();
+            apdat.AllInit();
         }
 
         /// <summary>
