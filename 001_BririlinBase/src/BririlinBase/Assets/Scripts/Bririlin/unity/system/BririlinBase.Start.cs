@@ -45,9 +45,7 @@ namespace bririlin.unity.system
 			Type dataType = FindGameType(GAME_DATA);
 			apdat_ = Activator.CreateInstance(dataType);
 
-			app_.RunOnUiThread(delegate() {
-				AnalyticsTracker.Setup();
-			}, true);
+			AnalyticsTracker.Setup();
 
 			FormBase boot = (FormBase)dataType.GetField("frmBoot_").GetValue(apdat_);
 			formMan_.Push(boot);
@@ -73,7 +71,7 @@ namespace bririlin.unity.system
 		}
 
 		/// <summary>
-		/// ゲームのクラスを名前 (名前空間つき、または名前だけ) で探す
+		/// ゲームのクラスを名前 (名前空間つき) で探す
 		/// </summary>
 		private static Type FindGameType(string name)
 		{
@@ -81,16 +79,6 @@ namespace bririlin.unity.system
 				Type t = a.GetType(name, false);
 				if (t != null) {
 					return t;
-				}
-				if (name.IndexOf('.') < 0) {
-					try {
-						foreach (Type u in a.GetTypes()) {
-							if (u.Name == name && typeof(IApplication).IsAssignableFrom(u)) {
-								return u;
-							}
-						}
-					} catch (ReflectionTypeLoadException) {
-					}
 				}
 			}
 			throw new TypeLoadException("game class not found: " + name);
