@@ -30,7 +30,6 @@ namespace bririlin.unity.ui
 		public Image[] img = new Image[0];
 
 		private string infName_;
-		private int recordNameBits_;
 
 		public ResourceManager()
 		{
@@ -44,9 +43,11 @@ namespace bririlin.unity.ui
 			infName_ = infName;
 		}
 
+		/// <summary>
+		/// レコード名のビット数 (パックはレコード番号で読むので使わない)
+		/// </summary>
 		public ResourceManager SetRecordNameBits(int bits)
 		{
-			recordNameBits_ = bits;
 			return this;
 		}
 
