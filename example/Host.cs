@@ -52,9 +52,6 @@ namespace Example
 
 		public long FrameCount { get; private set; }
 
-		/// <summary>Exceptions thrown out of the start object's messages (Unity logs them and goes on with the next frame).</summary>
-		public List<Exception> Errors { get; } = new List<Exception>();
-
 		/// <summary>
 		/// Starts the program on the data folder dataDir, as a device of the given language; serverUrl (e.g. http://127.0.0.1:8080/), when given, replaces
 		/// the scheme, host and port of every server address of Config (the site opened in the browser stays).
@@ -128,7 +125,7 @@ namespace Example
 			try {
 				start_.SendMessage("Update");
 			} catch (Exception e) {
-				Errors.Add(e);
+				// Unity logs an exception out of a message and goes on with the next frame
 				Console.Error.WriteLine(e);
 			}
 			busy_ = false;
