@@ -13,9 +13,7 @@ namespace bririlin.unity.ui
 		public const int H_LEFT = 1;
 		public const int H_CENTER = 2;
 		public const int H_RIGHT = 4;
-		public const int V_TOP = 16;
 		public const int V_CENTER = 32;
-		public const int V_BOTTOM = 64;
 
 		private const int DEFAULT_LINE_SPACE = 2;
 
@@ -28,7 +26,7 @@ namespace bririlin.unity.ui
 		private int width_;
 		private int height_;
 		private int color_ = -1;
-		private int anchor_ = H_LEFT | V_TOP;
+		private int anchor_ = H_LEFT;
 		private int lineSpace_ = DEFAULT_LINE_SPACE;
 		private string text_ = "";
 		private string flushed_;
@@ -109,8 +107,6 @@ namespace bririlin.unity.ui
 			float top = y;
 			if ((anchor & V_CENTER) != 0) {
 				top = h > 0 ? y + (h - total) / 2 : y - total / 2;
-			} else if ((anchor & V_BOTTOM) != 0) {
-				top = h > 0 ? y + h - total : y - total;
 			}
 			float ly = top;
 			foreach (List<Run> line in lines) {
