@@ -439,15 +439,11 @@ namespace main {
 			return save_ != null && members_.Size () > 0 ? (data.Character)members_.ElementAt (0) : null;
 		}
 
-		// LoadGame の Util.Random
+		// LoadGame の Util.Random (AppData.cs は bririlin.unity.m3d4.util3d を取り込まない)
 		private static class Util {
-			private static readonly System.Random random_ = new System.Random ();
-
 			public static int Random (int n)
 			{
-				lock (random_) {
-					return random_.Next (n);
-				}
+				return bririlin.unity.m3d4.util3d.Util.Random (n);
 			}
 		}
 	}
