@@ -7,7 +7,6 @@ namespace data {
 		public const int STATE_MEMBER = 2;		// チームのメンバー
 		public const long GROUP_STUDENT = 0x01;
 		public const int UPLOAD_CODE = 1;		// アップロードするチーム情報の形式
-		public const int EQUIP_SKILL_MAX = 3;
 
 		public string name_ = "";
 		public int type_;

@@ -8,10 +8,6 @@ namespace data {
 		public int[] prizeItems_ = new int[0];		// [0] 賞品(パック済み) [1] 個数
 		public int[] successScript_ = new int[0];	// 成功時のスクリプト: [0] 遅延イベント id [1] 待ち
 
-		public QuestData ()
-		{
-		}
-
 		// 表(quest.txt)の列: 状態 トリガ pid 賞品(パック済み) 個数 成功時のスクリプト("-" = なし)
 		public QuestData (int id, string[] row) : base (id, row)
 		{

@@ -6,8 +6,6 @@ namespace data
 	public class SpriteManager
 	{
 		public const int IMG	= 1;	//!< 画像の番号
-		public const int X		= 2;
-		public const int Y		= 3;
 		public const int W		= 4;
 		public const int H		= 5;
 	}

@@ -2,7 +2,7 @@ using bririlin.unity.util;
 
 namespace game {
 
-	// 品物の包み: 種類(アイテム/機体/パーツ)と id と数。int 1つに詰めた形(種類 << 24 | id)からも作れる
+	// 品物の包み: 種類(アイテム/機体/パーツ)と id。int 1つに詰めた形(種類 << 24 | id)からも作れる
 	public partial class DataPack : IStreamObject {
 		public const int KIND_ITEM = 1;
 		public const int KIND_AIRPLANE = 2;
@@ -13,25 +13,23 @@ namespace game {
 
 		public int kind_;
 		public int id_;
-		public int num_;
 		private data.BaseData data_;
 
 		public DataPack ()
 		{
 		}
 
-		public DataPack (int kind, int id, int num)
+		public DataPack (int kind, int id)
 		{
 			kind_ = kind;
 			id_ = id;
-			num_ = num;
 			Resolve ();
 		}
 
 		// 詰めた形から。マスターデータに無ければ null
 		public static DataPack Unpack (int packed)
 		{
-			var pack = new DataPack (packed >> 24 & 0xff, packed & 0xffffff, 1);
+			var pack = new DataPack (packed >> 24 & 0xff, packed & 0xffffff);
 			return pack.data_ == null ? null : pack;
 		}
 
@@ -65,14 +63,12 @@ namespace game {
 		{
 			StreamUtil.WriteByte (@out, kind_);
 			StreamUtil.WriteInt (@out, id_);
-			StreamUtil.WriteInt (@out, num_);
 		}
 
 		public void Deserialize (java.io.InputStream @in)
 		{
 			kind_ = StreamUtil.ReadByte (@in);
 			id_ = StreamUtil.ReadInt (@in);
-			num_ = StreamUtil.ReadInt (@in);
 			if (loading_ != null)
 				loading_.Add (this);
 			else

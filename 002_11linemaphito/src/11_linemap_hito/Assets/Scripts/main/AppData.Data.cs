@@ -154,7 +154,6 @@ namespace main {
 		public Vector delayEvents_;
 		public int checkScriptWait_;
 		public int[] checkScriptIndex_;
-		public Vector errorLog_ = new Vector ();
 		public int[] airplaneImages_ = new int[0];	// 画像の要る機体データの id
 
 		public AppData ()
@@ -359,7 +358,6 @@ namespace main {
 
 		public void AddErrorLog (string text)
 		{
-			errorLog_.AddElement (text);
 			if (bririlin.common.cfg.Config.PRINT)
 				bririlin.unity.util.Log.Info (text);
 		}
