@@ -1,6 +1,6 @@
 namespace data {
 
-	// 機体。表(airplane.txt)の列: 状態 トリガ pid 名前
+	// 機体。表(airplane.txt)の列: 状態 トリガ pid
 	public partial class AirplaneData : BaseData {
 		public const int AP_ATTACK = 0;
 		public const int AP_SHOOT = 1;
@@ -9,11 +9,8 @@ namespace data {
 		public const int AP_BANK = 4;
 		public const int AP_FUEL = 5;
 
-		public string name_;
-
 		public AirplaneData (int id, string[] row) : base (id, row)
 		{
-			name_ = row [3];
 		}
 	}
 }

@@ -2,16 +2,14 @@ using bririlin.unity.util;
 
 namespace data {
 
-	// キャンペーン(購入セット)。表(campaign.txt)の列: 状態 トリガ pid 名前。回数は [0] 購入 [1] 受け取り
+	// キャンペーン(購入セット)。表(campaign.txt)の列: 状態 トリガ pid。回数は [0] 購入 [1] 受け取り
 	public partial class CampaignData : BaseData {
-		public string name_;
 		public int[] totalCount_ = new int[2];
 		public int[] dayCount_ = new int[2];
 		public int[] periodCount_ = new int[2];
 
 		public CampaignData (int id, string[] row) : base (id, row)
 		{
-			name_ = row [3];
 		}
 
 		public override void NewGame ()

@@ -2,7 +2,7 @@ using bririlin.unity.util;
 
 namespace data {
 
-	// キャラクター。表(character.txt)の列: 状態 トリガ pid 名前 タイプ グループ 顔 職業 仕様 装備スキル
+	// キャラクター。表(character.txt)の列: 状態 トリガ pid 名前 タイプ グループ 仕様 装備スキル
 	public partial class Character : BaseData {
 		public const int STATE_MEMBER = 2;		// チームのメンバー
 		public const long GROUP_STUDENT = 0x01;
@@ -33,18 +33,14 @@ namespace data {
 			name_ = row [3];
 			type_ = Int (row [4]);
 			groupBits_ = Int (row [5]);
-			head_ = Int (row [6]);
-			job_ = Int (row [7]);
-			spec_ = Int (row [8]);
-			equipSkill_ [0] = Int (row [9]);
+			spec_ = Int (row [6]);
+			equipSkill_ [0] = Int (row [7]);
 		}
 
 		public override void Serialize (java.io.OutputStream @out)
 		{
 			base.Serialize (@out);
 			StreamUtil.WriteString (@out, name_);
-			StreamUtil.WriteInt (@out, head_);
-			StreamUtil.WriteInt (@out, job_);
 			StreamUtil.WriteLong (@out, exp_);
 			StreamUtil.WriteArray (@out, equipSkill_, 1);
 			StreamUtil.WriteInt (@out, bodyEmbelm_);
@@ -55,8 +51,6 @@ namespace data {
 		{
 			base.Deserialize (@in);
 			name_ = StreamUtil.ReadString (@in);
-			head_ = StreamUtil.ReadInt (@in);
-			job_ = StreamUtil.ReadInt (@in);
 			exp_ = StreamUtil.ReadLong (@in);
 			equipSkill_ = StreamUtil.ReadArray<int[]> (@in, 1);
 			bodyEmbelm_ = StreamUtil.ReadInt (@in);
