@@ -19,9 +19,6 @@ namespace bririlin.unity.io {
 
 		public static RecordStore OpenRecordStore (int store)
 		{
-			lock (lock_) {
-				Directory.CreateDirectory (Path.GetDirectoryName (GetPath (store, 0)));
-			}
 			return new RecordStore ();
 		}
 
@@ -48,8 +45,7 @@ namespace bririlin.unity.io {
 			lock (lock_) {
 				try {
 					Directory.CreateDirectory (Path.GetDirectoryName (path));
-					File.WriteAllBytes (path + ".tmp", data);
-					File.Move (path + ".tmp", path, true);
+					File.WriteAllBytes (path, data);
 				} catch (IOException e) {
 					throw new IllegalFileException (path, e);
 				}

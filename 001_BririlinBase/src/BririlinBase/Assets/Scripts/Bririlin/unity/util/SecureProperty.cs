@@ -5,8 +5,6 @@ namespace bririlin.unity.util {
 	// int / long / 文字列 / バイナリ / 入れ子のプロパティを持ち、バイト列に書き出して読み戻す。
 	// バイト列は末尾のチェックサムで検査し、読めないデータなら Load が例外を投げる。
 	public class SecureProperty {
-		private const int MAGIC = 0x53505231;	// "SPR1"
-
 		public SecureProperty[] pros;
 		public SecureInt[] ints;
 		public SecureLong[] lngs;
@@ -30,7 +28,7 @@ namespace bririlin.unity.util {
 			Clear ();
 		}
 
-		// 初期値に戻す(入れ子は同じオブジェクトのまま)
+		// 初期値に戻す
 		public void Clear ()
 		{
 			Reset (0, 0, 0, 0, 0);
@@ -38,12 +36,9 @@ namespace bririlin.unity.util {
 
 		private void Reset (int p, int i, int l, int s, int b)
 		{
-			var old = pros;
 			pros = new SecureProperty[System.Math.Max (p, defP_)];
-			for (int k = 0; k < pros.Length; ++k) {
-				pros [k] = old != null && k < old.Length ? old [k] : new SecureProperty (0, new int[0], new long[0], new string[0], 0);
-				pros [k].Clear ();
-			}
+			for (int k = 0; k < pros.Length; ++k)
+				pros [k] = new SecureProperty (0, new int[0], new long[0], new string[0], 0);
 			ints = new SecureInt[System.Math.Max (i, defI_.Length)];
 			for (int k = 0; k < ints.Length; ++k)
 				ints [k] = k < defI_.Length ? defI_ [k] : 0;
@@ -61,7 +56,6 @@ namespace bririlin.unity.util {
 		public byte[] Save ()
 		{
 			var @out = new ByteArrayOutputStream ();
-			StreamUtil.WriteInt (@out, MAGIC);
 			StreamUtil.WriteInt (@out, pros.Length);
 			StreamUtil.WriteInt (@out, ints.Length);
 			StreamUtil.WriteInt (@out, lngs.Length);
@@ -84,11 +78,9 @@ namespace bririlin.unity.util {
 
 		public void Load (byte[] data)
 		{
-			if (data == null || data.Length < 28 || Checksum (data, data.Length - 4) != StreamUtil.ReadInt (new ByteArrayInputStream (data [^4..])))
+			if (data == null || data.Length < 24 || Checksum (data, data.Length - 4) != StreamUtil.ReadInt (new ByteArrayInputStream (data [^4..])))
 				throw new System.IO.InvalidDataException ("SecureProperty: broken data");
 			var @in = new ByteArrayInputStream (data);
-			if (StreamUtil.ReadInt (@in) != MAGIC)
-				throw new System.IO.InvalidDataException ("SecureProperty: unknown data");
 			var n = new int[5];
 			for (int k = 0; k < n.Length; ++k)
 				n [k] = StreamUtil.ReadInt (@in);

@@ -110,7 +110,7 @@ namespace bririlin.unity.util {
 				@out.Write (b, 0, b.Length);
 		}
 
-		// 配列(入れ子、文字列、IStreamObject 可)。lengthBytes: 要素数を書くバイト数(1, 2, 4)
+		// 配列(要素は int, long, 文字列, IStreamObject, 入れ子の配列)。lengthBytes: 要素数を書くバイト数(1, 2, 4)
 		public static T ReadArray<T> (InputStream @in, int lengthBytes)
 		{
 			return (T)ReadObject (@in, typeof(T), lengthBytes);
@@ -144,12 +144,6 @@ namespace bririlin.unity.util {
 				return ReadInt (@in);
 			if (type == typeof(long))
 				return ReadLong (@in);
-			if (type == typeof(short))
-				return ReadShort (@in);
-			if (type == typeof(byte))
-				return (byte)ReadByte (@in);
-			if (type == typeof(bool))
-				return ReadBoolean (@in);
 			if (type == typeof(string))
 				return ReadString (@in);
 			if (type.IsArray) {
@@ -174,12 +168,6 @@ namespace bririlin.unity.util {
 				WriteInt (@out, (int)o);
 			else if (type == typeof(long))
 				WriteLong (@out, (long)o);
-			else if (type == typeof(short))
-				WriteShort (@out, (short)o);
-			else if (type == typeof(byte))
-				WriteByte (@out, (byte)o);
-			else if (type == typeof(bool))
-				WriteBoolean (@out, (bool)o);
 			else if (type == typeof(string))
 				WriteString (@out, (string)o);
 			else if (type.IsArray) {
