@@ -30,10 +30,5 @@ namespace bririlin.unity.util {
 		{
 			return new SecureInt (s.Get () + 1);
 		}
-
-		public override string ToString ()
-		{
-			return Get ().ToString ();
-		}
 	}
 }

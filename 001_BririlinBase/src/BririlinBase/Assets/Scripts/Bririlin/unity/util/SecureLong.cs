@@ -25,10 +25,5 @@ namespace bririlin.unity.util {
 		{
 			return new SecureLong (value);
 		}
-
-		public override string ToString ()
-		{
-			return Get ().ToString ();
-		}
 	}
 }
