@@ -25,7 +25,6 @@ namespace main {
 			save_ = new SecureProperty (defSaveP_, defSaveI_, defSaveL_, defSaveS_, defSaveB_);
 			save_.ints [SECURE_INT_PLAYING] = 1;
 			save_.ints [SECURE_INT_LEVEL] = 1;
-			save_.ints [SECURE_INT_MAXFLOORMYROOM] = -1;
 			NewData ();
 			characters_ = new data.Character[characterSource_.Length];
 			for (int i = 0; i < characterSource_.Length; ++i)
@@ -38,11 +37,9 @@ namespace main {
 
 			var airplane = new game.Airplane ();
 			airplane.Init (airplaneData_ [FIRST_AIRPLANE]);
-			airplaneData_ [FIRST_AIRPLANE].Find (false);
 			airplanes_.AddElement (airplane);
 			PatchAirplaneIds ();
 			sortiePlanes_ [0] = airplane;
-			UpdateAirplaneImages (true);
 			SaveAll ();
 		}
 
@@ -274,8 +271,6 @@ namespace main {
 			bins [DI_BRIRILIN] = system.BririlinService.GetInstance ().SaveGame ();
 
 			var data = save_.Save ();
-			for (int i = 0; i < bins.Length; i++)
-				bins [i] = new byte[0];
 			var record = RCI_DATA + currentSaveSlot_;
 			var previous = RecordStore.ReadRecord (RC_SAVE, record);
 			if (previous != null && previous.Length > 0)
