@@ -274,7 +274,6 @@ namespace main {
 				new object[]{ airplaneData_, new java.lang.JInteger (DI_AIRPLANE_DATA) },
 				new object[]{ partsData_, new java.lang.JInteger (DI_PARTS_DATA) },
 				new object[]{ itemData_, new java.lang.JInteger (DI_ITEM_DATA) },
-				new object[]{ skillData_, new java.lang.JInteger (-1) },
 				new object[]{ stageData_, new java.lang.JInteger (DI_STAGE_DATA) },
 				new object[]{ mapEventData_, new java.lang.JInteger (DI_MAP_EVENT_DATA) },
 				new object[]{ areaData_, new java.lang.JInteger (DI_AREA_DATA) },

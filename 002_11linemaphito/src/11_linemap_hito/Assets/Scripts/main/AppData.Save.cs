@@ -135,8 +135,6 @@ namespace main {
 			foreach (var m in GetDataList ()) {
 				var list = (data.BaseData[])m [0];
 				var index = ((java.lang.JInteger)m [1]).IntValue ();
-				if (index == -1)
-					continue;
 				bins [index] = Bin (o => {
 					var saved = System.Array.FindAll (list, d => d != null);
 					StreamUtil.WriteShort (o, saved.Length);
