@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using bririlin.unity.io;
 using bririlin.unity.system;
+using bririlin.unity.util;
 using main;
 using UnityEngine;
 using Xunit;
@@ -77,5 +78,23 @@ public class SaveTests
 
 		var loaded = Restart();
 		Assert.ThrowsAny<Exception>(() => loaded.LoadGame(0));
+	}
+
+	[Fact]
+	public void SaveBelowLevel13HasNoTrunkAirplanes()
+	{
+		var apdat = NewGame();
+		var trunk = new game.Airplane();
+		trunk.Init(apdat.airplaneData_[3]);
+		apdat.trunkAirplanes_.AddElement(trunk);
+		apdat.SaveAll();
+		var old = new SecureProperty(AppData.defSaveP_, AppData.defSaveI_, AppData.defSaveL_, AppData.defSaveS_, AppData.defSaveB_);
+		old.Load(RecordStore.ReadRecord(0, SaveData.RECORD_FILE));
+		old.ints[AppData.SECURE_INT_SAVELEVEL] = 12;
+
+		var loaded = Restart();
+		loaded.LoadGame(0, old.Save());
+		Assert.Equal(1, loaded.airplanes_.Size());
+		Assert.Equal(0, loaded.trunkAirplanes_.Size());
 	}
 }
