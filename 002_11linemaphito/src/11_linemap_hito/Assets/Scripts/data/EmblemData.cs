@@ -1,9 +1,8 @@
-namespace data
-{
+namespace data {
+
 	/// <summary>
 	/// エンブレムのデータ
 	/// </summary>
-	public class EmblemData
-	{
+	public class EmblemData {
 	}
 }

@@ -1,9 +1,8 @@
-namespace data
-{
+namespace data {
+
 	/// <summary>
 	/// 格納庫の階のデータ
 	/// </summary>
-	public class FloorData
-	{
+	public class FloorData {
 	}
 }

@@ -1,9 +1,8 @@
-namespace data
-{
+namespace data {
+
 	/// <summary>
 	/// くじのデータ
 	/// </summary>
-	public class LotData
-	{
+	public class LotData {
 	}
 }

@@ -1,9 +1,8 @@
-namespace data
-{
+namespace data {
+
 	/// <summary>
 	/// 訓練のデータ
 	/// </summary>
-	public class TrainingData
-	{
+	public class TrainingData {
 	}
 }

@@ -1,9 +1,8 @@
-namespace game
-{
+namespace game {
+
 	/// <summary>
 	/// アリーナのランキングの行
 	/// </summary>
-	public class ArenaRankingRecord
-	{
+	public class ArenaRankingRecord {
 	}
 }

@@ -1,9 +1,8 @@
-namespace game
-{
+namespace game {
+
 	/// <summary>
 	/// アリーナのチーム
 	/// </summary>
-	public class ArenaTeam
-	{
+	public class ArenaTeam {
 	}
 }

@@ -1,10 +1,9 @@
-namespace game
-{
+namespace game {
+
 	/// <summary>
 	/// 生き物と機体の共通の値
 	/// </summary>
-	public partial class CreatureData
-	{
+	public partial class CreatureData {
 		public const float M = 8F;		//!< 1メートルのドット数
 	}
 }

@@ -1,22 +1,23 @@
-namespace java.io {
-
+namespace java.io
+{
 	// java.io.ByteArrayOutputStream: バイト配列へ書くストリーム
-	public class ByteArrayOutputStream : OutputStream {
-		private readonly System.IO.MemoryStream buf_ = new System.IO.MemoryStream ();
+	public class ByteArrayOutputStream : OutputStream
+	{
+		private readonly System.IO.MemoryStream buf_ = new System.IO.MemoryStream();
 
-		public override void Write (int b)
+		public override void Write(int b)
 		{
-			buf_.WriteByte ((byte)b);
+			buf_.WriteByte((byte)b);
 		}
 
-		public override void Write (byte[] b, int off, int len)
+		public override void Write(byte[] b, int off, int len)
 		{
-			buf_.Write (b, off, len);
+			buf_.Write(b, off, len);
 		}
 
-		public byte[] ToByteArray ()
+		public byte[] ToByteArray()
 		{
-			return buf_.ToArray ();
+			return buf_.ToArray();
 		}
 	}
 }

@@ -1,13 +1,13 @@
-namespace java.io {
-
+namespace java.io
+{
 	// java.io.OutputStream: バイト出力ストリームの基底
-	public abstract class OutputStream {
+	public abstract class OutputStream
+	{
+		public abstract void Write(int b);
 
-		public abstract void Write (int b);
+		public abstract void Write(byte[] b, int off, int len);
 
-		public abstract void Write (byte[] b, int off, int len);
-
-		public virtual void Close ()
+		public virtual void Close()
 		{
 		}
 	}

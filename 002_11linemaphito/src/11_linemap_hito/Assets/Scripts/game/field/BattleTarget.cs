@@ -1,9 +1,8 @@
-namespace game.@field
-{
+namespace game.@field {
+
 	/// <summary>
 	/// 戦闘の目標
 	/// </summary>
-	public class BattleTarget
-	{
+	public class BattleTarget {
 	}
 }

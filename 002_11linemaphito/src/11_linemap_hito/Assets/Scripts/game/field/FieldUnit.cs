@@ -1,9 +1,8 @@
-namespace game.@field
-{
+namespace game.@field {
+
 	/// <summary>
 	/// フィールドのユニット
 	/// </summary>
-	public class FieldUnit
-	{
+	public class FieldUnit {
 	}
 }

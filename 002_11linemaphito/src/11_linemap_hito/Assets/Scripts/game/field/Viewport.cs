@@ -1,9 +1,8 @@
-namespace game.@field
-{
+namespace game.@field {
+
 	/// <summary>
 	/// フィールドの表示範囲
 	/// </summary>
-	public class Viewport
-	{
+	public class Viewport {
 	}
 }

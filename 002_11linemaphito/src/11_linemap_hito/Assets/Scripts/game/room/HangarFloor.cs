@@ -1,9 +1,8 @@
-namespace game.room
-{
+namespace game.room {
+
 	/// <summary>
 	/// 格納庫の階
 	/// </summary>
-	public class HangarFloor
-	{
+	public class HangarFloor {
 	}
 }

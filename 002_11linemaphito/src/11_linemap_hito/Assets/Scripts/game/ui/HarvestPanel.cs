@@ -1,9 +1,8 @@
-namespace game.ui
-{
+namespace game.ui {
+
 	/// <summary>
 	/// 報酬画面
 	/// </summary>
-	public class HarvestPanel
-	{
+	public class HarvestPanel {
 	}
 }

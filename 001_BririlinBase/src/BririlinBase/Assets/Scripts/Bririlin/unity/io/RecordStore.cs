@@ -1,53 +1,54 @@
 using System.IO;
 
-namespace bririlin.unity.io {
-
+namespace bririlin.unity.io
+{
 	// レコードはファイル: ストア 0 は端末のデータフォルダ(Application.persistentDataPath)の rs0/<番号>.rec、
 	// ストア 1 はゲームと一緒に出荷するリソース(出力フォルダの Resources/rs1/<番号>.rec)
-	public class RecordStore {
-		private static readonly object lock_ = new object ();
+	public class RecordStore
+	{
+		private static readonly object lock_ = new object();
 
-		private RecordStore ()
+		private RecordStore()
 		{
 		}
 
-		private static string GetPath (int store, int index)
+		private static string GetPath(int store, int index)
 		{
-			var root = store == 1 ? Path.Combine (System.AppContext.BaseDirectory, "Resources") : UnityEngine.Application.persistentDataPath;
-			return Path.Combine (root, "rs" + store, index + ".rec");
+			var root = store == 1 ? Path.Combine(System.AppContext.BaseDirectory, "Resources") : UnityEngine.Application.persistentDataPath;
+			return Path.Combine(root, "rs" + store, index + ".rec");
 		}
 
-		public static RecordStore OpenRecordStore (int store)
+		public static RecordStore OpenRecordStore(int store)
 		{
-			return new RecordStore ();
+			return new RecordStore();
 		}
 
-		public void CloseRecordStore ()
+		public void CloseRecordStore()
 		{
 		}
 
 		// 無いレコードは null
-		public static byte[] ReadRecord (int store, int index)
+		public static byte[] ReadRecord(int store, int index)
 		{
-			var path = GetPath (store, index);
+			var path = GetPath(store, index);
 			lock (lock_) {
 				try {
-					return File.Exists (path) ? File.ReadAllBytes (path) : null;
+					return File.Exists(path) ? File.ReadAllBytes(path) : null;
 				} catch (IOException e) {
-					throw new IllegalFileException (path, e);
+					throw new IllegalFileException(path, e);
 				}
 			}
 		}
 
-		public static void WriteRecord (int store, int index, byte[] data)
+		public static void WriteRecord(int store, int index, byte[] data)
 		{
-			var path = GetPath (store, index);
+			var path = GetPath(store, index);
 			lock (lock_) {
 				try {
-					Directory.CreateDirectory (Path.GetDirectoryName (path));
-					File.WriteAllBytes (path, data);
+					Directory.CreateDirectory(Path.GetDirectoryName(path));
+					File.WriteAllBytes(path, data);
 				} catch (IOException e) {
-					throw new IllegalFileException (path, e);
+					throw new IllegalFileException(path, e);
 				}
 			}
 		}

@@ -1,10 +1,11 @@
 using bririlin.unity.io;
 using bririlin.unity.util;
 
-namespace bririlin.unity.ui {
-
+namespace bririlin.unity.ui
+{
 	// セーブの記録係: システムデータ(レコード 0,0)を持ち、ゲームのセーブはアプリ側(SaveAll)が書く
-	public abstract class SaveRecorder {
+	public abstract class SaveRecorder
+	{
 		public const int RC_SAVE = 0;		// セーブのレコードストア
 		public const int RCI_SYSTEM = 0;	// システムデータのレコード
 		public const int RCI_DATA = 1;		// ゲームデータのレコード(+スロット)
@@ -13,39 +14,39 @@ namespace bririlin.unity.ui {
 
 		public SecureProperty sysSave_;
 
-		protected SaveRecorder ()
+		protected SaveRecorder()
 		{
 			instance_ = this;
 		}
 
-		public static SaveRecorder GetRecorder ()
+		public static SaveRecorder GetRecorder()
 		{
 			return instance_;
 		}
 
-		public void SaveSystem ()
+		public void SaveSystem()
 		{
-			RecordStore.WriteRecord (RC_SAVE, RCI_SYSTEM, sysSave_.Save ());
+			RecordStore.WriteRecord(RC_SAVE, RCI_SYSTEM, sysSave_.Save());
 		}
 
 		// data が null ならレコードから。レコードが無ければ初期値
-		public void LoadSystem (byte[] data)
+		public void LoadSystem(byte[] data)
 		{
 			if (data == null)
-				data = RecordStore.ReadRecord (RC_SAVE, RCI_SYSTEM);
+				data = RecordStore.ReadRecord(RC_SAVE, RCI_SYSTEM);
 			if (data == null || data.Length == 0)
-				sysSave_.Clear ();
+				sysSave_.Clear();
 			else
-				sysSave_.Load (data);
+				sysSave_.Load(data);
 		}
 
 		// システムデータ(フレンドのデータを含む)を書く
-		public virtual void Save ()
+		public virtual void Save()
 		{
-			SaveSystem ();
+			SaveSystem();
 		}
 
 		// ゲームデータとシステムデータを書く
-		public abstract void SaveAll ();
+		public abstract void SaveAll();
 	}
 }

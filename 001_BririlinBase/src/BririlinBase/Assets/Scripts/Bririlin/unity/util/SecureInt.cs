@@ -1,34 +1,35 @@
-namespace bririlin.unity.util {
-
+namespace bririlin.unity.util
+{
 	// メモリ上では鍵と XOR して持つ int
-	public struct SecureInt {
+	public struct SecureInt
+	{
 		private readonly int value_;
 		private readonly int key_;
 
-		public SecureInt (int value)
+		public SecureInt(int value)
 		{
-			key_ = System.Random.Shared.Next ();
+			key_ = System.Random.Shared.Next();
 			value_ = value ^ key_;
 		}
 
-		public int Get ()
+		public int Get()
 		{
 			return value_ ^ key_;
 		}
 
-		public static implicit operator int (SecureInt s)
+		public static implicit operator int(SecureInt s)
 		{
-			return s.Get ();
+			return s.Get();
 		}
 
-		public static implicit operator SecureInt (int value)
+		public static implicit operator SecureInt(int value)
 		{
-			return new SecureInt (value);
+			return new SecureInt(value);
 		}
 
 		public static SecureInt operator ++ (SecureInt s)
 		{
-			return new SecureInt (s.Get () + 1);
+			return new SecureInt(s.Get() + 1);
 		}
 	}
 }
