@@ -155,14 +155,24 @@ namespace StandInServer
 			if (me.Applies.Contains(target.Id)) {
 				return Ng(3, "<0>さんから|申請が届いています");
 			}
-			if (me.Friends.Count >= FRIEND_MAX) {
-				return Ng(4, "フレンドがいっぱいです&ﾌﾚﾝﾄﾞは<friend_max>人まで登録できます");
-			}
-			if (target.Friends.Count >= FRIEND_MAX) {
-				return Ng(4, "<0>さんのフレンドが|いっぱいです");
+			Response full = CheckFull(me, target);
+			if (full != null) {
+				return full;
 			}
 			target.Applies.Add(me.Id);
 			return Ok("");
+		}
+
+		/// <summary>The error when either user has FRIEND_MAX friends, else null.</summary>
+		private Response CheckFull(User me, User other)
+		{
+			if (me.Friends.Count >= FRIEND_MAX) {
+				return Ng(4, "フレンドがいっぱいです&ﾌﾚﾝﾄﾞは<friend_max>人まで登録できます");
+			}
+			if (other.Friends.Count >= FRIEND_MAX) {
+				return Ng(4, "<0>さんのフレンドが|いっぱいです");
+			}
+			return null;
 		}
 
 		private Response Approve(User me, User from)
@@ -170,11 +180,9 @@ namespace StandInServer
 			if (from == null || !me.Applies.Contains(from.Id)) {
 				return Ng(3, "<0>さんからの|申請はありません");
 			}
-			if (me.Friends.Count >= FRIEND_MAX) {
-				return Ng(4, "フレンドがいっぱいです&ﾌﾚﾝﾄﾞは<friend_max>人まで登録できます");
-			}
-			if (from.Friends.Count >= FRIEND_MAX) {
-				return Ng(4, "<0>さんのフレンドが|いっぱいです");
+			Response full = CheckFull(me, from);
+			if (full != null) {
+				return full;
 			}
 			me.Applies.Remove(from.Id);
 			from.Applies.Remove(me.Id);
