@@ -97,6 +97,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void SavesOfADeviceWithNoGameLeaveTheReceiverWithNoGame()
+		{
+			string code = Send(Title());
+			Device b = Title(GameDevice());
+			Receive(b, code);
+			FriendTests.Until(b, () => bririlin.unity.ui.Dialog.GetShown().Any(s => s.Contains("データの移行が完了しました")));
+			FriendTests.Until(b, () => Top() is form.TitleForm && b.Shows("スタート"));
+			Assert.Null(RecordStore.ReadRecord(0, SaveData.RECORD_FILE));
+			b.Key("ok");
+			FriendTests.Until(b, () => b.Shows("主人公を選んでください"));
+		}
+
+		[Fact]
 		public void ACancelledSendUnlocksTheDevice()
 		{
 			Device a = Title();

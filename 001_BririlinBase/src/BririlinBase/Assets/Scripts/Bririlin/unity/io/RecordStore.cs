@@ -45,6 +45,11 @@ namespace bririlin.unity.io
 			var path = GetPath(store, index);
 			lock (lock_) {
 				try {
+					if (data == null) {
+						// null は「レコードが無い」(ReadRecord が null を返す): 消す
+						File.Delete(path);
+						return;
+					}
 					Directory.CreateDirectory(Path.GetDirectoryName(path));
 					File.WriteAllBytes(path, data);
 				} catch (IOException e) {
