@@ -77,6 +77,20 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void TheTitlesMusicRepeatsAndASoundEffectPlaysOnce()
+	{
+		Title();
+		System.Threading.Thread.Sleep(3500); // the title's thread has changed the logo's music to the title's (at 3.4 s)
+		bririlin.unity.ui.SoundPlayer[] players = AppData.GetInstance().resSound_.sound;
+		UnityEngine.AudioClip clip = UnityEngine.AudioClip.Create("short", 50, 1, 1000, false);
+		players[AppData.SND_BGM].Play(clip);
+		players[AppData.SND_SE].Play(clip);
+		System.Threading.Thread.Sleep(150);
+		Assert.Equal(bririlin.unity.ui.SoundPlayer.ST_PLAYING, players[AppData.SND_BGM].GetState());
+		Assert.Equal(bririlin.unity.ui.SoundPlayer.ST_STOP, players[AppData.SND_SE].GetState());
+	}
+
+	[Fact]
 	public void StartOnAnEmptySlotRunsTheNewGameDialogAndReachesTheGame()
 	{
 		NewGameDevice();

@@ -42,7 +42,7 @@ namespace bririlin.unity.ui
 		}
 
 		/// <summary>
-		/// 繰り返し回数 (0: 1回だけ鳴らす、-1: ずっと)
+		/// 繰り返し (0: ずっと繰り返す。設定しなければ1回だけ鳴らす)
 		/// </summary>
 		public void SetLoop(int loop)
 		{
@@ -52,7 +52,7 @@ namespace bririlin.unity.ui
 		public void Play(AudioClip clip)
 		{
 			source_.clip = clip;
-			source_.loop = loop_ != 0;
+			source_.loop = loop_ == 0;
 			source_.volume = volume_[audio_] / 255F;
 			source_.mute = mute_[audio_];
 			source_.Play();
