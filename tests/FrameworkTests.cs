@@ -241,22 +241,24 @@ public class FrameworkTests
 	public void F5_AFailedSendCountsARetryAndKeepsTheHit()
 	{
 		IApplication app = NewApp();
-		NewDataFolder();
+		string dir = NewDataFolder();
 		new StartedBase();
 		AnalyticsTracker.Setup();
 		Config.URL_ANALYTICS = "http://127.0.0.1:1/collect";
 		AnalyticsTracker.TrackPageView(false, "UA-1-1", "menu");
 		AnalyticsTracker.DispatchPageView();
 		PumpUntil(app, () => PlayerPrefs.GetString("_AnalyticsTracker", null).Contains("\t1\t"));
-		// the next start reads it back and sends it again
+		// the next start on the same data folder reads it back and sends it, with no other call
 		using (StandInServer.Server server = StandInServer.Server.Start()) {
 			string kept = PlayerPrefs.GetString("_AnalyticsTracker", null);
 			PlayerPrefs.SetString("_AnalyticsTracker", kept.Replace("http://127.0.0.1:1/collect", server.BaseUrl + "/collect"));
-			AnalyticsTracker.Setup();
-			PumpUntil(app, () => {
-				AnalyticsTracker.DispatchPageView(); // (the failed send's thread may still be ending)
-				return PlayerPrefs.GetString("_AnalyticsTracker", null) == "1";
-			});
+			PlayerPrefs.Save();
+			System.Reflection.FieldInfo sending = typeof(AnalyticsTracker).GetField("thread_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+			PumpUntil(app, () => sending.GetValue(null) == null);
+			Tests.Device d = new Tests.Device(dir);
+			for (int i = 0; i < 500 && PlayerPrefs.GetString("_AnalyticsTracker", null) != "1"; i++) {
+				d.Frame();
+			}
 			Assert.Contains("dp=%2Fmenu", new HttpClient().GetStringAsync(server.BaseUrl + "/collect/hits").Result);
 		}
 	}

@@ -45,11 +45,12 @@ namespace bririlin.unity.system
 			Type dataType = FindGameType(GAME_DATA);
 			apdat_ = Activator.CreateInstance(dataType);
 
-			AnalyticsTracker.Setup();
-
 			FormBase boot = (FormBase)dataType.GetField("frmBoot_").GetValue(apdat_);
 			formMan_.Push(boot);
 			isStart_ = true;
+
+			// 開始済みになってから: 残っているヒットをすぐ送る
+			AnalyticsTracker.Setup();
 		}
 
 		/// <summary>
