@@ -55,6 +55,10 @@ namespace Example
 			reader.IsBackground = true;
 			reader.Start();
 			using (Timer watch = new Timer(delegate(object o) {
+				if (host.FrameBusyMillis() > 1000 && lines.IsAddingCompleted) {
+					// the input has ended while the device's text input waits for an answer: end as on quit
+					Environment.Exit(0);
+				}
 				if (host.FrameBusyMillis() > 1000 && !hinted_) {
 					hinted_ = true;
 					Console.WriteLine("(the device's text input is open: type TEXT or cancel)");
