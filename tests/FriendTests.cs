@@ -39,11 +39,15 @@ namespace Tests
 			return d;
 		}
 
-		/// <summary>The game's friend menu: opens the form FriendData picks (nickname entry, else the list).</summary>
-		private static void OpenFriendMenu(Device d)
+		/// <summary>A new game on slot 0: the game form opens the nickname entry of a device with no nickname.</summary>
+		private Device NewGame(string dir = null)
 		{
-			Forms.Push(FriendData.GetInstance().GetCurrentForm());
-			d.Frames(2);
+			Device d = Start(dir);
+			d.Key("ok");
+			Until(d, () => d.Shows("主人公を選んでください"));
+			d.Key("ok");
+			Until(d, () => IsTop(FriendForm.TYPE_INPUT_NAME));
+			return d;
 		}
 
 		private static bool IsTop(int type)
@@ -58,23 +62,23 @@ namespace Tests
 			return d.Texts().FindAll(t => t.Text == "フレンドを探す").Count;
 		}
 
-		/// <summary>A device with the nickname registered, back on the title.</summary>
+		/// <summary>A device with the nickname registered, back on the game form.</summary>
 		private Device Register(string name, string dir = null)
 		{
-			Device d = Start(dir);
-			OpenFriendMenu(d);
+			Device d = NewGame(dir);
 			d.Type(name);
 			d.Key("ok");
 			d.Key("down");
 			d.Key("ok");
-			Until(d, () => Forms.GetTopForm() is form.TitleForm);
+			Until(d, () => Forms.GetTopForm() is form.GameForm);
 			return d;
 		}
 
-		/// <summary>Opens the friend list and reads through what the first visit shows before it.</summary>
+		/// <summary>Opens the friend list from the title's フレンド and reads through what the first visit shows before it.</summary>
 		private static void OpenList(Device d)
 		{
-			OpenFriendMenu(d);
+			d.Key("right");
+			d.Key("ok");
 			ReadToList(d);
 		}
 
@@ -101,7 +105,8 @@ namespace Tests
 			string aliceId = FriendData.GetInstance().GetFriendID();
 			Assert.Equal(9, aliceId.Length);
 
-			Device b = Register("bob", db);
+			Register("bob", db);
+			Device b = Start(db);
 			OpenList(b);
 			b.Key("ok");
 			Until(b, () => IsTop(FriendForm.TYPE_SEARCH));
@@ -134,8 +139,7 @@ namespace Tests
 		[Fact]
 		public void EmptyBlankAndUnusableNicknamesAreRefused()
 		{
-			Device d = Start();
-			OpenFriendMenu(d);
+			Device d = NewGame();
 			d.Key("down");
 			foreach (string[] c in new string[][] {
 				new string[] { null, "ﾆｯｸﾈｰﾑを入力してください" },
@@ -158,7 +162,7 @@ namespace Tests
 		[Fact]
 		public void SearchRefusesAnEmptyOwnOrUnknownId()
 		{
-			Device d = Register("carol");
+			Device d = Start(Register("carol").DataDir);
 			string own = FriendData.GetInstance().GetFriendID();
 			OpenList(d);
 			d.Key("ok");
@@ -246,22 +250,13 @@ namespace Tests
 		[Fact]
 		public void TheNewFriendBonusIsPaidOncePerFriendAndKeptByTheSave()
 		{
-			string da = Device.NewDataDir();
 			string db = Device.NewDataDir();
-			Register("alice", da);
-			string aliceId = FriendData.GetInstance().GetFriendID();
-			Register("bob", db);
-			string bobId = FriendData.GetInstance().GetFriendID();
-			FriendData.GetInstance().CgiApplyFriend(aliceId);
-			Start(da);
-			FriendData.GetInstance().CgiApproveFriend(bobId);
-
-			Device b = Start(db);
-			b.Key("ok");
-			Until(b, () => b.Shows("主人公を選んでください"));
-			b.Key("ok");
-			Until(b, () => Forms.GetTopForm() is form.GameForm);
+			Register("alice");
+			FriendData alice = FriendData.GetInstance();
+			Device b = Register("bob", db);
 			FriendData fd = FriendData.GetInstance();
+			fd.CgiApplyFriend(alice.GetFriendID());
+			alice.CgiApproveFriend(fd.GetFriendID());
 			fd.RefreshFriendList();
 			Assert.Equal(1, fd.newFriendList_.Size());
 			int money = Money();
@@ -290,7 +285,7 @@ namespace Tests
 		[Fact]
 		public void TellMyIdOpensTheMailerWithTheId()
 		{
-			Device d = Register("dave");
+			Device d = Start(Register("dave").DataDir);
 			string id = FriendData.GetInstance().GetFriendID();
 			OpenList(d);
 			Device.ScreenText tell = d.Texts().Find(t => t.Text == "IDを教える");

@@ -18,5 +18,16 @@ namespace form
 		public GameForm() : base(FORMID_GAME)
 		{
 		}
+
+		public override bool Init()
+		{
+			base.Init();
+			// ゲームの前にニックネームを入力してもらう
+			if (!system.friend.MyFriend.GetInstance().CheckRegistFriend())
+			{
+				Push(system.friend.FriendData.GetInstance().GetCurrentForm());
+			}
+			return true;
+		}
 	}
 }
