@@ -20,7 +20,8 @@ using PluginStandIn = UnityEngine.AndroidPlugins.BririlinPlugin;
 using AdMobView = bririlin.unity.ad.AdMobView;
 using Graphics = bririlin.unity.ui.Graphics;
 
-// The framework's jobs F1-F6 (shared/JOBS.md), called as their callers call them, on an Android device build.
+// The framework's parts (F1-F6: texts and soft labels, config, banner and interstitial ads, page-view analytics, the form
+// stack), called as their callers call them, on an Android device build.
 public class FrameworkTests
 {
 	// a device whose language is chosen anew (Language caches it)

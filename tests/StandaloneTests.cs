@@ -9,7 +9,8 @@ using BillingStandIn = UnityEngine.AndroidPlugins.Utility;
 using PluginConfigStandIn = UnityEngine.AndroidPlugins.Config;
 using WebBoxStandIn = UnityEngine.AndroidPlugins.WebBox;
 
-// The game's stand-alone jobs G1-G5 (shared/JOBS.md), called as their callers call them, through the plugin stand-ins.
+// The game's stand-alone parts (G1-G5: depth order of isometric line objects, billing, the mailer, the web box, the text
+// input panel), called as their callers call them, through the plugin stand-ins.
 public class StandaloneTests
 {
 	static ZObjectExt Obj(int x, int y, int[] l)
