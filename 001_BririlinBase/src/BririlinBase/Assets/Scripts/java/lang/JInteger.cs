@@ -22,20 +22,5 @@ namespace java.lang
 		{
 			return int.Parse(s, System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture);
 		}
-
-		public override bool Equals(object obj)
-		{
-			return obj is JInteger && ((JInteger)obj).value_ == value_;
-		}
-
-		public override int GetHashCode()
-		{
-			return value_;
-		}
-
-		public override string ToString()
-		{
-			return value_.ToString();
-		}
 	}
 }

@@ -9,10 +9,5 @@ namespace java.lang
 		{
 			return i.ToString();
 		}
-
-		public static string ValueOf(long l)
-		{
-			return l.ToString();
-		}
 	}
 }

@@ -24,10 +24,6 @@ namespace java.util
 			switch (Application.systemLanguage) {
 			case SystemLanguage.Japanese: return new JLocale("ja", "JP");
 			case SystemLanguage.English: return new JLocale("en", "US");
-			case SystemLanguage.French: return new JLocale("fr", "FR");
-			case SystemLanguage.German: return new JLocale("de", "DE");
-			case SystemLanguage.Korean: return new JLocale("ko", "KR");
-			case SystemLanguage.Chinese: return new JLocale("zh", "CN");
 			}
 			return new JLocale("", "");
 		}
@@ -41,11 +37,6 @@ namespace java.util
 		public override int GetHashCode()
 		{
 			return language_.GetHashCode() ^ country_.GetHashCode();
-		}
-
-		public override string ToString()
-		{
-			return country_.Length > 0 ? language_ + "_" + country_ : language_;
 		}
 	}
 }

@@ -26,10 +26,5 @@ namespace bririlin.unity.util
 		{
 			return new SecureInt(value);
 		}
-
-		public static SecureInt operator ++ (SecureInt s)
-		{
-			return new SecureInt(s.Get() + 1);
-		}
 	}
 }
