@@ -13,13 +13,6 @@ namespace UnityEngine
 		protected Type class_;
 		protected object object_;
 
-		/// <summary>new of the Java class with these constructor arguments</summary>
-		public AndroidJavaObject(string className, params object[] args)
-		{
-			class_ = JavaClassAttribute.Find(className);
-			object_ = Invoke(() => Activator.CreateInstance(class_, args ?? new object[0]));
-		}
-
 		internal AndroidJavaObject(Type cls, object obj)
 		{
 			class_ = cls;

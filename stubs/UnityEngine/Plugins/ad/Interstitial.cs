@@ -14,8 +14,8 @@ namespace UnityEngine.AndroidPlugins
 		public const int CLOSE = 3;
 
 		/// <summary>How long an ad takes to load, and how long the user looks at it before closing it, in milliseconds.</summary>
-		public static int LoadMillis = 200;
-		public static int ShowMillis = 300;
+		public const int LoadMillis = 200;
+		public const int ShowMillis = 300;
 
 		/// <summary>How many interstitial ads were shown.</summary>
 		public static int ShownCount;
