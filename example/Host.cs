@@ -238,23 +238,5 @@ namespace Example
 			}
 			return sb.ToString();
 		}
-
-		/// <summary>Whether a text containing s is on the screen.</summary>
-		public bool Shows(string s)
-		{
-			return Texts().Exists(t => t.Text.Contains(s));
-		}
-
-		/// <summary>Runs frames until a text containing s is on the screen; false if it isn't within maxFrames.</summary>
-		public bool WaitFor(string s, int maxFrames = 600)
-		{
-			for (int i = 0; i < maxFrames && !QuitRequested; i++) {
-				if (Shows(s)) {
-					return true;
-				}
-				Frame();
-			}
-			return Shows(s);
-		}
 	}
 }

@@ -3,6 +3,7 @@ using bririlin.unity.ui;
 using main.zext;
 using native;
 using system.billing.util;
+using Tests;
 using UnityEngine;
 using Xunit;
 using BillingStandIn = UnityEngine.AndroidPlugins.Utility;
@@ -68,8 +69,8 @@ public class StandaloneTests
 		StartApp();
 		Inventory inv = AppPlugin.QueryInventory(true, new List<string> { "coin100" });
 		Assert.Equal("MIIB-licence-key", PluginConfigStandIn.LicenseKey);
-		Assert.Null(inv.GetPurchase("coin100"));
-		Assert.Equal("coin100", inv.GetSkuDetails("coin100").GetSku());
+		Assert.Null(Device.PurchaseOf(inv, "coin100"));
+		Assert.Equal("coin100", Device.SkuDetailsOf(inv, "coin100").GetSku());
 		Assert.Null(AppPlugin.LaunchPurchaseFlow("coin100"));
 		AppPlugin.Finish();
 		Assert.False(PluginConfigStandIn.IsInitialized());
@@ -82,9 +83,9 @@ public class StandaloneTests
 		BillingStandIn.SetPurchase("inapp", "{\"productId\":\"coin500\",\"purchaseToken\":\"t1\"}", "sig1");
 		Purchase p = AppPlugin.LaunchPurchaseFlow("coin500");
 		Assert.Equal("sig1", p.GetSignature());
-		Assert.NotNull(AppPlugin.QueryInventory(false, null).GetPurchase("coin500"));
+		Assert.NotNull(Device.PurchaseOf(AppPlugin.QueryInventory(false, null), "coin500"));
 		Assert.True(AppPlugin.ConsumeItem(p));
-		Assert.Null(AppPlugin.QueryInventory(false, null).GetPurchase("coin500"));
+		Assert.Null(Device.PurchaseOf(AppPlugin.QueryInventory(false, null), "coin500"));
 		Assert.False(AppPlugin.ConsumeItem(p));
 	}
 

@@ -14,13 +14,5 @@ namespace system.billing.util {
 		public void AddSkuDetails(SkuDetails d) {
 			skuMap_[d.GetSku()] = d;
 		}
-		public Purchase GetPurchase(string sku) {
-			Purchase p;
-			return purchaseMap_.TryGetValue(sku, out p) ? p : null;
-		}
-		public SkuDetails GetSkuDetails(string sku) {
-			SkuDetails d;
-			return skuMap_.TryGetValue(sku, out d) ? d : null;
-		}
 	}
 }
