@@ -1,4 +1,4 @@
-// Stand-in for the game's friend server (the friend CGIs behind Config.URL_GAME_SERVER): users registered with a
+// Stand-in for the game's friend server (the friend CGIs behind Config.URL_PHP): users registered with a
 // nickname get an ID; they search each other by ID, apply, approve, refuse and delete, list their friends, incoming
 // requests, friends made since their last list and a random suggestion; friend game data rows (t_gamedata_chal,
 // t_gamedata_arena) are answered from rows put with /gamedata/put. Answers: "OK" then lines, or "NG\tcode\ttext".
@@ -10,7 +10,7 @@ namespace StandInServer
 {
 	public class FriendRoutes : IRouteGroup
 	{
-		/// <summary>The path of Config.URL_GAME_SERVER's original address, under which the game's routes are.</summary>
+		/// <summary>The path of Config.URL_PHP as Config.Init makes it (Android, PID 25), under which the game's routes are.</summary>
 		public const string PHP = "/j7hjT4ua/gm25/903/php";
 
 		/// <summary>The most friends a user may have.</summary>

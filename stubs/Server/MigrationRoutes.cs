@@ -1,4 +1,4 @@
-// Stand-in for the game's data migration server (behind Config.URL_GAME_SERVER): start keeps the uploaded saves and
+// Stand-in for the game's data migration server (behind Config.URL_PHP): start keeps the uploaded saves and
 // answers a new data code; read answers the data of a pending code; complete marks it read; state answers a code's
 // state (start, read, none); cancel ends a pending code. A code is valid for a week; an unknown code answers an error.
 using System;

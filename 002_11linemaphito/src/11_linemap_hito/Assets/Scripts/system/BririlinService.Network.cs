@@ -15,7 +15,7 @@ namespace system
     {
         internal static string Url(string route, string query)
         {
-            return Config.URL_GAME_SERVER + route + (query == null ? string.Empty : "?" + query);
+            return Config.URL_PHP + route + (query == null ? string.Empty : "?" + query);
         }
 
         public GameDataRecord[] ConnectGameData(string table, GameDataRecord[] records)
