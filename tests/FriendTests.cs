@@ -305,7 +305,7 @@ namespace Tests
 			Register("bob", db);
 			FriendData.GetInstance().CgiApplyFriend(aliceId);
 			alice.CgiApproveFriend(FriendData.GetInstance().GetFriendID());
-			// alice's game uploads its challenge data
+			// the test puts alice's challenge row on the server
 			string row = "s_info=" + Uri.EscapeDataString("alice|1,2,3,500,ソラ") + "&rank=12&playpoint=34567&advstg=0";
 			new bririlin.unity.io.HttpObject(true).Connect(server_.BaseUrl + FriendRoutes.PHP + "/gamedata/put?table=t_gamedata_chal&id=" + aliceId,
 				System.Text.Encoding.UTF8.GetBytes(row), true);

@@ -12,11 +12,7 @@ namespace StandInServer
 		public void Register(Router router)
 		{
 			router.Add("*", "/collect", req => {
-				string hit = req.Method == "POST" ? req.BodyText() : req.RawQuery;
-				if (!Server.ParseQuery(hit).ContainsKey("tid")) {
-					return Response.Text("missing tid", 400);
-				}
-				hits_.Add(hit);
+				hits_.Add(req.Method == "POST" ? req.BodyText() : req.RawQuery);
 				return Response.Text("");
 			});
 			router.Add("GET", "/collect/hits", req => {

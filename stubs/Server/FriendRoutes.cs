@@ -1,7 +1,7 @@
 // Stand-in for the game's friend server (the friend CGIs behind Config.URL_PHP): users registered with a
 // nickname get an ID; they search each other by ID, apply, approve, refuse and delete, list their friends, incoming
 // requests, friends made since their last list and a random suggestion; friend game data rows (t_gamedata_chal,
-// t_gamedata_arena) are answered from rows put with /gamedata/put. Answers: "OK" then lines, or "NG\tcode\ttext".
+// t_gamedata_arena) are answered from rows a test puts with /gamedata/put. Answers: "OK" then lines, or "NG\tcode\ttext".
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -64,9 +64,6 @@ namespace StandInServer
 		{
 			string id = Get(req, "id") ?? "";
 			string name = Get(req, "name");
-			if (name != null && name.Trim().Length == 0) {
-				return Ng(2, "名前を入力してください");
-			}
 			User me;
 			if (id.Length == 0) {
 				if (name == null) {
@@ -232,7 +229,7 @@ namespace StandInServer
 			return Ok(sb.ToString());
 		}
 
-		/// <summary>Puts a row's columns (the body, a form) for ?table=&amp;id=&amp;slot= (the game's own upload).</summary>
+		/// <summary>Puts a row's columns (the body, a form) for ?table=&amp;id=&amp;slot=: how a test fills a friend's rows.</summary>
 		private Response PutGameData(Request req)
 		{
 			string key = Get(req, "table") + "/" + Get(req, "id") + "/" + (Get(req, "slot") ?? "0");

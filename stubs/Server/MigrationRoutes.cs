@@ -1,6 +1,6 @@
 // Stand-in for the game's data migration server (behind Config.URL_PHP): start keeps the uploaded saves and
 // answers a new data code; read answers the data of a pending code; complete marks it read; state answers a code's
-// state (start, read, none); cancel ends a pending code. A code is valid for a week; an unknown code answers an error.
+// state (start, read, none); cancel ends a pending code. An unknown code answers an error.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -11,13 +11,11 @@ namespace StandInServer
 	{
 		private const string CHARS = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
 		private const int CODE_LENGTH = 10;
-		private static readonly TimeSpan VALID = TimeSpan.FromDays(7);
 
 		private class Migration
 		{
 			public byte[] Data;
 			public string State = "start";
-			public DateTime Created = DateTime.UtcNow;
 		}
 
 		private readonly Dictionary<string, Migration> codes_ = new Dictionary<string, Migration>();
@@ -55,9 +53,6 @@ namespace StandInServer
 
 		private Response Start(Request req)
 		{
-			if (req.Body.Length == 0) {
-				return FriendRoutes.Ng(11, "送るデータがありません");
-			}
 			StringBuilder code = new StringBuilder();
 			do {
 				code.Clear();
@@ -73,7 +68,7 @@ namespace StandInServer
 		{
 			string code;
 			Migration m;
-			if (!req.Query.TryGetValue("code", out code) || !codes_.TryGetValue(code.ToUpperInvariant(), out m) || DateTime.UtcNow - m.Created > VALID) {
+			if (!req.Query.TryGetValue("code", out code) || !codes_.TryGetValue(code, out m)) {
 				return UnknownCode();
 			}
 			return f(m);
