@@ -67,7 +67,7 @@ namespace Example
 			ScreenRenderer.BeginFrame();
 			ScreenRenderer.EndFrame();
 			Assembly.Load(GAME_ASSEMBLY);
-			dialogsShown_ = bririlin.unity.ui.Dialog.GetShown().Length;
+			dialogsShown_ = UnityEngine.AndroidPlugins.BririlinPlugin.Dialogs().Length;
 			urlsOpened_ = Application.OpenedUrls().Length;
 			start_ = new BririlinBase();
 			start_.SendMessage("Awake");
@@ -228,7 +228,7 @@ namespace Example
 				sb.Append(t.X.ToString(CultureInfo.InvariantCulture)).Append(',').Append(t.Y.ToString(CultureInfo.InvariantCulture))
 					.Append(' ').Append(t.Text.Replace("\n", "\\n")).Append('\n');
 			}
-			string[] dialogs = bririlin.unity.ui.Dialog.GetShown();
+			string[] dialogs = UnityEngine.AndroidPlugins.BririlinPlugin.Dialogs();
 			for (; dialogsShown_ < dialogs.Length; dialogsShown_++) {
 				sb.Append("dialog: ").Append(dialogs[dialogsShown_].Replace("\n", "\\n")).Append('\n');
 			}

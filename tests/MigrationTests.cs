@@ -86,7 +86,7 @@ namespace Tests
 
 			Device b = Title();
 			Receive(b, code);
-			FriendTests.Until(b, () => bririlin.unity.ui.Dialog.GetShown().Any(s => s.Contains("データの移行が完了しました")));
+			FriendTests.Until(b, () => UnityEngine.AndroidPlugins.BririlinPlugin.Dialogs().Any(s => s.Contains("データの移行が完了しました")));
 			FriendTests.Until(b, () => Top() is form.TitleForm && b.Shows("スタート"));
 			Assert.Equal(saved, RecordStore.ReadRecord(0, SaveData.RECORD_FILE));
 			Assert.Equal(AppData.MIG_NONE, (int)AppData.GetInstance().sysSave_.ints[SystemData.I_SHOW_MIGRATION]);
@@ -102,7 +102,7 @@ namespace Tests
 			string code = Send(Title());
 			Device b = Title(GameDevice());
 			Receive(b, code);
-			FriendTests.Until(b, () => bririlin.unity.ui.Dialog.GetShown().Any(s => s.Contains("データの移行が完了しました")));
+			FriendTests.Until(b, () => UnityEngine.AndroidPlugins.BririlinPlugin.Dialogs().Any(s => s.Contains("データの移行が完了しました")));
 			FriendTests.Until(b, () => Top() is form.TitleForm && b.Shows("スタート"));
 			Assert.Null(RecordStore.ReadRecord(0, SaveData.RECORD_FILE));
 			b.Key("ok");

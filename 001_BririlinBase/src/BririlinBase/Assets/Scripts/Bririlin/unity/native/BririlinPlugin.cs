@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace bririlin.unity.native
@@ -5,7 +6,7 @@ namespace bririlin.unity.native
 	/// <summary>
 	/// フレームワークのAndroidプラグイン
 	/// </summary>
-	public static partial class BririlinPlugin
+	public static class BririlinPlugin
 	{
 		/// <summary>
 		/// インストールリファラ (Androidプラグインのときのみ、それ以外は def)
@@ -18,6 +19,30 @@ namespace bririlin.unity.native
 				return referrer ?? def;
 			}
 			return def;
+		}
+
+		/// <summary>
+		/// 端末の設定に残したデータ (Androidプラグインのときのみ、無ければ null)
+		/// </summary>
+		public static byte[] GetPreference(string key)
+		{
+			if (bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
+			   && bririlin.common.cfg.Config.UNITY_EDITOR == false) {
+				string value = new AndroidJavaClass("bririlin.android.plugin.BririlinPlugin").CallStatic<string>("getPreference", key);
+				return value == null ? null : Convert.FromBase64String(value);
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// 端末のメッセージダイアログを表示する (Androidプラグインのときのみ)
+		/// </summary>
+		public static void ShowDialog(string title, string text)
+		{
+			if (bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
+			   && bririlin.common.cfg.Config.UNITY_EDITOR == false) {
+				new AndroidJavaClass("bririlin.android.plugin.BririlinPlugin").CallStatic("showDialog", title, text);
+			}
 		}
 	}
 }

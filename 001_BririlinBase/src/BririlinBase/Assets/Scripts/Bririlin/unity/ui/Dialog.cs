@@ -1,15 +1,12 @@
-using System.Collections.Generic;
+using bririlin.unity.native;
 
 namespace bririlin.unity.ui
 {
 	/// <summary>
-	/// 端末の (OS の) メッセージダイアログ。表示したものは端末側の一覧に残り、画面の表示と一緒に読める
+	/// 端末の (OS の) メッセージダイアログ。フレームワークのプラグインを通して端末が表示する
 	/// </summary>
 	public class Dialog
 	{
-		private static readonly object lock_ = new object();
-		private static readonly List<string> shown_ = new List<string>();
-
 		private string title_;
 		private string text_ = "";
 
@@ -26,19 +23,7 @@ namespace bririlin.unity.ui
 
 		public void Show()
 		{
-			lock (lock_) {
-				shown_.Add(title_ + ": " + text_);
-			}
-		}
-
-		/// <summary>
-		/// これまでに表示されたダイアログ (古い順)
-		/// </summary>
-		public static string[] GetShown()
-		{
-			lock (lock_) {
-				return shown_.ToArray();
-			}
+			BririlinPlugin.ShowDialog(title_, text_);
 		}
 	}
 }

@@ -53,9 +53,6 @@ namespace bririlin.unity.ui
 
 		public void Load(byte[] data, int flags)
 		{
-			if (data == null) {
-				throw new ArgumentNullException("data");
-			}
 			List<Image> images = new List<Image>();
 			List<SpriteSet> sebs = new List<SpriteSet>();
 			string name = infName_ ?? "res";
