@@ -45,7 +45,7 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	public static partial class Input
+	public static class Input
 	{
 		private class Event
 		{

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public static partial class PlayerPrefs
+	public static class PlayerPrefs
 	{
 		private const string FILE = "PlayerPrefs.txt";
 		private static readonly object lock_ = new object();

@@ -1,7 +1,7 @@
 namespace data {
 
 	// 機体。表(airplane.txt)の列: 状態 トリガ pid
-	public partial class AirplaneData : BaseData {
+	public class AirplaneData : BaseData {
 		public const int AP_ATTACK = 0;
 		public const int AP_SHOOT = 1;
 		public const int AP_DEFENCE = 2;

@@ -1,7 +1,7 @@
 namespace data {
 
 	// エリア。表(area.txt)の列: 状態 トリガ pid 名前 アイコン ステージ(id を "/" 区切り、"-" = なし)
-	public partial class AreaData : BaseData {
+	public class AreaData : BaseData {
 		public string name_;
 		public int icon_;
 		public int[] stages_;

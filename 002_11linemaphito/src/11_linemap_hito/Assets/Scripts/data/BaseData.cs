@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace data {
 
 	// マスターデータの1行。表の列 0..2 は初期状態, トリガ, pid。セーブされるのは状態
-	public partial class BaseData {
+	public class BaseData {
 		public const int STATE_HIDDEN = 0;
 		public const int STATE_OPEN = 1;
 		public const int TRIG_DISCOVER = 0x01;	// 条件なしで見つかる

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace data {
 
 	// キャンペーン(購入セット)。表(campaign.txt)の列: 状態 トリガ pid。回数は [0] 購入 [1] 受け取り
-	public partial class CampaignData : BaseData {
+	public class CampaignData : BaseData {
 		public int[] totalCount_ = new int[2];
 		public int[] dayCount_ = new int[2];
 		public int[] periodCount_ = new int[2];

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace data {
 
 	// キャラクター。表(character.txt)の列: 状態 トリガ pid 名前 タイプ グループ 仕様 装備スキル
-	public partial class Character : BaseData {
+	public class Character : BaseData {
 		public const int STATE_MEMBER = 2;		// チームのメンバー
 		public const long GROUP_STUDENT = 0x01;
 		public const int UPLOAD_CODE = 1;		// アップロードするチーム情報の形式

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace data {
 
 	// 勲章: ランクごとの賞品
-	public partial class DecorationData : BaseData {
+	public class DecorationData : BaseData {
 		public int[][] prizeItems_ = new int[0][];	// ランクごと: [0] 賞品(パック済み) [1] 個数
 		public int acquireRank_;					// 受け取ったランク数
 

@@ -1,7 +1,7 @@
 namespace data {
 
 	// アイテム。表(item.txt)の列: 状態 トリガ pid 名前 カテゴリ 初期個数
-	public partial class ItemData : BaseData {
+	public class ItemData : BaseData {
 		public const int ID_MONEY = 0;
 		public const int ID_TEST_CAMERA = 1;
 		public const int CAT_PRESENT = 2;

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace data {
 
 	// マップのイベント。チャレンジのイベントはセーブにまるごと入る(LoadChallenge / SaveChallenge)
-	public partial class MapEventData : BaseData {
+	public class MapEventData : BaseData {
 		public int[][] enemy_;		// 行: [0] 生き物 id(-1 = なし)
 		public bool challenge_;
 

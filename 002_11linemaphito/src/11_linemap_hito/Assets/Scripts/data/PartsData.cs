@@ -1,7 +1,7 @@
 namespace data {
 
 	// 装備パーツ。表(parts.txt)の列: 状態 トリガ pid
-	public partial class PartsData : BaseData {
+	public class PartsData : BaseData {
 		public PartsData (int id, string[] row) : base (id, row)
 		{
 		}

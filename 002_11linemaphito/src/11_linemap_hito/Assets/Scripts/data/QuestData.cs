@@ -1,7 +1,7 @@
 namespace data {
 
 	// クエスト
-	public partial class QuestData : BaseData {
+	public class QuestData : BaseData {
 		public const int STATE_CLEAR = 2;
 
 		public int[][] boss_;						// 行: [0] 生き物 id(-1 = なし)

@@ -1,7 +1,7 @@
 namespace data {
 
 	// スキル。表(skill.txt)の列: 状態 トリガ pid 種類(1 = 装備できる)
-	public partial class SkillData : BaseData {
+	public class SkillData : BaseData {
 		private int skillType_;
 
 		public SkillData (int id, string[] row) : base (id, row)

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace data {
 
 	// ステージ。チャレンジのステージはセーブにまるごと入る(LoadChallenge / SaveChallenge)
-	public partial class StageData : BaseData {
+	public class StageData : BaseData {
 		public const int STATE_CLEAR = 2;
 
 		public int stageNo_;

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace data {
 
 	// 技術: レベルアップごとに要る品
-	public partial class TechnologyData : BaseData {
+	public class TechnologyData : BaseData {
 		public int[][] levelups_ = new int[0][];	// レベルごと: [0] アイテム id(-1 = なし) [1] 個数
 		public int level_;
 

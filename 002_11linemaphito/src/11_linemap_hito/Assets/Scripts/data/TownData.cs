@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace data {
 
 	// 町: 売っている品
-	public partial class TownData : BaseData {
+	public class TownData : BaseData {
 		public int[][] items_ = new int[0][];	// 品ごと: [0] 品(パック済み) [5] 数量
 		public int[] buyItemNum_ = new int[0];	// 品ごとに買った数
 

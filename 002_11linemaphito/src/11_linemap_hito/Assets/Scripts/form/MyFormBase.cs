@@ -7,7 +7,7 @@ namespace form
 	/// <summary>
 	/// ゲームのフォームの基底
 	/// </summary>
-	public partial class MyFormBase : bririlin.unity.form.FormBase, bririlin.unity.surface.TouchEventListener
+	public class MyFormBase : bririlin.unity.form.FormBase, bririlin.unity.surface.TouchEventListener
 	{
 		// タッチ値の種別 (上位16bit)
 		public const int TOUCH_LABEL	= 0;

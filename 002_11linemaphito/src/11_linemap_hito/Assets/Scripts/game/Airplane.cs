@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// 持っている機体: 機体ごとの id(AppData.PatchAirplaneIds が振る)と機体データ
-	public partial class Airplane : IStreamObject {
+	public class Airplane : IStreamObject {
 		public int id_ = -1;
 		public int dataId_;
 

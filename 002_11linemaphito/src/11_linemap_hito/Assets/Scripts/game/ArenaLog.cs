@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// 闘技場の記録。相手チームは情報文字列("<チーム>|<メンバー>|<メンバー>..."、メンバーは Character.FromChallengeInfo の形)で持つ
-	public partial class ArenaLog : IStreamObject {
+	public class ArenaLog : IStreamObject {
 		public string info_ = "";
 		public string teamName_ = "";
 		public int teamId_;

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// カード
-	public partial class Card : IStreamObject {
+	public class Card : IStreamObject {
 		public int id_;
 
 		public void Serialize (java.io.OutputStream @out)

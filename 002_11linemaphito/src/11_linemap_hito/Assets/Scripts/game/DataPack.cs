@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// 品物の包み: 種類(アイテム/機体/パーツ)と id。int 1つに詰めた形(種類 << 24 | id)からも作れる
-	public partial class DataPack : IStreamObject {
+	public class DataPack : IStreamObject {
 		public const int KIND_ITEM = 1;
 		public const int KIND_AIRPLANE = 2;
 		public const int KIND_PARTS = 3;

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// 遅れて起きるイベント
-	public partial class DelayEvent : IStreamObject {
+	public class DelayEvent : IStreamObject {
 		public int delayId_ = -1;
 		public int wait_;
 

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// アイテムの所持数
-	public partial class Item : IStreamObject {
+	public class Item : IStreamObject {
 		public int id_;
 		public int stock_;
 

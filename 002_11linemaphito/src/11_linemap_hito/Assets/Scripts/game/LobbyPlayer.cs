@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// ロビーのプレイヤー
-	public partial class LobbyPlayer : IStreamObject {
+	public class LobbyPlayer : IStreamObject {
 		public int id_;
 
 		public void Serialize (java.io.OutputStream @out)

@@ -3,11 +3,11 @@ using bririlin.unity.util;
 namespace game {
 
 	// 持っている装備パーツ
-	public partial class Parts : IStreamObject {
+	public class Parts : IStreamObject {
 		public int dataId_;
 
 		// 強化スロット
-		public partial class ReinforceSlot {
+		public class ReinforceSlot {
 		}
 
 		public void Serialize (java.io.OutputStream @out)

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// 受けているクエスト
-	public partial class Quest : IStreamObject {
+	public class Quest : IStreamObject {
 		public const int ID_RYUUICHIRO_OFF = 0;
 
 		public int level_;

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game {
 
 	// お試しイベント
-	public partial class TrialEvent : IStreamObject {
+	public class TrialEvent : IStreamObject {
 		public int id_;
 
 		public void Serialize (java.io.OutputStream @out)

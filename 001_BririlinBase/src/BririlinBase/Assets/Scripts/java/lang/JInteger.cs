@@ -3,7 +3,7 @@ namespace java.lang
 	/// <summary>
 	/// java.lang.Integer の移植
 	/// </summary>
-	public partial class JInteger
+	public class JInteger
 	{
 		private readonly int value_;
 

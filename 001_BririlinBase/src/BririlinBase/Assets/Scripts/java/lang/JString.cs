@@ -3,7 +3,7 @@ namespace java.lang
 	/// <summary>
 	/// java.lang.String の static メソッドの移植
 	/// </summary>
-	public static partial class JString
+	public static class JString
 	{
 		public static string ValueOf(int i)
 		{

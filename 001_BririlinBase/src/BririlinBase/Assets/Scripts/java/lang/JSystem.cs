@@ -5,7 +5,7 @@ namespace java.lang
 	/// <summary>
 	/// java.lang.System の移植
 	/// </summary>
-	public static partial class JSystem
+	public static class JSystem
 	{
 		public static long CurrentTimeMillis()
 		{

@@ -6,7 +6,7 @@ namespace java.lang
 	/// <summary>
 	/// java.lang.Thread の移植 (バックグラウンドスレッドで動く)
 	/// </summary>
-	public partial class JThread
+	public class JThread
 	{
 		[ThreadStatic]
 		private static JThread current_;
@@ -54,6 +54,14 @@ namespace java.lang
 				current_ = new JThread(System.Threading.Thread.CurrentThread);
 			}
 			return current_;
+		}
+
+		/// <summary>
+		/// 割り込む (Sleep 中なら ThreadInterruptedException)
+		/// </summary>
+		public void Interrupt()
+		{
+			thread_.Interrupt();
 		}
 	}
 }

@@ -3,7 +3,7 @@ namespace java.lang
 	/// <summary>
 	/// java.lang.String のメソッドの移植
 	/// </summary>
-	public static partial class StringEx
+	public static class StringEx
 	{
 		/// <summary>String.length()</summary>
 		public static int Length(string s)

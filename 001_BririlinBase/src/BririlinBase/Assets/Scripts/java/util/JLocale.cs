@@ -5,7 +5,7 @@ namespace java.util
 	/// <summary>
 	/// java.util.Locale の移植 (端末の言語は Application.systemLanguage)
 	/// </summary>
-	public partial class JLocale
+	public class JLocale
 	{
 		public static readonly JLocale JAPAN = new JLocale("ja", "JP");
 		public static readonly JLocale JAPANESE = new JLocale("ja", "");

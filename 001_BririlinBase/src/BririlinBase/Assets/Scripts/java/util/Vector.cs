@@ -5,7 +5,7 @@ namespace java.util
 	/// <summary>
 	/// java.util.Vector の移植
 	/// </summary>
-	public partial class Vector
+	public class Vector
 	{
 		protected readonly List<object> list_ = new List<object>();
 
@@ -32,6 +32,21 @@ namespace java.util
 		public object ElementAt(int index)
 		{
 			return list_[index];
+		}
+
+		public object FirstElement()
+		{
+			return list_[0];
+		}
+
+		public bool RemoveElement(object obj)
+		{
+			return list_.Remove(obj);
+		}
+
+		public object LastElement()
+		{
+			return list_[list_.Count - 1];
 		}
 	}
 

@@ -3,7 +3,7 @@ using bririlin.unity.util;
 namespace game.room {
 
 	// 格納庫。置いた物(int[] ごと)はセーブでは AppData.objects_ として別に入り、DeserializeFinal で受け取る
-	public partial class Hangar : IStreamObject {
+	public class Hangar : IStreamObject {
 		public int floorNum_ = 1;
 		public java.util.Vector objects_ = new java.util.Vector ();
 

@@ -7,11 +7,12 @@ namespace system.friend
     using bririlin.unity.io;
     using bririlin.unity.util;
     using java.util;
+    using system.form;
 
     /// <summary>
-    /// フレンドシステム: 自分の登録情報とフレンド一覧. Cgi* はゲームサーバーへ問い合わせる (失敗は例外, サーバーのテキストは Http に残る)
+    /// フレンドシステム: 自分の登録情報とフレンド一覧, 開く画面と紹介メール. Cgi* はゲームサーバーへ問い合わせる (失敗は例外, サーバーのテキストは Http に残る)
     /// </summary>
-    public partial class FriendData
+    public class FriendData
     {
         /// <summary>
         /// フレンド情報を保存するレコード (store 0)
@@ -215,6 +216,32 @@ namespace system.friend
         public void CgiRefuseFriend(string friendId)
         {
             Http.Call(BririlinService.Url("friend/refuse", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
+        }
+
+        /// <summary>
+        /// フレンドメニューで開く画面: 登録前はニックネームの入力、登録後はフレンド一覧
+        /// </summary>
+        public bririlin.unity.form.FormBase GetCurrentForm()
+        {
+            return new FriendForm(MyFriend.GetInstance().CheckRegistFriend() ? FriendForm.TYPE_FRIEND_LIST : FriendForm.TYPE_INPUT_NAME);
+        }
+
+        /// <summary>
+        /// そのユーザーに申請する画面
+        /// </summary>
+        public bririlin.unity.form.FormBase GetCurrentForm(Friend friend)
+        {
+            var form = new FriendForm(FriendForm.TYPE_APPLY);
+            form.friend_ = friend;
+            return form;
+        }
+
+        /// <summary>
+        /// メーラーを開く
+        /// </summary>
+        public static void ActionSendMail(string subject, string text)
+        {
+            native.AppPlugin.LaunchMailer(subject, text);
         }
     }
 }

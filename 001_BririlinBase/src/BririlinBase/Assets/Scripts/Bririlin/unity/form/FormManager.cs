@@ -2,6 +2,7 @@ using UnityEngine;
 using bririlin.common.template.formmanager1;
 using bririlin.unity.graphics;
 using bririlin.unity.surface;
+using bririlin.unity.system;
 using bririlin.unity.ui;
 
 namespace bririlin.unity.form
@@ -9,7 +10,7 @@ namespace bririlin.unity.form
 	/// <summary>
 	/// ゲームのフォームマネージャ: スタックの操作と、画面全体の描画
 	/// </summary>
-	public partial class FormManager : FormManagerBase
+	public class FormManager : FormManagerBase
 	{
 		private readonly object drawLock_ = new object();
 
@@ -95,6 +96,30 @@ namespace bririlin.unity.form
 				TouchManager.EndDraw();
 				ScreenRenderer.EndFrame();
 			}
+		}
+
+		/// <summary>
+		/// 起動中のフォームマネージャ
+		/// </summary>
+		public static FormManager GetInstance()
+		{
+			return BririlinBase.GetInstance().GetFormManager();
+		}
+
+		/// <summary>
+		/// スタックのフォームの数
+		/// </summary>
+		public int GetFormsNum()
+		{
+			return Forms().Count;
+		}
+
+		/// <summary>
+		/// スタックの index 番目 (下から) のフォーム
+		/// </summary>
+		public FormBase GetForm(int index)
+		{
+			return Forms()[index];
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace bririlin.unity.io
 	/// <summary>
 	/// HTTP通信 (失敗したら IOException を投げる)
 	/// </summary>
-	public partial class HttpObject
+	public class HttpObject
 	{
 		private static readonly HttpClient client_ = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 

@@ -14,7 +14,7 @@ namespace bririlin.unity.ui
 	/// UIスレッドが毎フレーム RunUiQueue() で実行する。
 	/// 比率はパーセント: GetScaleRatio = 画面ピクセル / ゲーム座標 * 100、GetResolutionScaleRatio はその逆。
 	/// </remarks>
-	public partial class IApplication
+	public class IApplication
 	{
 		/// <summary>機種名のプロパティキー</summary>
 		public const string PLATFORM = "microedition.platform";

@@ -5,7 +5,7 @@ namespace bririlin.unity.util
 	/// <summary>
 	/// ログ出力
 	/// </summary>
-	public static partial class Log
+	public static class Log
 	{
 		public static void Info(object msg)
 		{

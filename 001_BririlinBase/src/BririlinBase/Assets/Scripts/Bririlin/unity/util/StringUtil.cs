@@ -6,7 +6,7 @@ namespace bririlin.unity.util
 	/// <summary>
 	/// 文字列ユーティリティ
 	/// </summary>
-	public static partial class StringUtil
+	public static class StringUtil
 	{
 		/// <summary>src 中の from をすべて to に置換する</summary>
 		public static string Replace(string src, string from, string to)
@@ -35,6 +35,14 @@ namespace bririlin.unity.util
 		public static string[] Split(string src, string sep)
 		{
 			return src.Split(new string[] { sep }, StringSplitOptions.None);
+		}
+
+		/// <summary>
+		/// width 文字になるまで左を pad で埋める
+		/// </summary>
+		public static string FormatString(string src, int width, char pad)
+		{
+			return src.PadLeft(width, pad);
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace bririlin.common.template.formmanager1
 	/// 1フレーム = Update() (開始・再開・一番上のフォームの更新・終了したフォームの Finish) の後に描画 (FormManager.DrawAllForms)。
 	/// 使用可能 (CheckUsable) = 終了していない一番上のフォーム。
 	/// </remarks>
-	public partial class FormManagerBase
+	public class FormManagerBase
 	{
 		/// <summary>スタックにない</summary>
 		public const int PROC_NONE = 0;

@@ -4,9 +4,9 @@ using main;
 namespace game {
 
 	/// <summary>
-	/// 飛んでいる機体: タイトルのデモで使う部分
+	/// 飛んでいる機体 (タイトルのデモで使う)
 	/// </summary>
-	public partial class Fighter {
+	public class Fighter {
 		private const int BODY_W = 48;		// 等倍の機体の幅
 		private const int BODY_H = 16;		// 等倍の機体の高さ
 
