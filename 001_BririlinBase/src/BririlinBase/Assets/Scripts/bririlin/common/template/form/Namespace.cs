@@ -1,2 +1,0 @@
-// bririlin.common.template.form: imported by FormBase.cs (nothing from it is used)
-namespace bririlin.common.template.form { }

@@ -1,2 +1,0 @@
-// java.security: the Java port's namespace (its classes come with their callers)
-namespace java.security { }

@@ -1,1 +1,0 @@
-namespace bririlin.unity.app { }

@@ -1,1 +1,0 @@
-namespace system.task2 { }
