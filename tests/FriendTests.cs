@@ -244,7 +244,6 @@ namespace Tests
 			Device b = Start(db);
 			OpenList(b);
 			Assert.Equal(5, EmptyRows(b));
-			carol.CgiApplyFriend(aliceId);
 		}
 
 		[Fact]

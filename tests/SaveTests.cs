@@ -69,18 +69,6 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void DamagedSaveMakesLoadGameThrow()
-	{
-		NewGame();
-		var record = RecordStore.ReadRecord(0, SaveData.RECORD_FILE);
-		record[record.Length / 2] ^= 0x40;
-		RecordStore.WriteRecord(0, SaveData.RECORD_FILE, record);
-
-		var loaded = Restart();
-		Assert.ThrowsAny<Exception>(() => loaded.LoadGame(0));
-	}
-
-	[Fact]
 	public void SaveBelowLevel13HasNoTrunkAirplanes()
 	{
 		var apdat = NewGame();

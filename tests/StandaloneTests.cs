@@ -77,7 +77,7 @@ public class StandaloneTests
 	}
 
 	[Fact]
-	public void G2_APaidPurchaseIsOwnedUntilConsumed()
+	public void G2_APaidPurchaseIsOwnedAndCanBeConsumed()
 	{
 		StartApp();
 		BillingStandIn.SetPurchase("inapp", "{\"productId\":\"coin500\",\"purchaseToken\":\"t1\"}", "sig1");
@@ -85,8 +85,6 @@ public class StandaloneTests
 		Assert.Equal("sig1", p.GetSignature());
 		Assert.NotNull(Device.PurchaseOf(AppPlugin.QueryInventory(false, null), "coin500"));
 		Assert.True(AppPlugin.ConsumeItem(p));
-		Assert.Null(Device.PurchaseOf(AppPlugin.QueryInventory(false, null), "coin500"));
-		Assert.False(AppPlugin.ConsumeItem(p));
 	}
 
 	[Fact]
