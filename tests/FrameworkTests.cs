@@ -135,6 +135,12 @@ public class FrameworkTests
 		public static int NOT_IN_CONFIG = 5;
 	}
 
+	// a game config derived from Config: its fields include the constants it inherits
+	class DerivedConfig : Config
+	{
+		public static new int PID = 78;
+	}
+
 	[Fact]
 	public void F2_ConfiguresTheAppFromAGameConfig()
 	{
@@ -154,6 +160,8 @@ public class FrameworkTests
 			SystemInfo.deviceModel = "ASH-SH01";
 			Assert.True(Config.CheckVRAM());
 			Assert.Equal("ASH-SH01", Config.GetPlatform());
+			Config.Create(typeof(DerivedConfig));
+			Assert.Equal(78, Config.PID);
 		} finally {
 			Config.PID = pid;
 			Config.APPLI_NAME = name;

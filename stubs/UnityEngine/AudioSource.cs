@@ -26,6 +26,11 @@ namespace UnityEngine
 		private readonly Stopwatch watch_ = new Stopwatch();
 		private bool started_;
 
+		/// <summary>A component: made only by GameObject.AddComponent, as in Unity.</summary>
+		internal AudioSource()
+		{
+		}
+
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1F;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using bririlin.unity.ui;
 using bririlin.unity.native.util;
+using Canvas = bririlin.unity.ui.Canvas;
 
 namespace kfw.panel
 {

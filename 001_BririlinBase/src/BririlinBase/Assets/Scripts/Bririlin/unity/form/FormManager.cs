@@ -4,6 +4,8 @@ using bririlin.unity.graphics;
 using bririlin.unity.surface;
 using bririlin.unity.system;
 using bririlin.unity.ui;
+using Canvas = bririlin.unity.ui.Canvas;
+using Graphics = bririlin.unity.ui.Graphics;
 
 namespace bririlin.unity.form
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using bririlin.unity.ui;
+using Graphics = bririlin.unity.ui.Graphics;
 
 namespace bririlin.unity.graphics
 {

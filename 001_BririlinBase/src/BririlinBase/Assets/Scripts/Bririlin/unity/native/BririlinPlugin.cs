@@ -15,8 +15,10 @@ namespace bririlin.unity.native
 		{
 			if (bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 			   && bririlin.common.cfg.Config.UNITY_EDITOR == false) {
-				string referrer = new AndroidJavaClass("bririlin.android.plugin.BririlinPlugin").CallStatic<string>("getInstallReferrer");
-				return referrer ?? def;
+				using (AndroidJavaClass plugin = new AndroidJavaClass("bririlin.android.plugin.BririlinPlugin")) {
+					string referrer = plugin.CallStatic<string>("getInstallReferrer");
+					return referrer ?? def;
+				}
 			}
 			return def;
 		}
@@ -28,8 +30,10 @@ namespace bririlin.unity.native
 		{
 			if (bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 			   && bririlin.common.cfg.Config.UNITY_EDITOR == false) {
-				string value = new AndroidJavaClass("bririlin.android.plugin.BririlinPlugin").CallStatic<string>("getPreference", key);
-				return value == null ? null : Convert.FromBase64String(value);
+				using (AndroidJavaClass plugin = new AndroidJavaClass("bririlin.android.plugin.BririlinPlugin")) {
+					string value = plugin.CallStatic<string>("getPreference", key);
+					return value == null ? null : Convert.FromBase64String(value);
+				}
 			}
 			return null;
 		}
@@ -41,7 +45,9 @@ namespace bririlin.unity.native
 		{
 			if (bririlin.common.cfg.Config.APPLI_TYPE == bririlin.common.cfg.Config.APPLITYPE_ANDROID
 			   && bririlin.common.cfg.Config.UNITY_EDITOR == false) {
-				new AndroidJavaClass("bririlin.android.plugin.BririlinPlugin").CallStatic("showDialog", title, text);
+				using (AndroidJavaClass plugin = new AndroidJavaClass("bririlin.android.plugin.BririlinPlugin")) {
+					plugin.CallStatic("showDialog", title, text);
+				}
 			}
 		}
 	}

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using bririlin.unity.ui;
+using Canvas = bririlin.unity.ui.Canvas;
 
 namespace bririlin.unity.surface
 {

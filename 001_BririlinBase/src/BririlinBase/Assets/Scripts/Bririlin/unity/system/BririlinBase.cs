@@ -5,6 +5,7 @@ using bririlin.common.cfg;
 using bririlin.unity.analytics;
 using bririlin.unity.form;
 using bririlin.unity.ui;
+using Canvas = bririlin.unity.ui.Canvas;
 
 namespace bririlin.unity.system
 {

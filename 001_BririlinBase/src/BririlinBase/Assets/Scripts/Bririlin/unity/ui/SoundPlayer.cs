@@ -17,7 +17,7 @@ namespace bririlin.unity.ui
 		private static readonly int[] volume_ = { 255, 255 };
 		private static readonly bool[] mute_ = { false, false };
 
-		private readonly AudioSource source_ = new AudioSource();
+		private readonly AudioSource source_ = new GameObject("SoundPlayer").AddComponent<AudioSource>();
 		private readonly int audio_;
 		private int loop_ = -1;
 
