@@ -187,7 +187,7 @@ namespace main {
 		private static string[][] LoadTable (string name)
 		{
 			var rows = new List<string[]> ();
-			foreach (var line in System.IO.File.ReadAllLines (System.IO.Path.Combine (System.AppContext.BaseDirectory, "Resources", "data", name + ".txt"))) {
+			foreach (var line in UnityEngine.Resources.Load<UnityEngine.TextAsset> ("data/" + name).text.Split ('\n')) {
 				if (line.Length > 0 && line [0] != '#')
 					rows.Add (line.Split ('\t'));
 			}

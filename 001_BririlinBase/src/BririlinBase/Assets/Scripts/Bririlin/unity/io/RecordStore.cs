@@ -3,7 +3,7 @@ using System.IO;
 namespace bririlin.unity.io
 {
 	// レコードはファイル: ストア 0 は端末のデータフォルダ(Application.persistentDataPath)の rs0/<番号>.rec、
-	// ストア 1 はゲームと一緒に出荷するリソース(出力フォルダの Resources/rs1/<番号>.rec)
+	// ストア 1 はゲームと一緒に出荷するリソース(Resources/rs1/<番号>.bytes、ビルドに詰められるので Resources.Load で読む)
 	public class RecordStore
 	{
 		private static readonly object lock_ = new object();
@@ -30,6 +30,10 @@ namespace bririlin.unity.io
 		// 無いレコードは null
 		public static byte[] ReadRecord(int store, int index)
 		{
+			if (store == 1) {
+				var asset = UnityEngine.Resources.Load<UnityEngine.TextAsset>("rs1/" + index);
+				return asset == null ? null : asset.bytes;
+			}
 			var path = GetPath(store, index);
 			lock (lock_) {
 				try {
