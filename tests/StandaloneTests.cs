@@ -47,13 +47,24 @@ public class StandaloneTests
 	[InlineData(10, 0, new[] { 0, 0, 0, 20 }, 0, 0, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_VERTICAL, 2)]
 	[InlineData(0, 20, new[] { 0, 0, 20, 10, 20, 10, 40, 0 }, 0, 0, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_CONVEX, 1)]
 	[InlineData(0, 0, new[] { 0, 10, 20, 0, 20, 0, 40, 10 }, 10, 20, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_CONCAVE, 2)]
-	[InlineData(10, -5, new[] { 0, 0, 0, 20 }, 0, 0, new[] { 0, 0, 20, 0 }, ZObjectExt.STRUCT_VERTICAL, -1)]
+	[InlineData(10, -5, new[] { 0, 0, 0, 20 }, 0, 0, new[] { 0, 0, 20, 0 }, ZObjectExt.STRUCT_VERTICAL, 2)]
+
 	[InlineData(0, 0, new[] { 0, 0, 20, 20 }, 0, 20, new[] { 0, 0, 20, -20 }, ZObjectExt.STRUCT_LINE, 2)]
 	public void G1_StructureTypeAndFrontObject(int ax, int ay, int[] a, int bx, int by, int[] b, int structType, int front)
 	{
 		ZObjectExt oa = Obj(ax, ay, a);
 		Assert.Equal(structType, oa.structType_);
 		Assert.Equal(front, ZObjectExt.GetFrontObject(oa, Obj(bx, by, b)));
+	}
+
+	// a long horizontal line (no top-view fit) holds what is above it; a line far below another is not behind it
+	[Fact]
+	public void G1_EdgeTestsKeepTheirSign()
+	{
+		ZObjectExt h = Obj(0, 10, new[] { 0, 0, 40, 0 });
+		Assert.False(h.tvFit_);
+		Assert.True(h.CheckContain(5, 4));
+		Assert.Equal(-1, Obj(0, 0, new[] { 0, 100, 200, 0 }).CheckWrapOverlap(Obj(0, 0, new[] { 100, 250, 150, 350 })));
 	}
 
 	// the test's thread is the UI thread of a new app; billing set up with a licence key

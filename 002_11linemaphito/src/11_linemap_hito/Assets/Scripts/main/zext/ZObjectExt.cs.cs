@@ -341,19 +341,19 @@ namespace main.zext {
 				int m = 0;
 				int num17 = 0;
 				while (m < object2.lineNum_) {
-					int num18 = object2.lines_[num17];
-					int num19 = object2.lines_[(num17 + 1)];
-					int num20 = object2.lines_[(num17 + 2)];
-					int num21 = object2.lines_[(num17 + 3)];
+					float num18 = object2.lines_[num17];
+					float num19 = object2.lines_[(num17 + 1)];
+					float num20 = object2.lines_[(num17 + 2)];
+					float num21 = object2.lines_[(num17 + 3)];
 					num14 = (float)(num20 - num18);
 					num15 = (float)(num21 - num19);
 					num16 = FastMath.Sqrt(num14 * num14 + num15 * num15);
 					num14 /= num16 * 2f;
 					num15 /= num16 * 2f;
-					num18 -= (int)num14;
-					num19 -= (int)num15;
-					num20 += (int)num14;
-					num21 += (int)num15;
+					num18 -= num14;
+					num19 -= num15;
+					num20 += num14;
+					num21 += num15;
 					if (Util.CheckHitLinePlane(num10, num11, num12, num13, (float)num18, (float)num19, (float)num20, (float)num21)) {
 						float num4 = (float)(object1.lines_[(num9 + 2)] - object1.lines_[num9]);
 						float num5 = (float)(object1.lines_[(num9 + 3)] - object1.lines_[(num9 + 1)]);
@@ -453,7 +453,7 @@ namespace main.zext {
 		private static bool CheckHitLineSegment(int vec1x, int vec1y, int vec2x, int vec2y, int seg1x, int seg1y, int seg2x, int seg2y) {
 			int num = seg1x * (vec1y - vec2y) + vec1x * (vec2y - seg1y) + vec2x * (seg1y - vec1y);
 			int num2 = seg2x * (vec1y - vec2y) + vec1x * (vec2y - seg2y) + vec2x * (seg2y - vec1y);
-			if (num != 0 && num * num2 > 0) {
+			if (num != 0 && (long)num * num2 > 0) {
 				return false;
 			}
 			num = vec1x * (seg1y - seg2y) + seg1x * (seg2y - vec1y) + seg2x * (vec1y - seg1y);
@@ -553,8 +553,8 @@ namespace main.zext {
 				domains_[DOMAIN_Y] = lines_[1];
 				domains_[DOMAIN_RIGHT_X] = lines_[2];
 				domains_[DOMAIN_RIGHT_Y] = lines_[3];
-				domains_[DOMAIN_LEFT_X] = int.MaxValue;
-				domains_[DOMAIN_LEFT_Y] = int.MaxValue;
+				domains_[DOMAIN_LEFT_X] = domains_[DOMAIN_X] - 1;	// 左の辺は線をそのまま左へ: 線より上 (奥) が領域 (int.MaxValue の点では外積が桁あふれする)
+				domains_[DOMAIN_LEFT_Y] = domains_[DOMAIN_Y];
 				break;
 			}
 		}
