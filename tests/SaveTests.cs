@@ -85,4 +85,23 @@ public class SaveTests
 		Assert.Equal(1, loaded.airplanes_.Size());
 		Assert.Equal(0, loaded.trunkAirplanes_.Size());
 	}
+
+	// the airplane images follow the airplanes' types, also when a type is swapped for another (the count unchanged)
+	[Fact]
+	public void AirplaneImagesFollowASwappedType()
+	{
+		var apdat = NewGame();
+		var airplane = (game.Airplane)apdat.airplanes_.ElementAt(0);
+		apdat.UpdateAirplaneImages(false);
+		airplane.dataId_ = 3;
+		apdat.UpdateAirplaneImages(false);
+		Assert.Equal(new[] { 3 }, apdat.airplaneImages_);
+		var fighter = new game.Fighter();
+		fighter.Init(1, airplane, 1, null, 0, 100, 100, false, 0);
+		var fighters = new java.util.Vector<object>();
+		fighters.AddElement(fighter);
+		airplane.dataId_ = 5;
+		apdat.UpdateAirplaneImages(fighters, false);
+		Assert.Equal(new[] { 5 }, apdat.airplaneImages_);
+	}
 }

@@ -342,7 +342,7 @@ namespace main {
 				for (int i = 0; i < list.Size (); ++i)
 					ids.Add (((game.Airplane)list.ElementAt (i)).dataId_);
 			}
-			if (force || ids.Count != airplaneImages_.Length)
+			if (force || !ids.SetEquals (airplaneImages_))
 				airplaneImages_ = new List<int> (ids).ToArray ();
 		}
 

@@ -251,7 +251,7 @@ namespace main {
 			for (int i = 0; i < fighters.Size (); i++) {
 				ids.Add (((game.Fighter)fighters.ElementAt (i)).airplane_.dataId_);
 			}
-			if (force || ids.Count != airplaneImages_.Length) {
+			if (force || !ids.SetEquals (airplaneImages_)) {
 				airplaneImages_ = new List<int> (ids).ToArray ();
 			}
 		}
