@@ -442,6 +442,7 @@ namespace form
                         dialog_ = null;
                         ThreadStart(THMODE_MIG_CANCEL, apdat_.sysSave_.strs[SystemData.S_MEG_ID].ToString());
                     }
+                    dialog_ = null;
                 }
             }
 
@@ -1381,6 +1382,7 @@ namespace form
                 // ゲーム処理
                 else
                 {
+                    Object result = null;	// 結果は、このスレッドが今のスレッドのままのときだけ渡す
                     try
                     {
                         BririlinService ks = BririlinService.GetInstance();
@@ -1451,7 +1453,7 @@ namespace form
                             byte[] migrationData = @out.ToByteArray();
                             @out.Close();
 
-                            thResult_ = ks.ConnectMigrationStart(migrationData);
+                            result = ks.ConnectMigrationStart(migrationData);
                         }
                         else if (thMode_ == THMODE_MIG_READ)
                         {
@@ -1469,22 +1471,29 @@ namespace form
 
                             ks.ConnectMigrationComplete(code);
 
-                            thResult_ = list.ToArray();
+                            result = list.ToArray();
                         }
                         else if (thMode_ == THMODE_MIG_CANCEL)
                         {
-                            thResult_ = ks.ConnectMigrationCancel((string)thArguments_);
+                            result = ks.ConnectMigrationCancel((string)thArguments_);
                         }
                         else if (thMode_ == THMODE_MIG_STATE)
                         {
-                            thResult_ = ks.ConnectMigrationState((string)thArguments_);
+                            result = ks.ConnectMigrationState((string)thArguments_);
                         }
-                        thState_ = THSTATE_SUCCEED;
+                        if (JThread.CurrentThread() == thread_)
+                        {
+                            thResult_ = result;
+                            thState_ = THSTATE_SUCCEED;
+                        }
                     }
                     catch (Exception e)
                     {
-                        thException_ = e;
-                        thState_ = THSTATE_FAILURE;
+                        if (JThread.CurrentThread() == thread_)
+                        {
+                            thException_ = e;
+                            thState_ = THSTATE_FAILURE;
+                        }
                         if (bririlin.common.cfg.Config.PRINT)
                         {
                             Log.Info(e);

@@ -1332,9 +1332,13 @@ namespace system.form
                     {
                         var friend = MyFriend.GetInstance();
 
-                        friend.PlayBonus((int)this.apdat_.save_.ints[154] * this.apdat_.GetFriendInviteBonus());
+                        if (this.select_ == 0)
+                        {	// また次回 なら次に持ち越す
+                            friend.PlayBonus((int)this.apdat_.save_.ints[154] * this.apdat_.GetFriendInviteBonus());
 
-                        this.apdat_.save_.ints[154] = (SecureInt)0;
+                            this.apdat_.save_.ints[154] = (SecureInt)0;
+                        }
+
                         try
                         {
                             var cmn = BririlinBase.GetInstance();

@@ -730,7 +730,7 @@ namespace main {
 							for (int i = 0; i < areaData_.Length; i++) {
 								data.AreaData areaData = areaData_ [i];
 						
-								if (areaData == null || areaData.state_ != data.BaseData.STATE_HIDDEN)
+								if (areaData == null || areaData.state_ == data.BaseData.STATE_HIDDEN)
 									continue;
 						
 								{
