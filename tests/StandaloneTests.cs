@@ -48,7 +48,6 @@ public class StandaloneTests
 	[InlineData(0, 20, new[] { 0, 0, 20, 10, 20, 10, 40, 0 }, 0, 0, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_CONVEX, 1)]
 	[InlineData(0, 0, new[] { 0, 10, 20, 0, 20, 0, 40, 10 }, 10, 20, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_CONCAVE, 2)]
 	[InlineData(10, -5, new[] { 0, 0, 0, 20 }, 0, 0, new[] { 0, 0, 20, 0 }, ZObjectExt.STRUCT_VERTICAL, 2)]
-
 	[InlineData(0, 0, new[] { 0, 0, 20, 20 }, 0, 20, new[] { 0, 0, 20, -20 }, ZObjectExt.STRUCT_LINE, 2)]
 	public void G1_StructureTypeAndFrontObject(int ax, int ay, int[] a, int bx, int by, int[] b, int structType, int front)
 	{
