@@ -20,7 +20,7 @@ using PluginStandIn = UnityEngine.AndroidPlugins.BririlinPlugin;
 using AdMobView = bririlin.unity.ad.AdMobView;
 using Graphics = bririlin.unity.ui.Graphics;
 
-// The framework's parts (F1-F6: texts and soft labels, config, banner and interstitial ads, page-view analytics, the form
+// The framework's parts (texts and soft labels, config, banner and interstitial ads, page-view analytics, the form
 // stack), called as their callers call them, on an Android device build.
 public class FrameworkTests
 {
@@ -95,7 +95,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F1_TranslatesTextsAndSoftLabelsForTheDeviceLanguage()
+	public void TranslatesTextsAndSoftLabelsForTheDeviceLanguage()
 	{
 		Lang.Use(SystemLanguage.English);
 		Assert.True(Language.English());
@@ -120,7 +120,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F1_AnUnknownTextComesBackUnchanged()
+	public void AnUnknownTextComesBackUnchanged()
 	{
 		Lang.Use(SystemLanguage.English);
 		Assert.Equal("未知の文\t二つ目", Language.TranslateText("未知の文\t二つ目"));
@@ -142,7 +142,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F2_ConfiguresTheAppFromAGameConfig()
+	public void ConfiguresTheAppFromAGameConfig()
 	{
 		int pid = Config.PID;
 		string name = Config.APPLI_NAME;
@@ -169,7 +169,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F3_BannerAdLoadsStartsReportsItsHeightAndIsRemoved()
+	public void BannerAdLoadsStartsReportsItsHeightAndIsRemoved()
 	{
 		IApplication app = NewApp();
 		Config.AD_SIZE = 4;
@@ -189,7 +189,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F4_InterstitialAdShowsLoadingThenTheAdUntilClosed()
+	public void InterstitialAdShowsLoadingThenTheAdUntilClosed()
 	{
 		IApplication app = NewApp();
 		Lang.Use(SystemLanguage.English);
@@ -216,7 +216,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F4_LoadWithoutAnAdUnitIdThrows()
+	public void LoadWithoutAnAdUnitIdThrows()
 	{
 		NewApp();
 		AdMobPlugin.Init();
@@ -224,7 +224,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F5_PageViewsAreKeptAndReachTheCollectorOnceStarted()
+	public void PageViewsAreKeptAndReachTheCollectorOnceStarted()
 	{
 		using (StandInServer.Server server = StandInServer.Server.Start()) {
 			IApplication app = NewApp();
@@ -247,7 +247,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F5_AFailedSendCountsARetryAndKeepsTheHit()
+	public void AFailedSendCountsARetryAndKeepsTheHit()
 	{
 		IApplication app = NewApp();
 		string dir = NewDataFolder();
@@ -273,7 +273,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F6_FormStackRunsItsFormsAndSetsSoftLabelsOnTheCanvas()
+	public void FormStackRunsItsFormsAndSetsSoftLabelsOnTheCanvas()
 	{
 		Lang.Use(SystemLanguage.English);
 		Canvas canvas = new Canvas();
@@ -297,7 +297,7 @@ public class FrameworkTests
 	}
 
 	[Fact]
-	public void F6_SetSoftLabelDoesNothingWhileTheFormIsNotUsable()
+	public void SetSoftLabelDoesNothingWhileTheFormIsNotUsable()
 	{
 		Canvas canvas = new Canvas();
 		FormManagerBase manager = new FormManagerBase();

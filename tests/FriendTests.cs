@@ -1,4 +1,4 @@
-// G9: the friend system (FriendForm) on devices driven as the example drives them, against the game server stand-in.
+// The friend system (FriendForm) on devices driven as the example drives them, against the game server stand-in.
 using System;
 using Xunit;
 using StandInServer;

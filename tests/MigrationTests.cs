@@ -1,4 +1,4 @@
-// G10: data migration from the title (send, receive, lock, cancel) on two data folders, against the game server stand-in.
+// Data migration from the title (send, receive, lock, cancel) on two data folders, against the game server stand-in.
 using System;
 using System.Linq;
 using Xunit;

@@ -7,7 +7,7 @@ using main;
 using UnityEngine;
 using Xunit;
 
-// G6: a game started with NewGame and kept with BririlinBase.SaveAll comes back through AppData.LoadGame.
+// A game started with NewGame and kept with BririlinBase.SaveAll comes back through AppData.LoadGame.
 public class SaveTests
 {
 	class Base : BririlinBase

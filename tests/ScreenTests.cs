@@ -1,7 +1,7 @@
 using Tests;
 using Xunit;
 
-// The title's touches (job G7) as the framework dispatches them: a touch on a command selects and confirms it, a touch
+// The title's touches as the framework dispatches them: a touch on a command selects and confirms it, a touch
 // on the soft-key bar presses that soft key, and a touch on the hidden menu only brings it back.
 public class ScreenTests
 {

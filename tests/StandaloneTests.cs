@@ -10,7 +10,7 @@ using BillingStandIn = UnityEngine.AndroidPlugins.Utility;
 using PluginConfigStandIn = UnityEngine.AndroidPlugins.Config;
 using WebBoxStandIn = UnityEngine.AndroidPlugins.WebBox;
 
-// The game's stand-alone parts (G1-G5: depth order of isometric line objects, billing, the mailer, the web box, the text
+// The game's stand-alone parts (depth order of isometric line objects, billing, the mailer, the web box, the text
 // input panel), called as their callers call them, through the plugin stand-ins.
 public class StandaloneTests
 {
@@ -27,7 +27,7 @@ public class StandaloneTests
 	}
 
 	[Fact]
-	public void G1_TheLowerOfTwoLinesIsInFront()
+	public void TheLowerOfTwoLinesIsInFront()
 	{
 		ZObjectExt front = new ZObjectExt();
 		front.Init(0, 20, 0, 0, 20, 10, 100);
@@ -49,7 +49,7 @@ public class StandaloneTests
 	[InlineData(0, 0, new[] { 0, 10, 20, 0, 20, 0, 40, 10 }, 10, 20, new[] { 0, 0, 20, 10 }, ZObjectExt.STRUCT_CONCAVE, 2)]
 	[InlineData(10, -5, new[] { 0, 0, 0, 20 }, 0, 0, new[] { 0, 0, 20, 0 }, ZObjectExt.STRUCT_VERTICAL, 2)]
 	[InlineData(0, 0, new[] { 0, 0, 20, 20 }, 0, 20, new[] { 0, 0, 20, -20 }, ZObjectExt.STRUCT_LINE, 2)]
-	public void G1_StructureTypeAndFrontObject(int ax, int ay, int[] a, int bx, int by, int[] b, int structType, int front)
+	public void StructureTypeAndFrontObject(int ax, int ay, int[] a, int bx, int by, int[] b, int structType, int front)
 	{
 		ZObjectExt oa = Obj(ax, ay, a);
 		Assert.Equal(structType, oa.structType_);
@@ -58,7 +58,7 @@ public class StandaloneTests
 
 	// a long horizontal line (no top-view fit) holds what is above it; a line far below another is not behind it
 	[Fact]
-	public void G1_EdgeTestsKeepTheirSign()
+	public void EdgeTestsKeepTheirSign()
 	{
 		ZObjectExt h = Obj(0, 10, new[] { 0, 0, 40, 0 });
 		Assert.False(h.tvFit_);
@@ -74,7 +74,7 @@ public class StandaloneTests
 	}
 
 	[Fact]
-	public void G2_InventoryIsUnpaidAndThePurchaseFlowEndsCancelled()
+	public void InventoryIsUnpaidAndThePurchaseFlowEndsCancelled()
 	{
 		StartApp();
 		Inventory inv = AppPlugin.QueryInventory(true, new List<string> { "coin100" });
@@ -87,7 +87,7 @@ public class StandaloneTests
 	}
 
 	[Fact]
-	public void G2_APaidPurchaseIsOwnedAndCanBeConsumed()
+	public void APaidPurchaseIsOwnedAndCanBeConsumed()
 	{
 		StartApp();
 		BillingStandIn.SetPurchase("inapp", "{\"productId\":\"coin500\",\"purchaseToken\":\"t1\"}", "sig1");
@@ -98,7 +98,7 @@ public class StandaloneTests
 	}
 
 	[Fact]
-	public void G3_LaunchMailerOpensTheMailWithSubjectAndText()
+	public void LaunchMailerOpensTheMailWithSubjectAndText()
 	{
 		StartApp();
 		AppPlugin.LaunchMailer("フレンドID", "ID: 123,456");
@@ -106,7 +106,7 @@ public class StandaloneTests
 	}
 
 	[Fact]
-	public void G4_WebBoxKeepsItsRectUrlAndVisibility()
+	public void WebBoxKeepsItsRectUrlAndVisibility()
 	{
 		StartApp();
 		Assert.True(WebBoxPlugin.Create());
@@ -122,7 +122,7 @@ public class StandaloneTests
 	}
 
 	[Fact]
-	public void G5_MainPanelReturnsTheTypedTextOrNullWhenCancelled()
+	public void MainPanelReturnsTheTypedTextOrNullWhenCancelled()
 	{
 		StartApp();
 		Input.Reset();

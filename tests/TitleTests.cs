@@ -7,7 +7,7 @@ using main;
 using Tests;
 using Xunit;
 
-// The title screen and the start of a game (jobs G7, G8), driven through the start and the input stand-in.
+// The title screen and the start of a game, driven through the start and the input stand-in.
 public class TitleTests
 {
 	// a Japanese device (Language keeps the language of the tests before)
