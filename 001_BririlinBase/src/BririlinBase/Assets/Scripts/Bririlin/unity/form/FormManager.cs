@@ -82,7 +82,7 @@ namespace bririlin.unity.form
 				int width = (int)(Screen.width * 100 / g.GetScale());
 				int height = (int)(Screen.height * 100 / g.GetScale());
 				g.SetColor(canvas.GetBackground());
-				g.FillRect(0F, 0F, (float)width, (float)height);
+				g.FillRect(0F, 0F, width, height);
 				TouchManager.BeginDraw();
 				foreach (FormBase form in Forms()) {
 					if (form.formProcMode_ == PROC_ACTIVE || form.formProcMode_ == PROC_SUSPEND) {

@@ -53,7 +53,7 @@ namespace bririlin.unity.graphics
 			primitives_.Clear();
 			Graphics gr = new Graphics(primitives_);
 			gr.SetColor(r, g, b, a);
-			gr.FillRect(0F, 0F, (float)Image.GetWidth(), (float)Image.GetHeight());
+			gr.FillRect(0F, 0F, Image.GetWidth(), Image.GetHeight());
 		}
 
 		private void Relayout()

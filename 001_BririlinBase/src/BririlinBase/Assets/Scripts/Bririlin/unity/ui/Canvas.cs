@@ -194,7 +194,7 @@ namespace bririlin.unity.ui
 			g.PushFont(Font.SMALL);
 			int h = SOFT_LABEL_HEIGHT;
 			g.SetColor(0, 0, 0);
-			g.FillRect(0F, (float)(height - h), (float)width, (float)h);
+			g.FillRect(0F, height - h, width, h);
 			for (int i = 0; i < 2; i++) {
 				string label = shownSoftLabels_[i];
 				if (label == null || label.Length == 0) {

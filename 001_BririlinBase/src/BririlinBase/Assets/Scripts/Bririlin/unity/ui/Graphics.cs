@@ -231,7 +231,7 @@ namespace bririlin.unity.ui
 			Canvas canvas = Canvas.GetInstance();
 			color_ = (uint)(canvas != null ? canvas.GetBackground() : GetColorOfRGB(0, 0, 0));
 			renderAlpha_ = 255;
-			FillRect((float)x, (float)y, (float)w, (float)h);
+			FillRect(x, y, w, h);
 			color_ = color;
 			renderAlpha_ = alpha;
 		}

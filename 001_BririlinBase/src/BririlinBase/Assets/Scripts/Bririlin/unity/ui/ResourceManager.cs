@@ -16,10 +16,10 @@ namespace bririlin.unity.ui
 	/// </remarks>
 	public class ResourceManager
 	{
-		public const int HCENTER = 2;
-		public const int RIGHT = 4;
-		public const int VCENTER = 32;
-		public const int BOTTOM = 64;
+		public const int HCENTER = Graphics.HCENTER;
+		public const int RIGHT = Graphics.RIGHT;
+		public const int VCENTER = Graphics.VCENTER;
+		public const int BOTTOM = Graphics.BOTTOM;
 
 		/// <summary>Load の flags: 画像を読む</summary>
 		public const int LOAD_IMAGE = 1;

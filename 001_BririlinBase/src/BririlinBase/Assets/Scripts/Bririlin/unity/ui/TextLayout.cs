@@ -10,10 +10,10 @@ namespace bririlin.unity.ui
 	/// </summary>
 	public class TextLayout
 	{
-		public const int H_LEFT = 1;
-		public const int H_CENTER = 2;
-		public const int H_RIGHT = 4;
-		public const int V_CENTER = 32;
+		public const int H_LEFT = Graphics.LEFT;
+		public const int H_CENTER = Graphics.HCENTER;
+		public const int H_RIGHT = Graphics.RIGHT;
+		public const int V_CENTER = Graphics.VCENTER;
 
 		private const int DEFAULT_LINE_SPACE = 2;
 
