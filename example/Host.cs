@@ -193,8 +193,7 @@ namespace Example
 		/// <summary>Game coordinates per screen pixel, inverted: screen pixels per game unit.</summary>
 		private static float Scale()
 		{
-			bririlin.unity.ui.IApplication app = bririlin.unity.ui.IApplication.GetCurrentApp();
-			return app.GetScaleRatio(false) / 100F;
+			return bririlin.unity.ui.IApplication.GetCurrentApp().GetScaleRatio(false) / 100F;
 		}
 
 		/// <summary>The texts of the last frame, in game coordinates, without the copies drawn as outline or shadow.</summary>

@@ -79,8 +79,7 @@ namespace form
 			}
 			AppData apdat = AppData.GetInstance();
 			int frame = state + (pressed ? 1 : 0);
-			int[] sprite = seb.GetSprite(frame, 0);
-			int h = sprite[5];
+			int h = seb.GetSprite(frame, 0)[data.SpriteManager.H];
 			int left = x;
 			if ((anchor & TextLayout.H_CENTER) != 0)
 			{
@@ -123,7 +122,7 @@ namespace form
 			base.Init();
 			frame_ = 0;
 			result_ = MyDialog.NONE;
-			if (type_ == StateDecls.MEN_NEWGAME_DIALOG)
+			if (type_ == TYPE_CREATE_PC)
 			{
 				// 主人公の候補
 				int n = 0;
@@ -140,7 +139,7 @@ namespace form
 				select_ = 0;
 				chara_ = null;
 			}
-			else if (type_ == StateDecls.MEN_DBG_TIME)
+			else if (type_ == TYPE_DEBUG_TIMEADVANCE)
 			{
 				value1_ = 0;
 			}
@@ -155,7 +154,7 @@ namespace form
 
 		private bool IsCancelable()
 		{
-			return type_ == StateDecls.MEN_NEWGAME_DIALOG || type_ == StateDecls.MEN_DBG_TIME;
+			return type_ == TYPE_CREATE_PC || type_ == TYPE_DEBUG_TIMEADVANCE;
 		}
 
 		public override bool Update()
@@ -174,7 +173,7 @@ namespace form
 			}
 
 			int count = Count();
-			if (type_ == StateDecls.MEN_DBG_TIME)
+			if (type_ == TYPE_DEBUG_TIMEADVANCE)
 			{
 				if (canvas_.CheckKeyRepeat(Canvas.KEY_UP) && value1_ < DBG_TIME_MAX) value1_++;
 				if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN) && value1_ > 0) value1_--;
@@ -202,7 +201,7 @@ namespace form
 		/// </summary>
 		private int Count()
 		{
-			if (type_ == StateDecls.MEN_NEWGAME_DIALOG)
+			if (type_ == TYPE_CREATE_PC)
 			{
 				return list1_.Length;
 			}
@@ -218,7 +217,7 @@ namespace form
 		/// </summary>
 		private bool Decide()
 		{
-			if (type_ == StateDecls.MEN_NEWGAME_DIALOG)
+			if (type_ == TYPE_CREATE_PC)
 			{
 				if (list1_.Length == 0)
 				{
@@ -244,7 +243,7 @@ namespace form
 			g.PushOrigin((view_.GetGameWidth() - 240) / 2, (view_.GetGameHeight() - 240) / 2);
 			try
 			{
-				if (type_ == StateDecls.MEN_NEWGAME_DIALOG)
+				if (type_ == TYPE_CREATE_PC)
 				{
 					int[] c = DrawWindow(g, 200, 60 + list1_.Length * 16, LT("はじめから"), BLACK_ARCBORDER_ARCTITLE | TITLE_HCENTER, 4, 4, BORDER_WHITE);
 					TextLayout.Draw(g, LT("主人公を選んでください"), (float)c[X1], (float)c[Y2], (float)c[X3], 16F, Graphics.GetColorOfRGB(0, 0, 0), TextLayout.H_CENTER, TextLayout.V_CENTER);
@@ -258,10 +257,10 @@ namespace form
 						}
 						g.SetColor(i == select_ ? AppData.COLOR_SELECT_TEXT : Graphics.GetColorOfRGB(0, 0, 0));
 						g.DrawString(apdat_.characters_[list1_[i]].name_, c[X1] + c[X3] / 2, y + 1, Graphics.HCENTER);
-						surface.GameView.AddTouch(g, 3, c[X1], y, c[X3], 15, SUB_MENU | i);
+						surface.GameView.AddTouch(g, FormBase.COMMAND, c[X1], y, c[X3], 15, SUB_MENU | i);
 					}
 				}
-				else if (type_ == StateDecls.MEN_DBG_TIME)
+				else if (type_ == TYPE_DEBUG_TIMEADVANCE)
 				{
 					int[] c = DrawWindow(g, 200, 80, LT("時間を進める"), BLACK_ARCBORDER_ARCTITLE | TITLE_HCENTER, 4, 4, BORDER_WHITE);
 					TextLayout.Draw(g, LT("<0>時間", JString.ValueOf(value1_)), (float)c[X1], (float)c[Y2], (float)c[X3], (float)(c[Y5] - c[Y2]), Graphics.GetColorOfRGB(0, 0, 0), TextLayout.H_CENTER, TextLayout.V_CENTER);
@@ -276,7 +275,7 @@ namespace form
 					{
 						int x = c[X1] + c[X3] * (2 * i + 1) / (2 * n);
 						int[] pos = DrawCommand(g, selectButtons_[i], x, c[Y5] + 4, TextLayout.H_CENTER, true, 10, i == select_);
-						surface.GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], SUB_MENU | i);
+						surface.GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], SUB_MENU | i);
 					}
 				}
 			}

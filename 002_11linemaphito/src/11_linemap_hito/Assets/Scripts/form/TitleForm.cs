@@ -387,7 +387,7 @@ namespace form
             {
                 if (dialog_.type_ == form.StateDecls.MEN_DBG_TIME)
                 {
-                    if (dialog_.result_ != -1)
+                    if (dialog_.result_ != MyDialog.NONE)
                     {
                         apdat_.save_.lngs[SaveData.L_DEBUG_RESTTIME] += dialog_.value1_ * 3600000L;
                         apdat_.save_.lngs[SaveData.L_FREE_TIME_LAST_PLAY] = AppData.GetTimeMillis();
@@ -402,7 +402,7 @@ namespace form
                         byte[] saveThis, saveBackup;
                         try
                         {
-                            saveThis = RecordStore.ReadRecord(0, 1);
+                            saveThis = RecordStore.ReadRecord(0, SaveData.RECORD_FILE);
                         }
                         catch (IllegalFileException)
                         {
@@ -410,7 +410,7 @@ namespace form
                         }
                         try
                         {
-                            saveBackup = RecordStore.ReadRecord(0, 3);
+                            saveBackup = RecordStore.ReadRecord(0, SaveData.RECORD_BACKUP);
                         }
                         catch (IllegalFileException)
                         {
@@ -874,7 +874,7 @@ namespace form
                         });
                         return true;
                     }
-                    else if (apdat_.IsPushSoftLabel(3))
+                    else if (apdat_.IsPushSoftLabel(Icon.LT_BACK))
                     {
                         showMenuFrame_ = 0;
                         ChangeState(STATE_MENU);
@@ -1188,7 +1188,7 @@ namespace form
                                             g.DrawString(LT("ゲームデータを受け取る"), posX + 42, posY);
                                         }
 
-                                        surface.GameView.AddTouch(g, 3, x[X1], baseY - once, x[X3], 20, SUB_MENU | i);
+                                        surface.GameView.AddTouch(g, FormBase.COMMAND, x[X1], baseY - once, x[X3], 20, SUB_MENU | i);
                                     }
                                     if (migrationSelect_ == i && Active())
                                     {
@@ -1415,7 +1415,7 @@ namespace form
                                             byte[] tmp = null;
                                             if (i == 0)
                                             {
-                                                tmp = RecordStore.ReadRecord(0, 5);
+                                                tmp = RecordStore.ReadRecord(0, SaveData.RECORD_MIRROR);
                                             }
                                             else if (i == 1)
                                             {

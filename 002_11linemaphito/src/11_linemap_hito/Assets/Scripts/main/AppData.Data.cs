@@ -383,7 +383,7 @@ namespace main {
 			return java.lang.JSystem.CurrentTimeMillis () + (save != null ? (long)save.lngs [SaveData.L_DEBUG_RESTTIME] : 0L);
 		}
 
-		// パックした品(DataPack.Pack)を戻す。読めなければ null
+		// パックした品(種類 << 24 | id)を戻す。読めなければ null
 		public game.DataPack UnpackElements (int packed)
 		{
 			return game.DataPack.Unpack (packed);

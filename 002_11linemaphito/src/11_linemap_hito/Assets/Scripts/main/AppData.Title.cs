@@ -310,16 +310,16 @@ namespace main {
 			int[] size = s.GetSprite (0, 0);
 			string digits = Math.Abs (value).ToString (System.Globalization.CultureInfo.InvariantCulture);
 			int count = digits.Length + (value < 0 ? 1 : 0);
-			int length = count * (size [4] + padding) - padding;
+			int length = count * (size [data.SpriteManager.W] + padding) - padding;
 			if ((anchor & ResourceManager.HCENTER) != 0) {
 				x -= length / 2;
 			} else if ((anchor & ResourceManager.RIGHT) != 0) {
 				x -= length;
 			}
 			if ((anchor & ResourceManager.VCENTER) != 0) {
-				y -= size [5] / 2;
+				y -= size [data.SpriteManager.H] / 2;
 			} else if ((anchor & ResourceManager.BOTTOM) != 0) {
-				y -= size [5];
+				y -= size [data.SpriteManager.H];
 			}
 			if (value < 0) {
 				if (45 < s.GetMaxFrame ()) {
@@ -327,11 +327,11 @@ namespace main {
 				} else {
 					g.DrawString ("-", x, y, Graphics.LEFT | Graphics.TOP);
 				}
-				x += size [4] + padding;
+				x += size [data.SpriteManager.W] + padding;
 			}
 			foreach (char d in digits) {
 				s.DrawFrame (g, x, y, resCom_.img, d - '0', -1);
-				x += size [4] + padding;
+				x += size [data.SpriteManager.W] + padding;
 			}
 		}
 

@@ -10,7 +10,7 @@ namespace main {
 				java.io.ByteArrayInputStream @in = null;
 		
 				currentSaveSlot_ = slot;
-				sysSave_.ints [10] = slot;
+				sysSave_.ints [SystemData.I_SELECT_SAVE] = slot;
 		
 				base.SaveSystem ();
 		
@@ -124,7 +124,7 @@ namespace main {
 						for (int i = 0, length = characterSource_.Length; i < length; ++i) {
 							characters_ [i] = new data.Character (i, characterSource_ [i]);
 						}
-						characters_ = (data.Character[])AdjustDataList (characters_, (int)0);
+						characters_ = (data.Character[])AdjustDataList (characters_, data.IDataSpec.S_FIELD);
 				
 						@in = new java.io.ByteArrayInputStream (save_.bins [2]);
 				
@@ -235,7 +235,7 @@ namespace main {
 					@in.Close ();
 			
 					var datalist = GetDataList ();
-					for (int i = 0; i < (int)datalist.Length; i++) {
+					for (int i = 0; i < datalist.Length; i++) {
 						var m = datalist [i];
 						var dataList = (data.BaseData[])m [0];
 						var idSaveInfo = ((java.lang.JInteger)m [1]).IntValue ();
@@ -538,7 +538,7 @@ namespace main {
 						lastPlayPoint_ = bririlin.unity.util.StreamUtil.ReadLong (@in);
 						for (int i = 0; i < lastPlayPointDetails_.Length; ++i)
 							for (int j = 0; j < lastPlayPointDetails_ [i].Length; ++j)
-								lastPlayPointDetails_ [i][j] = (long)bririlin.unity.util.StreamUtil.ReadLong (@in);
+								lastPlayPointDetails_ [i][j] = bririlin.unity.util.StreamUtil.ReadLong (@in);
 				
 						playPointDecoId_   = bririlin.unity.util.StreamUtil.ReadInt (@in);
 						playPointDecoRank_ = bririlin.unity.util.StreamUtil.ReadInt (@in);
@@ -619,7 +619,7 @@ namespace main {
 					trialEvents_ = new game.TrialEvent[0];
 					if (save_.bins [DI_TRIAL_EVENT] != null && save_.bins [DI_TRIAL_EVENT].Length > 0) {
 						@in = new java.io.ByteArrayInputStream (save_.bins [DI_TRIAL_EVENT]);
-						trialEvents_ = (game.TrialEvent[])bririlin.unity.util.StreamUtil.ReadArray<game.TrialEvent[]> (@in, 4);
+						trialEvents_ = bririlin.unity.util.StreamUtil.ReadArray<game.TrialEvent[]> (@in, 4);
 						@in.Close ();
 					}
 			
@@ -860,7 +860,7 @@ namespace main {
 					}
 					recordStore = null;
 				}
-				((java.util.Vector)objects_).RemoveAllElements ();
+				objects_.RemoveAllElements ();
 				{
 					for (int i = 0; i < save_.bins.Length; i++)
 						save_.bins [i] = new byte[0];
@@ -881,8 +881,8 @@ namespace main {
 		
 				save_.lngs [14] = GetTimeMillis ();
 		
-				for (int i = 0; i < ((Vector)questList_).Size (); ++i) {
-					game.Quest quest = (game.Quest)((Vector)questList_).ElementAt (i);
+				for (int i = 0; i < questList_.Size (); ++i) {
+					game.Quest quest = (game.Quest)questList_.ElementAt (i);
 					
 					if (quest.prizeItems_.Length >= 2) {
 						var pack = UnpackElements (quest.prizeItems_ [0]);
@@ -913,8 +913,8 @@ namespace main {
 				for (int id = 0; id < creatureData_.Length; id++) {
 					var cr = creatureData_ [id];
 			
-					if (cr != null && cr.state_ == 0 && cr.photoBestRank_ != -1) {
-						cr.ChangeState (1);
+					if (cr != null && cr.state_ == data.BaseData.STATE_HIDDEN && cr.photoBestRank_ != -1) {
+						cr.ChangeState (data.BaseData.STATE_OPEN);
 					}
 				}
 				
@@ -1088,7 +1088,7 @@ namespace main {
 					
 					if (save_.ints [SECURE_INT_SAVELEVEL] < 14) {
 						var c = campaignData_[CMP_INIT_SET];
-						if (c.state_ == 1 && c.totalCount_[1] > 0) {
+						if (c.state_ == data.BaseData.STATE_OPEN && c.totalCount_[1] > 0) {
 							c.totalCount_[1] = 0;
 							c.dayCount_[1] = 0;
 							c.periodCount_[1] = 0;
@@ -1118,7 +1118,7 @@ namespace main {
 			
 					if(cfg.MyConfig.PATCH)
 					{
-						var quest = questData_[game.Quest.ID_RYUUICHIRO_OFF] as data.QuestData;
+						var quest = questData_[game.Quest.ID_RYUUICHIRO_OFF];
 						if (!Check(FLAG_LABORATORY) && quest.state_ == data.QuestData.STATE_CLEAR) {
 							bool find = false;
 							for (int i = 0; i < delayEvents_.Size (); i++) {

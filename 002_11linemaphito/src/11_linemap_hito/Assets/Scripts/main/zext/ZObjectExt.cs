@@ -345,8 +345,8 @@ namespace main.zext {
 					float num19 = object2.lines_[(num17 + 1)];
 					float num20 = object2.lines_[(num17 + 2)];
 					float num21 = object2.lines_[(num17 + 3)];
-					num14 = (float)(num20 - num18);
-					num15 = (float)(num21 - num19);
+					num14 = num20 - num18;
+					num15 = num21 - num19;
 					num16 = FastMath.Sqrt(num14 * num14 + num15 * num15);
 					num14 /= num16 * 2f;
 					num15 /= num16 * 2f;
@@ -354,7 +354,7 @@ namespace main.zext {
 					num19 -= num15;
 					num20 += num14;
 					num21 += num15;
-					if (Util.CheckHitLinePlane(num10, num11, num12, num13, (float)num18, (float)num19, (float)num20, (float)num21)) {
+					if (Util.CheckHitLinePlane(num10, num11, num12, num13, num18, num19, num20, num21)) {
 						float num4 = (float)(object1.lines_[(num9 + 2)] - object1.lines_[num9]);
 						float num5 = (float)(object1.lines_[(num9 + 3)] - object1.lines_[(num9 + 1)]);
 						float num6 = (float)(object2.lines_[(num17 + 2)] - object2.lines_[num17]);

@@ -430,15 +430,15 @@ namespace system.form
             {
                 // チーム名入力画面
                 int count = 2;
-                if (canvas_.CheckKeyRepeat(131072))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
                 {	// 上
                     select_ = (select_ - 1 + count) % count;
                 }
-                if (canvas_.CheckKeyRepeat(524288))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
                 {	// 下
                     select_ = (select_ + 1) % count;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select_ == 0)
                     {
@@ -524,21 +524,21 @@ namespace system.form
                         return true;
                     }
                 }
-                if (this.apdat_.IsPushSoftLabel(3)) return this.Pop();
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK)) return this.Pop();
             }
             else if (type_ == TYPE_RENAME)
             {
                 // チーム名入力画面
                 int count = 2;
-                if (canvas_.CheckKeyRepeat(131072))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
                 {	// 上
                     select_ = (select_ - 1 + count) % count;
                 }
-                if (canvas_.CheckKeyRepeat(524288))
+                if (canvas_.CheckKeyRepeat(Canvas.KEY_DOWN))
                 {	// 下
                     select_ = (select_ + 1) % count;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select_ == 0)
                     {
@@ -613,7 +613,7 @@ namespace system.form
                         return true;
                     }
                 }
-                if (this.apdat_.IsPushSoftLabel(3)) return this.Pop();
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK)) return this.Pop();
             }
             else if (type_ == TYPE_FRIEND_LIST || type_ == TYPE_FRIEND_MATCH)
             {
@@ -627,7 +627,7 @@ namespace system.form
                 }
                 // フレンド一覧画面
                 int count = FRIEND_LIST_MAX + 1;
-                if (canvas_.CheckKeyPulse(131072))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_UP))
                 {	// 上
                     select_ = (select_ - 1 + count) % count;
                     if (select_ < FRIEND_LIST_MAX && page_ * FRIEND_LIST_MAX + select_ >= friendData_.FRIEND_MAX)
@@ -635,7 +635,7 @@ namespace system.form
                         select_ = (friendData_.FRIEND_MAX - 1) % FRIEND_LIST_MAX;
                     }
                 }
-                if (canvas_.CheckKeyPulse(524288))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_DOWN))
                 {	// 下
                     select_ = (select_ + 1 + count) % count;
                     if (select_ < FRIEND_LIST_MAX && page_ * FRIEND_LIST_MAX + select_ >= friendData_.FRIEND_MAX)
@@ -649,11 +649,11 @@ namespace system.form
 
                 // ページ数
                 var pageCount = (friendData_.FRIEND_MAX + friendNumerPerPage - 1) / friendNumerPerPage;
-                if (canvas_.CheckKeyPulse(65536))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_LEFT))
                 {	// 左
                     page_ = (page_ - 1 + pageCount) % pageCount;
                 }
-                if (canvas_.CheckKeyPulse(262144))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_RIGHT))
                 {	// 右
                     page_ = (page_ + 1) % pageCount;
                 }
@@ -664,7 +664,7 @@ namespace system.form
                     select_ = (friendData_.FRIEND_MAX - 1) % FRIEND_LIST_MAX;
                 }
 
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select_ < FRIEND_LIST_MAX)
                     {
@@ -741,7 +741,7 @@ namespace system.form
                         }
                     }
                 }
-                else if (canvas_.CheckKeyPulse(1 << 25))
+                else if (canvas_.CheckKeyPulse(Canvas.KEY_SUB))
                 {	// 対戦
                     if (select_ < FRIEND_LIST_MAX)
                     {
@@ -797,7 +797,7 @@ namespace system.form
                 }
                 else
                 {
-                    if (this.apdat_.IsPushSoftLabel(3))
+                    if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK))
                         return base.Pop();
                     else if (this.apdat_.IsPushSoftLabel(33))
                         return base.Push(new FriendForm(TYPE_RENAME));
@@ -807,15 +807,15 @@ namespace system.form
             {
                 // 検索画面
                 int count = 2;
-                if (canvas_.CheckKeyPulse(131072))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_UP))
                 {	// 上
                     select_ = (select_ - 1 + count) % count;
                 }
-                if (canvas_.CheckKeyPulse(524288))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_DOWN))
                 {	// 下
                     select_ = (select_ + 1) % count;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select2_ != 0)
                     {
@@ -891,21 +891,21 @@ namespace system.form
                         return true;
                     }
                 }
-                if (this.apdat_.IsPushSoftLabel(3)) return this.Pop();
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK)) return this.Pop();
             }
             else if (type_ == TYPE_APPLY)
             {
                 // 申請確認画面
                 int count = 2;
-                if (canvas_.CheckKeyPulse(65536))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_LEFT))
                 {	// 左
                     select_ = (select_ - 1 + count) % count;
                 }
-                if (canvas_.CheckKeyPulse(262144))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_RIGHT))
                 {	// 右
                     select_ = (select_ + 1) % count;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select_ == 0)
                     {
@@ -939,21 +939,21 @@ namespace system.form
                         return base.Pop();
                     }
                 }
-                if (this.apdat_.IsPushSoftLabel(3)) return this.Pop();
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK)) return this.Pop();
             }
             else if (type_ == TYPE_APPLY_CONFIRM)
             {
                 // 申請完了画面
                 int count = 2;
-                if (canvas_.CheckKeyPulse(65536))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_LEFT))
                 {	// 左
                     select_ = (select_ - 1 + count) % count;
                 }
-                if (canvas_.CheckKeyPulse(262144))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_RIGHT))
                 {	// 右
                     select_ = (select_ + 1) % count;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select_ == 0)
                     {
@@ -965,7 +965,7 @@ namespace system.form
                         return base.Pop();
                     }
                 }
-                if (this.apdat_.IsPushSoftLabel(3)) return this.Pop();
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK)) return this.Pop();
             }
             else if (type_ == TYPE_APPROVE)
             {
@@ -1021,15 +1021,15 @@ namespace system.form
                     return true;
                 }
                 int count = 2;
-                if (canvas_.CheckKeyPulse(65536))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_LEFT))
                 {	// 左
                     select_ = (select_ - 1 + count) % count;
                 }
-                if (canvas_.CheckKeyPulse(262144))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_RIGHT))
                 {	// 右
                     select_ = (select_ + 1) % count;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select_ == 0)
                     {
@@ -1063,7 +1063,7 @@ namespace system.form
                         return base.Push(next_);
                     }
                 }
-                if (this.apdat_.IsPushSoftLabel(3)) return this.Pop();
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK)) return this.Pop();
             }
             else if (type_ == TYPE_APPROVE2)
             {
@@ -1073,11 +1073,11 @@ namespace system.form
                 {
                     this.apdat_.resCom_.seb[42].Frame();
                     bool click = false;
-                    if (canvas_.CheckKeyPulse(1048576))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                     {	// 決定
                         click = true;
                     }
-                    if (this.apdat_.IsPushSoftLabel(3))
+                    if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK))
                     {
                         click = true;
                     }
@@ -1092,15 +1092,15 @@ namespace system.form
             {
                 // 拒否確認画面
                 int count = 2;
-                if (canvas_.CheckKeyPulse(65536))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_LEFT))
                 {	// 左
                     select_ = (select_ - 1 + count) % count;
                 }
-                if (canvas_.CheckKeyPulse(262144))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_RIGHT))
                 {	// 右
                     select_ = (select_ + 1) % count;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select_ == 0)
                     {
@@ -1139,21 +1139,21 @@ namespace system.form
                     }
                     return base.Pop();
                 }
-                if (this.apdat_.IsPushSoftLabel(3)) return this.Pop();
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK)) return this.Pop();
             }
             else if (type_ == TYPE_REFUSE2)
             {
                 // 削除確認画面
                 int count = 2;
-                if (canvas_.CheckKeyPulse(65536))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_LEFT))
                 {	// 左
                     select_ = (select_ - 1 + count) % count;
                 }
-                if (canvas_.CheckKeyPulse(262144))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_RIGHT))
                 {	// 右
                     select_ = (select_ + 1) % count;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {	// 決定
                     if (select_ == 0)
                     {
@@ -1184,24 +1184,24 @@ namespace system.form
                         return base.Pop();
                     }
                 }
-                if (this.apdat_.IsPushSoftLabel(3)) return this.Pop();
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK)) return this.Pop();
             }
             else if (type_ == TYPE_ERROR_MSG)
             {
                 apdat_.resCom_.seb[42].Frame();
 
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                 {
                     return base.Pop();
                 }
-                if (this.apdat_.IsPushSoftLabel(3))
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK))
                 {
                     return base.Pop();
                 }
             }
             else if (type_ == TYPE_ABOUT_FRIEND)
             {
-                if (this.apdat_.IsPushSoftLabel(3, 1048576))
+                if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK, Canvas.KEY_OK))
                 {
                     return base.Pop();
                 }
@@ -1219,16 +1219,16 @@ namespace system.form
                     {
                         size = 2;
                     }
-                    if (canvas_.CheckKeyRepeat(65536))
+                    if (canvas_.CheckKeyRepeat(Canvas.KEY_LEFT))
                     {
                         // 左
                         this.select_ = (this.select_ - 1 + size) % size;
                     }
-                    else if (canvas_.CheckKeyRepeat(262144))
+                    else if (canvas_.CheckKeyRepeat(Canvas.KEY_RIGHT))
                     {	// 右
                         this.select_ = (this.select_ + 1 + size) % size;
                     }
-                    else if (canvas_.CheckKeyPulse(1048576))
+                    else if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                     {
                         // 決定ボタン
                         if (this.select_ == 0)
@@ -1237,7 +1237,7 @@ namespace system.form
                         }
                         click = true;
                     }
-                    if (this.apdat_.IsPushSoftLabel(3))
+                    if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK))
                     {
                         click = true;
                     }
@@ -1272,11 +1272,11 @@ namespace system.form
                 {
                     this.apdat_.resCom_.seb[42].Frame();
                     bool click = false;
-                    if (canvas_.CheckKeyPulse(1048576))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                     {	// 決定
                         click = true;
                     }
-                    if (this.apdat_.IsPushSoftLabel(3))
+                    if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK))
                     {
                         click = true;
                     }
@@ -1305,7 +1305,7 @@ namespace system.form
                 }
                 else
                 {
-                    if (canvas_.CheckKeyPulse(1048576))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                     {	// 決定
                         this.frame_ = PLAY_BONUS2_END_FRAME;
                     }
@@ -1319,11 +1319,11 @@ namespace system.form
                 {
                     this.apdat_.resCom_.seb[42].Frame();
                     bool click = false;
-                    if (canvas_.CheckKeyPulse(1048576))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                     {	// 決定
                         click = true;
                     }
-                    if (this.apdat_.IsPushSoftLabel(3))
+                    if (this.apdat_.IsPushSoftLabel(Icon.LT_BACK))
                     {
                         click = true;
                     }
@@ -1333,7 +1333,7 @@ namespace system.form
                         var friend = MyFriend.GetInstance();
 
                         if (this.select_ == 0)
-                        {	// また次回 なら次に持ち越す
+                        {	// 受け取る (また次回 なら次に持ち越す)
                             friend.PlayBonus((int)this.apdat_.save_.ints[154] * this.apdat_.GetFriendInviteBonus());
 
                             this.apdat_.save_.ints[154] = (SecureInt)0;
@@ -1354,7 +1354,7 @@ namespace system.form
                 }
                 else
                 {
-                    if (canvas_.CheckKeyPulse(1048576))
+                    if (canvas_.CheckKeyPulse(Canvas.KEY_OK))
                     {	// 決定
                         this.frame_ = PLAY_BONUS2_END_FRAME;
                     }
@@ -1437,7 +1437,7 @@ namespace system.form
                     text = text_;
                 }
                 g.DrawString(text, 120, y0 + 53, 2);
-                GameView.AddTouch(g, 3, x0 + PLAY_BONUS_END_FRAME, y0 + 47, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, x0 + PLAY_BONUS_END_FRAME, y0 + 47, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 10, 10));
 
                 if (select_ == 0)
                 {
@@ -1449,7 +1449,7 @@ namespace system.form
 
                 g.SetColor(Graphics.GetColorOfRGB(70, 70, 70));
                 var pos = DrawCommand(g, BririlinText.LT("OK"), 120, y0 + hei - 25, 2, true, 20, select_ == 1);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(40, 40, 10, 20));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(40, 40, 10, 20));
 
                 resFriend_.seb[2].DrawFrame(g, (float)(x0 + 128 + 14), (float)(y0 + 109), resFriend_.img, 0, -1);
             }
@@ -1479,7 +1479,7 @@ namespace system.form
                     text = text_;
                 }
                 g.DrawString(text, 120, y0 + 53, 2);
-                GameView.AddTouch(g, 3, x0 + PLAY_BONUS_END_FRAME, y0 + 47, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, x0 + PLAY_BONUS_END_FRAME, y0 + 47, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 10, 10));
 
                 if (select_ == 0)
                 {
@@ -1491,7 +1491,7 @@ namespace system.form
 
                 g.SetColor(Graphics.GetColorOfRGB(70, 70, 70));
                 var pos = DrawCommand(g, BririlinText.LT("OK"), 120, y0 + hei - 25, 2, true, 20, select_ == 1);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(40, 40, 10, 20));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(40, 40, 10, 20));
 
                 resFriend_.seb[2].DrawFrame(g, (float)(x0 + 128 + 14), (float)(y0 + 109), resFriend_.img, 0, -1);
             }
@@ -1689,10 +1689,10 @@ namespace system.form
                             if (type_ == TYPE_FRIEND_MATCH)
                             {
                                 var exists = info != null && info.ArenaExist_ && info.ArenaCharaCode_ == Character.UPLOAD_CODE && info.ArenaPlaneCode_ == Character.UPLOAD_CODE;
-                                var bool1 = exists && (cfg.MyConfig.ARENA_DEFENSE_DISABLE || !(info.ArenaDefensed_ > ClockTime.GetTime() - 10800000L));
+                                var canBattle = exists && (cfg.MyConfig.ARENA_DEFENSE_DISABLE || !(info.ArenaDefensed_ > ClockTime.GetTime() - 10800000L));
                                 var touch = view_.CheckTouch(5, 131072 | i);
-                                var arenaButton = SubForm.DrawButton(g, LT("対戦する"), friend_xsize2, friend_y2 - 1, res_.seb[3], bool1 ? 2 : 0, 45, touch, 4);
-                                GameView.AddTouch(g, 5, arenaButton[0], arenaButton[1], arenaButton[2], arenaButton[3], 131072 | i, TouchOption.Create(4).Keys(1 << 25));
+                                var arenaButton = SubForm.DrawButton(g, LT("対戦する"), friend_xsize2, friend_y2 - 1, res_.seb[3], canBattle ? 2 : 0, 45, touch, 4);
+                                GameView.AddTouch(g, 5, arenaButton[0], arenaButton[1], arenaButton[2], arenaButton[3], 131072 | i, TouchOption.Create(4).Keys(Canvas.KEY_SUB));
                             }
                             else if (info != null)
                             {
@@ -1753,7 +1753,7 @@ namespace system.form
                             this.apdat_.resCom_.seb[1].Draw(g, (float)(cord[9] + 3 + cord[10] - 7 + 5), (float)(y + 14), this.apdat_.resCom_.img, -1);
                         }
 
-                        GameView.AddTouch(g, 3, cord[9] + 3, y, cord[10] - 7, 32, 131072 | i, TouchOption.Create().Margin(5, 5, 0, 0));
+                        GameView.AddTouch(g, FormBase.COMMAND, cord[9] + 3, y, cord[10] - 7, 32, 131072 | i, TouchOption.Create().Margin(5, 5, 0, 0));
                     }
 
                     y += 32;
@@ -1769,10 +1769,10 @@ namespace system.form
                 y = GetBoxFooterY(cord[8]);
 
                 var pos3 = DrawCommand(g, BririlinText.LT("ﾌﾚﾝﾄﾞ説明"), left_center, y, 2, select_ == FRIEND_LIST_MAX && select2_ == 0, 10, select_ == FRIEND_LIST_MAX && select2_ == 0);
-                GameView.AddTouch(g, 3, pos3[0], pos3[1], pos3[2], pos3[3], 131077, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos3[0], pos3[1], pos3[2], pos3[3], 131077, TouchOption.Create().Margin(20, 20, 10, 10));
 
                 pos3 = DrawCommand(g, BririlinText.LT("IDを教える"), right_center, y, 2, select_ == FRIEND_LIST_MAX && select2_ == 1, 10, select_ == FRIEND_LIST_MAX && select2_ == 1);
-                GameView.AddTouch(g, 3, pos3[0], pos3[1], pos3[2], pos3[3], 131078, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos3[0], pos3[1], pos3[2], pos3[3], 131078, TouchOption.Create().Margin(20, 20, 10, 10));
             }
             else if (type_ == TYPE_SEARCH)
             {
@@ -1813,7 +1813,7 @@ namespace system.form
                 }
                 g.DrawString(Result, 120, y0 + 32, 2);
 
-                GameView.AddTouch(g, 3, x0 + PLAY_BONUS_END_FRAME, y0 + 25, 171, PLAY_BONUS_END_FRAME, 65536001, TouchOption.Create().Margin(40, 40, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, x0 + PLAY_BONUS_END_FRAME, y0 + 25, 171, PLAY_BONUS_END_FRAME, 65536001, TouchOption.Create().Margin(40, 40, 10, 10));
 
                 g.SetColor(Graphics.GetColorOfRGB(207, 245, 255));
                 g.DrawString(BririlinText.LT("検索はこちら"), 120, y0 + 56, 2);
@@ -1830,7 +1830,7 @@ namespace system.form
                     text = text_;
                 }
                 g.DrawString(text, 120, y0 + 77, 2);
-                GameView.AddTouch(g, 3, x0 + PLAY_BONUS_END_FRAME, y0 + 71, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 20, 5));
+                GameView.AddTouch(g, FormBase.COMMAND, x0 + PLAY_BONUS_END_FRAME, y0 + 71, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 20, 5));
 
                 if (formMan_.GetTopForm() == this && select_ == 0)
                 {
@@ -1839,7 +1839,7 @@ namespace system.form
 
                 g.SetColor(Graphics.GetColorOfRGB(70, 70, 70));
                 var pos = DrawCommand(g, BririlinText.LT("検索"), 120, y0 + hei - 25, 2, true, 10, select_ == 1);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(40, 40, 10, 20));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(40, 40, 10, 20));
             }
             else if (type_ == TYPE_APPLY)
             {
@@ -1898,9 +1898,9 @@ namespace system.form
                 g.SetColor(COLOR_BLACK);
                 y = cord[8] - 19;
                 var pos = DrawCommand(g, BririlinText.LT("申請する"), left_center, y, 2, select_ == 0, 10, select_ == 0);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
                 pos = DrawCommand(g, BririlinText.LT("やめる"), right_center, y, 2, select_ == 1, 10, select_ == 1);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
             }
             else if (type_ == TYPE_APPLY_CONFIRM)
             {
@@ -1927,9 +1927,9 @@ namespace system.form
                 g.SetColor(COLOR_BLACK);
                 y = cord[8] - 19;
                 var pos = DrawCommand(g, BririlinText.LT("友達に知らせよう"), left_center, y, 2, select_ == 0, 10, select_ == 0);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
                 pos = DrawCommand(g, BririlinText.LT("閉じる"), right_center, y, 2, select_ == 1, 10, select_ == 1);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
             }
             else if (type_ == TYPE_APPROVE)
             {
@@ -1982,9 +1982,9 @@ namespace system.form
                 g.SetColor(COLOR_BLACK);
                 y = cord[8] - 19;
                 var pos = DrawCommand(g, BririlinText.LT("承認する"), left_center, y, 2, select_ == 0, 10, select_ == 0);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
                 pos = DrawCommand(g, BririlinText.LT("拒否する"), right_center, y, 2, select_ == 1, 10, select_ == 1);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
             }
             else if (type_ == TYPE_APPROVE2)
             {
@@ -2108,9 +2108,9 @@ namespace system.form
                     label = BririlinText.LT("削除する");
                 }
                 var pos = DrawCommand(g, label, left_center, y, 2, select_ == 0, 10, select_ == 0);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
                 pos = DrawCommand(g, BririlinText.LT("もどる"), right_center, y, 2, select_ == 1, 10, select_ == 1);
-                GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
             }
             else if (type_ == TYPE_REFUSE2)
             {
@@ -2146,12 +2146,12 @@ namespace system.form
                 {// 削除する
                     var label = BririlinText.LT("削除する");
                     var pos = DrawCommand(g, label, left_center, y, 2, select_ == 0, 10, select_ == 0);
-                    GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                    GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
                 }
                 {// もどる
                     var label = BririlinText.LT("もどる");
                     var pos = DrawCommand(g, label, right_center, y, 2, select_ == 1, 10, select_ == 1);
-                    GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
+                    GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
                 }
             }
             else if (type_ == TYPE_ERROR_MSG)
@@ -2342,17 +2342,17 @@ namespace system.form
                     {
                         g.SetColor(COLOR_WHITE);
                         var pos = DrawCommand(g, BririlinText.LT("受け取る"), p0 + 67, y3 + 37, 2, select_ == 0, 10, select_ == 0);
-                        GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                        GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
 
                         g.SetColor(COLOR_WHITE);
                         pos = DrawCommand(g, BririlinText.LT("また次回"), p0 + 139, y3 + 37, 2, select_ == 1, 10, select_ == 1);
-                        GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
+                        GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
                     }
                     else
                     {
                         g.SetColor(COLOR_WHITE);
                         var pos = DrawCommand(g, BririlinText.LT("了解"), 120, y3 + 37, 2, true, 10, true);
-                        GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                        GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
                     }
                 }
             }
@@ -2586,17 +2586,17 @@ namespace system.form
                     {
                         g.SetColor(COLOR_WHITE);
                         var pos = DrawCommand(g, BririlinText.LT("受け取る"), p0 + 67, y3 + 37, 2, select_ == 0, 10, select_ == 0);
-                        GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                        GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
 
                         g.SetColor(COLOR_WHITE);
                         pos = DrawCommand(g, BririlinText.LT("また次回"), p0 + 139, y3 + 37, 2, select_ == 1, 10, select_ == 1);
-                        GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
+                        GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(20, 20, 10, 10));
                     }
                     else
                     {
                         g.SetColor(COLOR_WHITE);
                         var pos = DrawCommand(g, BririlinText.LT("了解"), 120, y3 + 37, 2, true, 10, true);
-                        GameView.AddTouch(g, 3, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
+                        GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131072, TouchOption.Create().Margin(20, 20, 10, 10));
                     }
                 }
             }

@@ -152,8 +152,7 @@ namespace system.friend
             {
                 query += "&name=" + Q(name);
             }
-            string[] ret = Http.Call(BririlinService.Url("friend/regist", query), null);
-            friSave_.strs[S_ID] = SecureString.ValueOf(ret[0]);
+            friSave_.strs[S_ID] = SecureString.ValueOf(Http.Call(BririlinService.Url("friend/regist", query), null)[0]);
         }
 
         /// <summary>
@@ -196,8 +195,7 @@ namespace system.friend
 
         public Friend CgiSearchFriend(string friendId)
         {
-            string[] ret = Http.Call(BririlinService.Url("friend/search", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null);
-            return ParseFriend(ret[0]);
+            return ParseFriend(Http.Call(BririlinService.Url("friend/search", "id=" + Q(GetFriendID()) + "&target=" + Q(friendId)), null)[0]);
         }
 
         public void CgiApplyFriend(string friendId)
