@@ -76,12 +76,12 @@ namespace main.zext {
 			Init(x, y, lines, lines.Length, objectId);
 		}
 		public void Init(int x, int y, int[] lines, int count, int objectId) {
-			int num = count;
-			if (num < 8) {
-				num = 8;
+			int size = count;
+			if (size < 8) {
+				size = 8;
 			}
-			if (lines_ == null || lines_.Length < num) {
-				lines_ = new int[num];
+			if (lines_ == null || lines_.Length < size) {
+				lines_ = new int[size];
 			}
 			lineNum_ = (count / 4);
 			for (int i = 0; i < lineNum_; i++) {
@@ -99,8 +99,8 @@ namespace main.zext {
 					lines_[(j + 3)] = lines[(j + 3)];
 				}
 			}
-			num = (lineNum_ * 2 * 2);
-			for (int i = 0; i < num; i += 2) {
+			size = (lineNum_ * 2 * 2);
+			for (int i = 0; i < size; i += 2) {
 				lines_[i] += x;
 				lines_[(i + 1)] += y;
 			}
@@ -145,31 +145,31 @@ namespace main.zext {
 			referValue_ = 0;
 		}
 		public void UpdateBoundingRect() {
-			int num = lines_[0];
-			int num2 = lines_[0];
-			int num3 = lines_[1];
-			int num4 = lines_[1];
-			int num5 = (lineNum_ * 2 * 2);
-			for (int i = 2; i < num5; i += 2) {
-				if (lines_[i] < num) {
-					num = lines_[i];
+			int minX = lines_[0];
+			int maxX = lines_[0];
+			int minY = lines_[1];
+			int maxY = lines_[1];
+			int coordNum = (lineNum_ * 2 * 2);
+			for (int i = 2; i < coordNum; i += 2) {
+				if (lines_[i] < minX) {
+					minX = lines_[i];
 				}
-				if (lines_[i] > num2) {
-					num2 = lines_[i];
+				if (lines_[i] > maxX) {
+					maxX = lines_[i];
 				}
-				if (lines_[(i + 1)] < num3) {
-					num3 = lines_[(i + 1)];
+				if (lines_[(i + 1)] < minY) {
+					minY = lines_[(i + 1)];
 				}
-				if (lines_[(i + 1)] > num4) {
-					num4 = lines_[(i + 1)];
+				if (lines_[(i + 1)] > maxY) {
+					maxY = lines_[(i + 1)];
 				}
 			}
-			boundX_ = num;
-			boundY_ = num3;
-			boundR_ = num2;
-			boundB_ = num4;
-			boundW_ = num2 - num + 1;
-			boundH_ = num4 - num3 + 1;
+			boundX_ = minX;
+			boundY_ = minY;
+			boundR_ = maxX;
+			boundB_ = maxY;
+			boundW_ = maxX - minX + 1;
+			boundH_ = maxY - minY + 1;
 		}
 		public bool CheckContain(int x, int y) {
 			return CheckContain(x, y, x + y * 2, y - x / 2);
@@ -180,21 +180,21 @@ namespace main.zext {
 			}
 			if (tvFit_) {
 				for (int i = 0; i < domainNum_; i++) {
-					int num = tvDomainsPoint_[i * 2];
-					int num2 = tvDomainsPoint_[i * 2 + 1];
-					if (tvX <= num && tvY <= num2) {
+					int pointX = tvDomainsPoint_[i * 2];
+					int pointY = tvDomainsPoint_[i * 2 + 1];
+					if (tvX <= pointX && tvY <= pointY) {
 						return true;
 					}
 				}
 				return false;
 			}
-			int num3 = 0;
+			int side = 0;
 			for (int i = 0; i < domainNum_; i++) {
-				int num4 = DOMAIN_STRIDE * i;
-				num3 = x * (domains_[(num4 + DOMAIN_Y)] - domains_[(num4 + DOMAIN_LEFT_Y)]) + domains_[(num4 + DOMAIN_X)] * (domains_[(num4 + DOMAIN_LEFT_Y)] - y) + domains_[(num4 + DOMAIN_LEFT_X)] * (y - domains_[(num4 + DOMAIN_Y)]);
-				if (num3 >= 0) {
-					num3 = x * (domains_[(num4 + DOMAIN_Y)] - domains_[(num4 + DOMAIN_RIGHT_Y)]) + domains_[(num4 + DOMAIN_X)] * (domains_[(num4 + DOMAIN_RIGHT_Y)] - y) + domains_[(num4 + DOMAIN_RIGHT_X)] * (y - domains_[(num4 + DOMAIN_Y)]);
-					if (num3 <= 0) {
+				int domOffset = DOMAIN_STRIDE * i;
+				side = x * (domains_[(domOffset + DOMAIN_Y)] - domains_[(domOffset + DOMAIN_LEFT_Y)]) + domains_[(domOffset + DOMAIN_X)] * (domains_[(domOffset + DOMAIN_LEFT_Y)] - y) + domains_[(domOffset + DOMAIN_LEFT_X)] * (y - domains_[(domOffset + DOMAIN_Y)]);
+				if (side >= 0) {
+					side = x * (domains_[(domOffset + DOMAIN_Y)] - domains_[(domOffset + DOMAIN_RIGHT_Y)]) + domains_[(domOffset + DOMAIN_X)] * (domains_[(domOffset + DOMAIN_RIGHT_Y)] - y) + domains_[(domOffset + DOMAIN_RIGHT_X)] * (y - domains_[(domOffset + DOMAIN_Y)]);
+					if (side <= 0) {
 						return true;
 					}
 				}
@@ -203,7 +203,7 @@ namespace main.zext {
 		}
 		public static int GetFrontObject(ZObjectExt object1, ZObjectExt object2) {
 			if (object1.tvFit_ && object2.tvFit_) {
-				bool flag = true;
+				bool allFound = true;
 				for (int i = 0; i < object2.domainNum_; i++)
 				{
 					bool found = false;
@@ -216,14 +216,14 @@ namespace main.zext {
 						}
 					}
 					if (!found) {
-						flag = false;
+						allFound = false;
 						break;
 					}
 				}
-				if (flag) {
+				if (allFound) {
 					return 1;
 				}
-				flag = true;
+				allFound = true;
 				for (int k = 0; k < object1.domainNum_; k++)
 				{
 					bool found = false;
@@ -236,38 +236,38 @@ namespace main.zext {
 						}
 					}
 					if (!found) {
-						flag = false;
+						allFound = false;
 						break;
 					}
 				}
-				if (flag) {
+				if (allFound) {
 					return 2;
 				}
-				bool flag2 = false;
+				bool overlap1 = false;
 				for (int k = 0; k < object1.domainNum_; k++)
 				{
 					if (object2.tvBoundX_ <= object1.tvDomainsPoint_[k * 2] && object2.tvBoundY_ <= object1.tvDomainsPoint_[k * 2 + 1])
 					{
-						flag2 = true;
+						overlap1 = true;
 						break;
 					}
 				}
-				bool flag3 = false;
+				bool overlap2 = false;
 				for (int l = 0; l < object2.domainNum_; l++)
 				{
 					if (object1.tvBoundX_ <= object2.tvDomainsPoint_[l * 2] && object1.tvBoundY_ <= object2.tvDomainsPoint_[l * 2 + 1])
 					{
-						flag3 = true;
+						overlap2 = true;
 						break;
 					}
 				}
-				if (flag2) {
-					if (!flag3) {
+				if (overlap1) {
+					if (!overlap2) {
 						return 1;
 					}
 				}
 				else {
-					if (flag3) {
+					if (overlap2) {
 						return 2;
 					}
 					return -1;
@@ -277,23 +277,23 @@ namespace main.zext {
 				}
 			}
 			else {
-				int num = object1.CheckWrapOverlap(object2);
-				if (num == 1) {
+				int wrap1 = object1.CheckWrapOverlap(object2);
+				if (wrap1 == 1) {
 					return 1;
 				}
-				int num2 = object2.CheckWrapOverlap(object1);
-				if (num2 == 1) {
+				int wrap2 = object2.CheckWrapOverlap(object1);
+				if (wrap2 == 1) {
 					return 2;
 				}
-				bool flag4 = num == 0;
-				bool flag5 = num2 == 0;
-				if (flag4) {
-					if (!flag5) {
+				bool overlap1 = wrap1 == 0;
+				bool overlap2 = wrap2 == 0;
+				if (overlap1) {
+					if (!overlap2) {
 						return 1;
 					}
 				}
 				else {
-					if (flag5) {
+					if (overlap2) {
 						return 2;
 					}
 					return -1;
@@ -302,83 +302,83 @@ namespace main.zext {
 					return -1;
 				}
 			}
-			int num3 = 0;
+			int line1 = 0;
 			int offset1 = 0;
-			while (num3 < object1.lineNum_) {
+			while (line1 < object1.lineNum_) {
 				int k = 0;
 				int l = 0;
 				while (k < object2.lineNum_) {
 					if (Util.CheckHitLinePlane(object1.lines_[offset1], object1.lines_[(offset1 + 1)], object1.lines_[(offset1 + 2)], object1.lines_[(offset1 + 3)], object2.lines_[l], object2.lines_[(l + 1)], object2.lines_[(l + 2)], object2.lines_[(l + 3)])) {
-						float num4 = (float)(object1.lines_[(offset1 + 2)] - object1.lines_[offset1]);
-						float num5 = (float)(object1.lines_[(offset1 + 3)] - object1.lines_[(offset1 + 1)]);
-						float num6 = (float)(object2.lines_[(l + 2)] - object2.lines_[l]);
-						float num7 = (float)(object2.lines_[(l + 3)] - object2.lines_[(l + 1)]);
-						bool flag6 = num4 * num4 + num5 * num5 < num6 * num6 + num7 * num7;
-						return ZObjectExt.GetFrontLine(object1.lines_[offset1], object1.lines_[(offset1 + 1)], object1.lines_[(offset1 + 2)], object1.lines_[(offset1 + 3)], object2.lines_[l], object2.lines_[(l + 1)], object2.lines_[(l + 2)], object2.lines_[(l + 3)], flag6);
+						float dx1 = (float)(object1.lines_[(offset1 + 2)] - object1.lines_[offset1]);
+						float dy1 = (float)(object1.lines_[(offset1 + 3)] - object1.lines_[(offset1 + 1)]);
+						float dx2 = (float)(object2.lines_[(l + 2)] - object2.lines_[l]);
+						float dy2 = (float)(object2.lines_[(l + 3)] - object2.lines_[(l + 1)]);
+						bool priority = dx1 * dx1 + dy1 * dy1 < dx2 * dx2 + dy2 * dy2;
+						return ZObjectExt.GetFrontLine(object1.lines_[offset1], object1.lines_[(offset1 + 1)], object1.lines_[(offset1 + 2)], object1.lines_[(offset1 + 3)], object2.lines_[l], object2.lines_[(l + 1)], object2.lines_[(l + 2)], object2.lines_[(l + 3)], priority);
 					}
 					k++;
 					l += 4;
 				}
-				num3++;
+				line1++;
 				offset1 += 4;
 			}
-			int num8 = 0;
-			int num9 = 0;
-			while (num8 < object1.lineNum_) {
-				float num10 = (float)object1.lines_[num9];
-				float num11 = (float)object1.lines_[(num9 + 1)];
-				float num12 = (float)object1.lines_[(num9 + 2)];
-				float num13 = (float)object1.lines_[(num9 + 3)];
-				float num14 = num12 - num10;
-				float num15 = num13 - num11;
-				float num16 = FastMath.Sqrt(num14 * num14 + num15 * num15);
-				num14 /= num16 * 2f;
-				num15 /= num16 * 2f;
-				num10 -= num14;
-				num11 -= num15;
-				num12 += num14;
-				num13 += num15;
+			int lineA = 0;
+			int offsetA = 0;
+			while (lineA < object1.lineNum_) {
+				float ax1 = (float)object1.lines_[offsetA];
+				float ay1 = (float)object1.lines_[(offsetA + 1)];
+				float ax2 = (float)object1.lines_[(offsetA + 2)];
+				float ay2 = (float)object1.lines_[(offsetA + 3)];
+				float dx = ax2 - ax1;
+				float dy = ay2 - ay1;
+				float len = FastMath.Sqrt(dx * dx + dy * dy);
+				dx /= len * 2f;
+				dy /= len * 2f;
+				ax1 -= dx;
+				ay1 -= dy;
+				ax2 += dx;
+				ay2 += dy;
 				int m = 0;
-				int num17 = 0;
+				int offsetB = 0;
 				while (m < object2.lineNum_) {
-					float num18 = object2.lines_[num17];
-					float num19 = object2.lines_[(num17 + 1)];
-					float num20 = object2.lines_[(num17 + 2)];
-					float num21 = object2.lines_[(num17 + 3)];
-					num14 = num20 - num18;
-					num15 = num21 - num19;
-					num16 = FastMath.Sqrt(num14 * num14 + num15 * num15);
-					num14 /= num16 * 2f;
-					num15 /= num16 * 2f;
-					num18 -= num14;
-					num19 -= num15;
-					num20 += num14;
-					num21 += num15;
-					if (Util.CheckHitLinePlane(num10, num11, num12, num13, num18, num19, num20, num21)) {
-						float num4 = (float)(object1.lines_[(num9 + 2)] - object1.lines_[num9]);
-						float num5 = (float)(object1.lines_[(num9 + 3)] - object1.lines_[(num9 + 1)]);
-						float num6 = (float)(object2.lines_[(num17 + 2)] - object2.lines_[num17]);
-						float num7 = (float)(object2.lines_[(num17 + 3)] - object2.lines_[(num17 + 1)]);
-						bool flag6 = num4 * num4 + num5 * num5 < num6 * num6 + num7 * num7;
-						return ZObjectExt.GetFrontLine(object1.lines_[num9], object1.lines_[(num9 + 1)], object1.lines_[(num9 + 2)], object1.lines_[(num9 + 3)], object2.lines_[num17], object2.lines_[(num17 + 1)], object2.lines_[(num17 + 2)], object2.lines_[(num17 + 3)], flag6);
+					float bx1 = object2.lines_[offsetB];
+					float by1 = object2.lines_[(offsetB + 1)];
+					float bx2 = object2.lines_[(offsetB + 2)];
+					float by2 = object2.lines_[(offsetB + 3)];
+					dx = bx2 - bx1;
+					dy = by2 - by1;
+					len = FastMath.Sqrt(dx * dx + dy * dy);
+					dx /= len * 2f;
+					dy /= len * 2f;
+					bx1 -= dx;
+					by1 -= dy;
+					bx2 += dx;
+					by2 += dy;
+					if (Util.CheckHitLinePlane(ax1, ay1, ax2, ay2, bx1, by1, bx2, by2)) {
+						float dx1 = (float)(object1.lines_[(offsetA + 2)] - object1.lines_[offsetA]);
+						float dy1 = (float)(object1.lines_[(offsetA + 3)] - object1.lines_[(offsetA + 1)]);
+						float dx2 = (float)(object2.lines_[(offsetB + 2)] - object2.lines_[offsetB]);
+						float dy2 = (float)(object2.lines_[(offsetB + 3)] - object2.lines_[(offsetB + 1)]);
+						bool priority = dx1 * dx1 + dy1 * dy1 < dx2 * dx2 + dy2 * dy2;
+						return ZObjectExt.GetFrontLine(object1.lines_[offsetA], object1.lines_[(offsetA + 1)], object1.lines_[(offsetA + 2)], object1.lines_[(offsetA + 3)], object2.lines_[offsetB], object2.lines_[(offsetB + 1)], object2.lines_[(offsetB + 2)], object2.lines_[(offsetB + 3)], priority);
 					}
 					m++;
-					num17 += 4;
+					offsetB += 4;
 				}
-				num8++;
-				num9 += 4;
+				lineA++;
+				offsetA += 4;
 			}
 			return -1;
 		}
 		public bool CheckWrapTopView(ZObjectExt obj) {
 			for (int i = 0; i < obj.domainNum_; i++) {
-				int num = obj.tvDomainsPoint_[i * 2];
-				int num2 = obj.tvDomainsPoint_[i * 2 + 1];
+				int objPointX = obj.tvDomainsPoint_[i * 2];
+				int objPointY = obj.tvDomainsPoint_[i * 2 + 1];
 				bool found = false;
 				for (int j = 0; j < domainNum_; j++) {
-					int num3 = tvDomainsPoint_[j * 2];
-					int num4 = tvDomainsPoint_[j * 2 + 1];
-					if (num < num3 && num2 < num4) {
+					int pointX = tvDomainsPoint_[j * 2];
+					int pointY = tvDomainsPoint_[j * 2 + 1];
+					if (objPointX < pointX && objPointY < pointY) {
 						found = true;
 						break;
 					}
@@ -391,58 +391,58 @@ namespace main.zext {
 		}
 		public bool CheckOverlapTopView(ZObjectExt obj) {
 			for (int i = 0; i < domainNum_; i++) {
-				int num = tvDomainsPoint_[i * 2];
-				int num2 = tvDomainsPoint_[i * 2 + 1];
-				if (obj.tvBoundX_ <= num && obj.tvBoundY_ <= num2) {
+				int pointX = tvDomainsPoint_[i * 2];
+				int pointY = tvDomainsPoint_[i * 2 + 1];
+				if (obj.tvBoundX_ <= pointX && obj.tvBoundY_ <= pointY) {
 					return true;
 				}
 			}
 			return false;
 		}
 		public int CheckWrapOverlap(ZObjectExt obj) {
-			int num = 0;
+			int inCount = 0;
 			for (int i = 0; i < obj.lineNum_ + 1; i++) {
-				int num2 = (i + i / 2) * 2;
-				int num3 = obj.lines_[num2];
-				int num4 = obj.lines_[num2 + 1];
-				bool flag = false;
+				int pointOffset = (i + i / 2) * 2;
+				int px = obj.lines_[pointOffset];
+				int py = obj.lines_[pointOffset + 1];
+				bool found = false;
 				for (int j = 0; j < domainNum_; j++) {
-					int num5 = DOMAIN_STRIDE * j;
-					int num6 = num3 * (domains_[num5 + DOMAIN_Y] - domains_[num5 + DOMAIN_LEFT_Y]) + domains_[num5 + DOMAIN_X] * (domains_[num5 + DOMAIN_LEFT_Y] - num4) + domains_[num5 + DOMAIN_LEFT_X] * (num4 - domains_[num5 + DOMAIN_Y]);
-					if (num6 >= 0) {
-						num6 = num3 * (domains_[num5 + DOMAIN_Y] - domains_[num5 + DOMAIN_RIGHT_Y]) + domains_[num5 + DOMAIN_X] * (domains_[num5 + DOMAIN_RIGHT_Y] - num4) + domains_[num5 + DOMAIN_RIGHT_X] * (num4 - domains_[num5 + DOMAIN_Y]);
-						if (num6 <= 0) {
-							flag = true;
+					int domOffset = DOMAIN_STRIDE * j;
+					int side = px * (domains_[domOffset + DOMAIN_Y] - domains_[domOffset + DOMAIN_LEFT_Y]) + domains_[domOffset + DOMAIN_X] * (domains_[domOffset + DOMAIN_LEFT_Y] - py) + domains_[domOffset + DOMAIN_LEFT_X] * (py - domains_[domOffset + DOMAIN_Y]);
+					if (side >= 0) {
+						side = px * (domains_[domOffset + DOMAIN_Y] - domains_[domOffset + DOMAIN_RIGHT_Y]) + domains_[domOffset + DOMAIN_X] * (domains_[domOffset + DOMAIN_RIGHT_Y] - py) + domains_[domOffset + DOMAIN_RIGHT_X] * (py - domains_[domOffset + DOMAIN_Y]);
+						if (side <= 0) {
+							found = true;
 							break;
 						}
 					}
 				}
-				if (flag) {
-					num++;
+				if (found) {
+					inCount++;
 				}
 				else {
-					if (num > 0) {
+					if (inCount > 0) {
 						break;
 					}
 				}
 			}
-			if (obj.lineNum_ + 1 == num) {
+			if (obj.lineNum_ + 1 == inCount) {
 				return 1;
 			}
-			if (num > 0) {
+			if (inCount > 0) {
 				return 0;
 			}
-			int num7 = obj.lineNum_ * 2 * 2;
+			int coordNum = obj.lineNum_ * 2 * 2;
 			int k = 0;
-			while (k < num7) {
+			while (k < coordNum) {
 				for (int j = 0; j < domainNum_; j++) {
-					int num8 = DOMAIN_STRIDE * j;
-					bool flag2 = CheckHitLineSegment(domains_[num8 + DOMAIN_X], domains_[num8 + DOMAIN_Y], domains_[num8 + DOMAIN_LEFT_X], domains_[num8 + DOMAIN_LEFT_Y], obj.lines_[k], obj.lines_[(k + 1)], obj.lines_[(k + 2)], obj.lines_[(k + 3)]);
-					if (flag2) {
+					int domOffset = DOMAIN_STRIDE * j;
+					bool hit = CheckHitLineSegment(domains_[domOffset + DOMAIN_X], domains_[domOffset + DOMAIN_Y], domains_[domOffset + DOMAIN_LEFT_X], domains_[domOffset + DOMAIN_LEFT_Y], obj.lines_[k], obj.lines_[(k + 1)], obj.lines_[(k + 2)], obj.lines_[(k + 3)]);
+					if (hit) {
 						return 0;
 					}
-					flag2 = CheckHitLineSegment(domains_[num8 + DOMAIN_X], domains_[num8 + DOMAIN_Y], domains_[num8 + DOMAIN_RIGHT_X], domains_[num8 + DOMAIN_RIGHT_Y], obj.lines_[k], obj.lines_[(k + 1)], obj.lines_[(k + 2)], obj.lines_[(k + 3)]);
-					if (flag2) {
+					hit = CheckHitLineSegment(domains_[domOffset + DOMAIN_X], domains_[domOffset + DOMAIN_Y], domains_[domOffset + DOMAIN_RIGHT_X], domains_[domOffset + DOMAIN_RIGHT_Y], obj.lines_[k], obj.lines_[(k + 1)], obj.lines_[(k + 2)], obj.lines_[(k + 3)]);
+					if (hit) {
 						return 0;
 					}
 				}
@@ -451,49 +451,49 @@ namespace main.zext {
 			return -1;
 		}
 		private static bool CheckHitLineSegment(int vec1x, int vec1y, int vec2x, int vec2y, int seg1x, int seg1y, int seg2x, int seg2y) {
-			int num = seg1x * (vec1y - vec2y) + vec1x * (vec2y - seg1y) + vec2x * (seg1y - vec1y);
-			int num2 = seg2x * (vec1y - vec2y) + vec1x * (vec2y - seg2y) + vec2x * (seg2y - vec1y);
-			if (num != 0 && (long)num * num2 > 0) {
+			int side1 = seg1x * (vec1y - vec2y) + vec1x * (vec2y - seg1y) + vec2x * (seg1y - vec1y);
+			int side2 = seg2x * (vec1y - vec2y) + vec1x * (vec2y - seg2y) + vec2x * (seg2y - vec1y);
+			if (side1 != 0 && (long)side1 * side2 > 0) {
 				return false;
 			}
-			num = vec1x * (seg1y - seg2y) + seg1x * (seg2y - vec1y) + seg2x * (vec1y - seg1y);
-			return num >= 0;
+			side1 = vec1x * (seg1y - seg2y) + seg1x * (seg2y - vec1y) + seg2x * (vec1y - seg1y);
+			return side1 >= 0;
 		}
 		public static int GetFrontLine(int ax1, int ay1, int ax2, int ay2, int bx1, int by1, int bx2, int by2, bool priority) {
-			int num = ax2 - ax1;
-			int num2 = ay2 - ay1;
-			int num3 = bx2 - bx1;
-			int num4 = by2 - by1;
+			int adx = ax2 - ax1;
+			int ady = ay2 - ay1;
+			int bdx = bx2 - bx1;
+			int bdy = by2 - by1;
 			if (priority) {
-				int num5 = ax1 + num / 2;
-				int num6 = ay1 + num2 / 2;
-				int num7 = num5 * (by1 - by2) + bx1 * (by2 - num6) + bx2 * (num6 - by1);
-				bool flag;
-				if (num7 == 0) {
+				int aMidX = ax1 + adx / 2;
+				int aMidY = ay1 + ady / 2;
+				int sideA = aMidX * (by1 - by2) + bx1 * (by2 - aMidY) + bx2 * (aMidY - by1);
+				bool aFront;
+				if (sideA == 0) {
 					if (ay1 > ay2)
-						flag = (ay1 >= by1 && !(ay1 < by2));
+						aFront = (ay1 >= by1 && !(ay1 < by2));
 					else
-						flag = (ay2 >= by1 && !(ay2 < by2));
+						aFront = (ay2 >= by1 && !(ay2 < by2));
 				}
 				else {
-					flag = (num7 > 0);
+					aFront = (sideA > 0);
 				}
-				return flag ? 1 : 2;
+				return aFront ? 1 : 2;
 			}
-			int num8 = bx1 + num3 / 2;
-			int num9 = by1 + num4 / 2;
-			int num10 = num8 * (ay1 - ay2) + ax1 * (ay2 - num9) + ax2 * (num9 - ay1);
-			bool flag2;
-			if (num10 == 0) {
+			int bMidX = bx1 + bdx / 2;
+			int bMidY = by1 + bdy / 2;
+			int sideB = bMidX * (ay1 - ay2) + ax1 * (ay2 - bMidY) + ax2 * (bMidY - ay1);
+			bool bFront;
+			if (sideB == 0) {
 				if (by1 > by2)
-					flag2 = (by1 >= ay1 && !(by1 < ay2));
+					bFront = (by1 >= ay1 && !(by1 < ay2));
 				else
-					flag2 = (by2 >= ay1 && !(by2 < ay2));
+					bFront = (by2 >= ay1 && !(by2 < ay2));
 			}
 			else {
-				flag2 = (num10 > 0);
+				bFront = (sideB > 0);
 			}
-			return flag2 ? 2 : 1;
+			return bFront ? 2 : 1;
 		}
 		
 		public void UpdateDomain() {
@@ -560,57 +560,57 @@ namespace main.zext {
 		}
 		public void UpdateTopViewInfo() {
 			tvFit_ = true;
-			int num = int.MaxValue;
-			int num2 = int.MinValue;
-			int num3 = int.MaxValue;
-			int num4 = int.MinValue;
-			int num5 = lineNum_ * 2 * 2;
-			for (int i = 0; i < num5; i += 4) {
-				int num6 = lines_[i] + lines_[i + 1] * 2;
-				int num7 = lines_[i + 1] - lines_[i] / 2;
-				int num8 = lines_[i + 2] + lines_[i + 3] * 2;
-				int num9 = lines_[i + 3] - lines_[i + 2] / 2;
-				if (tvFit_ && JMath.Abs(num8 - num6) > 1 && JMath.Abs(num9 - num7) > 1) {
+			int minX = int.MaxValue;
+			int maxX = int.MinValue;
+			int minY = int.MaxValue;
+			int maxY = int.MinValue;
+			int coordNum = lineNum_ * 2 * 2;
+			for (int i = 0; i < coordNum; i += 4) {
+				int tvX1 = lines_[i] + lines_[i + 1] * 2;
+				int tvY1 = lines_[i + 1] - lines_[i] / 2;
+				int tvX2 = lines_[i + 2] + lines_[i + 3] * 2;
+				int tvY2 = lines_[i + 3] - lines_[i + 2] / 2;
+				if (tvFit_ && JMath.Abs(tvX2 - tvX1) > 1 && JMath.Abs(tvY2 - tvY1) > 1) {
 					tvFit_ = false;
 				}
-				if (num6 < num) {
-					num = num6;
+				if (tvX1 < minX) {
+					minX = tvX1;
 				}
-				if (num6 > num2) {
-					num2 = num6;
+				if (tvX1 > maxX) {
+					maxX = tvX1;
 				}
-				if (num8 < num) {
-					num = num8;
+				if (tvX2 < minX) {
+					minX = tvX2;
 				}
-				if (num8 > num2) {
-					num2 = num8;
+				if (tvX2 > maxX) {
+					maxX = tvX2;
 				}
-				if (num7 < num3) {
-					num3 = num7;
+				if (tvY1 < minY) {
+					minY = tvY1;
 				}
-				if (num7 > num4) {
-					num4 = num7;
+				if (tvY1 > maxY) {
+					maxY = tvY1;
 				}
-				if (num9 < num3) {
-					num3 = num9;
+				if (tvY2 < minY) {
+					minY = tvY2;
 				}
-				if (num9 > num4) {
-					num4 = num9;
+				if (tvY2 > maxY) {
+					maxY = tvY2;
 				}
 			}
-			tvBoundX_ = num;
-			tvBoundY_ = num3;
-			tvBoundW_ = num2 - num + 1;
-			tvBoundH_ = num4 - num3 + 1;
+			tvBoundX_ = minX;
+			tvBoundY_ = minY;
+			tvBoundW_ = maxX - minX + 1;
+			tvBoundH_ = maxY - minY + 1;
 			if (tvDomainsPoint_ == null) {
 				tvDomainsPoint_ = new int[4];
 			}
 			if (tvFit_) {
 				for (int j = 0; j < domainNum_; j++) {
-					int num10 = domains_[j * DOMAIN_STRIDE + DOMAIN_X];
-					int num11 = domains_[j * DOMAIN_STRIDE + DOMAIN_Y];
-					tvDomainsPoint_[j * 2] = num10 + num11 * 2;
-					tvDomainsPoint_[j * 2 + 1] = num11 - num10 / 2;
+					int domX = domains_[j * DOMAIN_STRIDE + DOMAIN_X];
+					int domY = domains_[j * DOMAIN_STRIDE + DOMAIN_Y];
+					tvDomainsPoint_[j * 2] = domX + domY * 2;
+					tvDomainsPoint_[j * 2 + 1] = domY - domX / 2;
 				}
 			}
 		}
