@@ -268,11 +268,11 @@ namespace main {
 					objects_ = new java.util.Vector ();
 					var count = bririlin.unity.util.StreamUtil.ReadInt (@in);
 					for (int i = 0; i < count; ++i) {
-						var itmes = new int[bririlin.unity.util.StreamUtil.ReadInt (@in)];
-						for (int m = 0; m < itmes.Length; ++m) {
-							itmes [m] = bririlin.unity.util.StreamUtil.ReadInt (@in);
+						var items = new int[bririlin.unity.util.StreamUtil.ReadInt (@in)];
+						for (int m = 0; m < items.Length; ++m) {
+							items [m] = bririlin.unity.util.StreamUtil.ReadInt (@in);
 						}
-						objects_.AddElement (itmes);
+						objects_.AddElement (items);
 					}
 					@in.Close ();
 			
@@ -745,18 +745,18 @@ namespace main {
 							
 										var creatures = stageData.GetCreatures ();
 										for (int m = 0; m < creatures.Length; m++) {
-											var var = creatures [m];
+											var creature = creatures [m];
 									
-											if (var [0] == -1)
+											if (creature [0] == -1)
 												continue;
 									
-											var id = var [0];
+											var id = creature [0];
 											var cr = creatureData_ [id];
 											if (cr.lockRandomAppear_)
 												continue;
 									
-											var prob = var [ClampMax (4 + stageData.stageNo_, var.Length - 1)];
-											if (var [3] != 1 && prob > 0) {
+											var prob = creature [ClampMax (4 + stageData.stageNo_, creature.Length - 1)];
+											if (creature [3] != 1 && prob > 0) {
 												cr.ChangeState (data.BaseData.STATE_OPEN);
 											}
 										}
