@@ -1426,7 +1426,7 @@ namespace system.form
                 g.SetColor(Graphics.GetColorOfRGB(207, 245, 255));
                 g.DrawString(BririlinText.LT("あなたのﾆｯｸﾈｰﾑを入力してね"), 120, y0 + 28, 2);
 
-                FillRect2(g, x0 + PLAY_BONUS_END_FRAME, y0 + 47, 171, PLAY_BONUS_END_FRAME,
+                FillRect2(g, x0 + 24, y0 + 47, 171, 24,
                   Graphics.GetColorOfRGB(184, 184, 184),
                   Graphics.GetColorOfRGB(255, 255, 255));
                 g.SetColor(Graphics.GetColorOfRGB(166, 167, 179));
@@ -1437,11 +1437,11 @@ namespace system.form
                     text = text_;
                 }
                 g.DrawString(text, 120, y0 + 53, 2);
-                GameView.AddTouch(g, FormBase.COMMAND, x0 + PLAY_BONUS_END_FRAME, y0 + 47, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, x0 + 24, y0 + 47, 171, 24, 131072, TouchOption.Create().Margin(5, 5, 10, 10));
 
                 if (select_ == 0)
                 {
-                    this.apdat_.resCom_.seb[1].Draw(g, (float)(x0 + PLAY_BONUS_END_FRAME + 171), (float)(y0 + 47 + 12), this.apdat_.resCom_.img, -1);
+                    this.apdat_.resCom_.seb[1].Draw(g, (float)(x0 + 24 + 171), (float)(y0 + 47 + 12), this.apdat_.resCom_.img, -1);
                 }
 
                 g.SetColor(Graphics.GetColorOfRGB(207, 245, 255));
@@ -1451,7 +1451,7 @@ namespace system.form
                 var pos = DrawCommand(g, BririlinText.LT("OK"), 120, y0 + hei - 25, 2, true, 20, select_ == 1);
                 GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(40, 40, 10, 20));
 
-                resFriend_.seb[2].DrawFrame(g, (float)(x0 + 128 + 14), (float)(y0 + 109), resFriend_.img, 0, -1);
+                resFriend_.seb[RESFRIEND_SEB_OBJ01].DrawFrame(g, (float)(x0 + 128 + 14), (float)(y0 + 109), resFriend_.img, 0, -1);
             }
             else if (type_ == TYPE_RENAME)
             {
@@ -1468,7 +1468,7 @@ namespace system.form
                 g.SetColor(Graphics.GetColorOfRGB(207, 245, 255));
                 g.DrawString(BririlinText.LT("新しいﾁｰﾑ名を入力してね"), 120, y0 + 28, 2);
 
-                FillRect2(g, x0 + PLAY_BONUS_END_FRAME, y0 + 47, 171, PLAY_BONUS_END_FRAME,
+                FillRect2(g, x0 + 24, y0 + 47, 171, 24,
                   Graphics.GetColorOfRGB(184, 184, 184),
                   Graphics.GetColorOfRGB(255, 255, 255));
                 g.SetColor(Graphics.GetColorOfRGB(166, 167, 179));
@@ -1479,11 +1479,11 @@ namespace system.form
                     text = text_;
                 }
                 g.DrawString(text, 120, y0 + 53, 2);
-                GameView.AddTouch(g, FormBase.COMMAND, x0 + PLAY_BONUS_END_FRAME, y0 + 47, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, x0 + 24, y0 + 47, 171, 24, 131072, TouchOption.Create().Margin(5, 5, 10, 10));
 
                 if (select_ == 0)
                 {
-                    this.apdat_.resCom_.seb[1].Draw(g, (float)(x0 + PLAY_BONUS_END_FRAME + 171), (float)(y0 + 47 + 12), this.apdat_.resCom_.img, -1);
+                    this.apdat_.resCom_.seb[1].Draw(g, (float)(x0 + 24 + 171), (float)(y0 + 47 + 12), this.apdat_.resCom_.img, -1);
                 }
 
                 g.SetColor(Graphics.GetColorOfRGB(207, 245, 255));
@@ -1493,7 +1493,7 @@ namespace system.form
                 var pos = DrawCommand(g, BririlinText.LT("OK"), 120, y0 + hei - 25, 2, true, 20, select_ == 1);
                 GameView.AddTouch(g, FormBase.COMMAND, pos[0], pos[1], pos[2], pos[3], 131073, TouchOption.Create().Margin(40, 40, 10, 20));
 
-                resFriend_.seb[2].DrawFrame(g, (float)(x0 + 128 + 14), (float)(y0 + 109), resFriend_.img, 0, -1);
+                resFriend_.seb[RESFRIEND_SEB_OBJ01].DrawFrame(g, (float)(x0 + 128 + 14), (float)(y0 + 109), resFriend_.img, 0, -1);
             }
             else if (type_ == TYPE_FRIEND_LIST || type_ == TYPE_FRIEND_MATCH)
             {
@@ -1643,12 +1643,12 @@ namespace system.form
                                 int bw = cord[10] - 9;
                                 int bh = 30;	// 32-2
                                 int[] seb = this.apdat_.resCom_.seb[141].GetSprite(areaData.icon_, 0);
-                                int fw = seb[4];
-                                int fh = seb[5];
+                                int fw = seb[SpriteManager.W];
+                                int fh = seb[SpriteManager.H];
                                 for (int px = 0; px < bw; px += fw)
                                 {
                                     int w = AppData.ClampMax(fw, bw - px);
-                                    g.DrawScaledImage(this.apdat_.resCom_.img[seb[1]], bx + px, by, w, bh, seb[2], seb[3], w, fh);
+                                    g.DrawScaledImage(this.apdat_.resCom_.img[seb[SpriteManager.IMG]], bx + px, by, w, bh, seb[2], seb[3], w, fh);
                                 }
                                 FillRect2(g, cord[9] + 3, y, cord[10] - 7, 32, Graphics.GetColorOfRGB(31, 80, 75),
                                   Graphics.GetColorOfRGB(255, 255, 255, 100));
@@ -1789,7 +1789,7 @@ namespace system.form
                 g.SetColor(Graphics.GetColorOfRGB(207, 245, 255));
                 g.DrawString(BririlinText.LT("あなたのIDはこちら(ﾀｯﾁしてね)"), 120, y0 + 10, 2);
 
-                FillRect2(g, x0 + PLAY_BONUS_END_FRAME, y0 + 25, 171, PLAY_BONUS_END_FRAME,
+                FillRect2(g, x0 + 24, y0 + 25, 171, 24,
                   Graphics.GetColorOfRGB(106, 106, 106), Graphics.GetColorOfRGB(152, 152, 152));
 
                 g.SetColor(COLOR_WHITE);
@@ -1813,12 +1813,12 @@ namespace system.form
                 }
                 g.DrawString(Result, 120, y0 + 32, 2);
 
-                GameView.AddTouch(g, FormBase.COMMAND, x0 + PLAY_BONUS_END_FRAME, y0 + 25, 171, PLAY_BONUS_END_FRAME, 65536001, TouchOption.Create().Margin(40, 40, 10, 10));
+                GameView.AddTouch(g, FormBase.COMMAND, x0 + 24, y0 + 25, 171, 24, 65536001, TouchOption.Create().Margin(40, 40, 10, 10));
 
                 g.SetColor(Graphics.GetColorOfRGB(207, 245, 255));
                 g.DrawString(BririlinText.LT("検索はこちら"), 120, y0 + 56, 2);
 
-                FillRect2(g, x0 + PLAY_BONUS_END_FRAME, y0 + 71, 171, PLAY_BONUS_END_FRAME,
+                FillRect2(g, x0 + 24, y0 + 71, 171, 24,
                   Graphics.GetColorOfRGB(184, 184, 184),
                   Graphics.GetColorOfRGB(255, 255, 255));
 
@@ -1830,11 +1830,11 @@ namespace system.form
                     text = text_;
                 }
                 g.DrawString(text, 120, y0 + 77, 2);
-                GameView.AddTouch(g, FormBase.COMMAND, x0 + PLAY_BONUS_END_FRAME, y0 + 71, 171, PLAY_BONUS_END_FRAME, 131072, TouchOption.Create().Margin(5, 5, 20, 5));
+                GameView.AddTouch(g, FormBase.COMMAND, x0 + 24, y0 + 71, 171, 24, 131072, TouchOption.Create().Margin(5, 5, 20, 5));
 
                 if (formMan_.GetTopForm() == this && select_ == 0)
                 {
-                    this.apdat_.resCom_.seb[1].Draw(g, (float)(x0 + PLAY_BONUS_END_FRAME + 171), (float)(y0 + 71 + 12), this.apdat_.resCom_.img, -1);
+                    this.apdat_.resCom_.seb[1].Draw(g, (float)(x0 + 24 + 171), (float)(y0 + 71 + 12), this.apdat_.resCom_.img, -1);
                 }
 
                 g.SetColor(Graphics.GetColorOfRGB(70, 70, 70));
@@ -1993,7 +1993,7 @@ namespace system.form
                 string label = BririlinText.LT("フレンドの承認");
                 int[] cord = DrawWindow(g, width, windowHeight, label, 5, 6, 21, 4);
 
-                res.seb[5].DrawFrame(g, cord[9] + 4, cord[6] + 6, res.img, 0, -1);
+                res.seb[RESFRIEND_SEB_FOUNDATION].DrawFrame(g, cord[9] + 4, cord[6] + 6, res.img, 0, -1);
 
                 int friend_timing = 30;
                 int friend_x = cord[9] + 46;
@@ -2010,8 +2010,8 @@ namespace system.form
                 }
                 else
                 {
-                    int friend_maxframe = res.seb[6].GetMaxFrame();
-                    res.seb[6].DrawFrame(g, friend_x, friend_y, res.img, friend_frame2 % friend_maxframe, -1);
+                    int friend_maxframe = res.seb[RESFRIEND_SEB_JUMP_ASSIST00].GetMaxFrame();
+                    res.seb[RESFRIEND_SEB_JUMP_ASSIST00].DrawFrame(g, friend_x, friend_y, res.img, friend_frame2 % friend_maxframe, -1);
                 }
 
                 friend_x = cord[9] + 46;
@@ -2019,7 +2019,7 @@ namespace system.form
                 if (frame_ >= friend_timing && frame_ < friend_timing + 16)
                 {
                     friend_frame2 = (frame_ - friend_timing) / 4;
-                    res.seb[4].DrawFrame(g, friend_x, friend_y + 8, res.img, friend_frame2, -1);
+                    res.seb[RESFRIEND_SEB_EFFECT00].DrawFrame(g, friend_x, friend_y + 8, res.img, friend_frame2, -1);
                     if (frame_ == friend_timing)
                     {
                         apdat_.PlaySe(6);
@@ -2192,7 +2192,7 @@ namespace system.form
                 {
                     apdat_.DrawChara(g, cord[9] + 17, cord[8] - 5, 2, apdat_.GetBodyFrame(2, loopCounter_), leader, 0, 0, -1);
                 }
-                res.seb[8].DrawFrame(g, cord[7] - 17, cord[8] - 5, res.img, loopCounter_ % res.seb[8].GetMaxFrame(), -1);
+                res.seb[RESFRIEND_SEB_TALK_ASSIST00D].DrawFrame(g, cord[7] - 17, cord[8] - 5, res.img, loopCounter_ % res.seb[RESFRIEND_SEB_TALK_ASSIST00D].GetMaxFrame(), -1);
 
                 int y = GetBoxFooterY(cord[8]);
                 DrawCommand(g, BririlinText.LT("閉じる"), 120, y, 2, true, 10, true);
@@ -2285,7 +2285,7 @@ namespace system.form
                     Character character = this.apdat_.GetLeader();
                     if (this.frame_ < shokai_frame)
                     {
-                        int max3 = res.seb[9].GetMaxFrame();
+                        int max3 = res.seb[RESFRIEND_SEB_TALK_ASSIST00R].GetMaxFrame();
 
                         // 顔の表示
                         if (character != null)
@@ -2294,13 +2294,13 @@ namespace system.form
                               this.apdat_.GetBodyFrame(2, frame_), character, 0, 0, -1);
                         }
 
-                        res.seb[8].DrawFrame(g, p0 + 190, y3 + 57,
+                        res.seb[RESFRIEND_SEB_TALK_ASSIST00D].DrawFrame(g, p0 + 190, y3 + 57,
                           res.img, this.frame_ % max3, -1);
                     }
                     else
                     {
                         // ウインクをしてる
-                        int max3 = res.seb[13].GetMaxFrame();
+                        int max3 = res.seb[RESFRIEND_SEB_CLAP_ASSIST00R].GetMaxFrame();
 
                         // 顔の表示
                         if (character != null)
@@ -2309,7 +2309,7 @@ namespace system.form
                               this.apdat_.GetBodyFrame(5, frame_ - shokai_frame), character, 0, 0, -1);
                         }
 
-                        res.seb[12].DrawFrame(g, p0 + 190, y3 + 57,
+                        res.seb[RESFRIEND_SEB_CLAP_ASSIST00D].DrawFrame(g, p0 + 190, y3 + 57,
                           res.img, (frame_ - shokai_frame) % max3, -1);
                     }
                     g.ClearClip();
@@ -2375,7 +2375,7 @@ namespace system.form
 
                 int[] cord = DrawWindow(g, 220, 118, label, 6, 4, 7, isl);
 
-                res.seb[5].DrawFrame(g, cord[9] + 4, cord[6] + 6, res.img, 0, -1);
+                res.seb[RESFRIEND_SEB_FOUNDATION].DrawFrame(g, cord[9] + 4, cord[6] + 6, res.img, 0, -1);
 
                 int shokai_frame8 = 30;						// 会話が始まる時間
                 int y4 = cord[9] + 46;
@@ -2394,8 +2394,8 @@ namespace system.form
                 }
                 else
                 {
-                    int max3 = res.seb[6].GetMaxFrame();
-                    res.seb[6].DrawFrame(g, y4, logo_y4,
+                    int max3 = res.seb[RESFRIEND_SEB_JUMP_ASSIST00].GetMaxFrame();
+                    res.seb[RESFRIEND_SEB_JUMP_ASSIST00].DrawFrame(g, y4, logo_y4,
                       res.img, shokai_frame % max3, -1);
                 }
 
@@ -2411,7 +2411,7 @@ namespace system.form
                       this.frame_ < shokai_frame8 + 16)
                     {
                         shokai_frame = (this.frame_ - shokai_frame8) / 4;
-                        res.seb[4].DrawFrame(g, y4 + 8, logo_y4 + 8, res.img, shokai_frame, -1);
+                        res.seb[RESFRIEND_SEB_EFFECT00].DrawFrame(g, y4 + 8, logo_y4 + 8, res.img, shokai_frame, -1);
                         if (this.frame_ == shokai_frame8)
                         {
                             apdat_.PlaySe(6);
@@ -2537,7 +2537,7 @@ namespace system.form
                     Character character = this.apdat_.GetLeader();
                     if (this.frame_ < shokai_frame)
                     {
-                        int max3 = res.seb[9].GetMaxFrame();
+                        int max3 = res.seb[RESFRIEND_SEB_TALK_ASSIST00R].GetMaxFrame();
 
                         // 顔の表示
                         if (character != null)
@@ -2546,13 +2546,13 @@ namespace system.form
                               this.apdat_.GetBodyFrame(2, frame_), character, 0, 0, -1);
                         }
 
-                        res.seb[8].DrawFrame(g, p0 + 190, y3 + 57,
+                        res.seb[RESFRIEND_SEB_TALK_ASSIST00D].DrawFrame(g, p0 + 190, y3 + 57,
                           res.img, this.frame_ % max3, -1);
                     }
                     else
                     {
                         // ウインクをしてる
-                        int max3 = res.seb[13].GetMaxFrame();
+                        int max3 = res.seb[RESFRIEND_SEB_CLAP_ASSIST00R].GetMaxFrame();
 
                         // 顔の表示
                         if (character != null)
@@ -2561,7 +2561,7 @@ namespace system.form
                               this.apdat_.GetBodyFrame(5, frame_ - shokai_frame), character, 0, 0, -1);
                         }
 
-                        res.seb[12].DrawFrame(g, p0 + 190, y3 + 57,
+                        res.seb[RESFRIEND_SEB_CLAP_ASSIST00D].DrawFrame(g, p0 + 190, y3 + 57,
                           res.img, (frame_ - shokai_frame) % max3, -1);
                     }
                     g.ClearClip();
@@ -3019,9 +3019,9 @@ namespace system.form
             g.SetColor(Graphics.GetColorOfRGB(85, 50, 16));
             g.DrawStringBold(BririlinText.LT("申請してみる"), center, y + 37, Graphics.GetColorOfRGB(255, 246, 222), 2);
 
-            resFriend_.seb[1].DrawFrame(g, x + 4, y + 50, resFriend_.img, 2, -1);
-            resFriend_.seb[1].DrawFrame(g, x + 129, y + 50, resFriend_.img, 1, -1);
-            resFriend_.seb[0].DrawFrame(g, x + 42, y - 11, resFriend_.img, 0, -1);
+            resFriend_.seb[RESFRIEND_SEB_STUDENT].DrawFrame(g, x + 4, y + 50, resFriend_.img, 2, -1);
+            resFriend_.seb[RESFRIEND_SEB_STUDENT].DrawFrame(g, x + 129, y + 50, resFriend_.img, 1, -1);
+            resFriend_.seb[RESFRIEND_SEB_TRIAL].DrawFrame(g, x + 42, y - 11, resFriend_.img, 0, -1);
 
             drawRandomFriend_result[0] = x;
             drawRandomFriend_result[1] = y;
